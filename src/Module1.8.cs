@@ -1,0 +1,1275 @@
+using System;
+using System.Collections.Generic;
+using BraraTo.DeviceStack.CallbackRegistry;
+
+unsafe partial class Module1
+{
+/// <summary>
+/// Loads one parameter definition from a recordset row. A Length of 4 takes PMax/PMin as stored;
+/// other lengths derive the range from the byte width and let the stored limits only narrow it.
+/// </summary>
+internal static void cza(svdidata.SPSData* PSDef, DrvBaseLib.Recordset* R)
+{
+	PSDef->isState = cfm(R, "isState", false);
+	PSDef->isSigned = cfm(R, "isSigned", false);
+	PSDef->isASCII = cfm(R, "isASCII", false);
+	PSDef->isAdvUserLevel = cfm(R, "isAdvUserLevel", false);
+	int len = cff(R, "Length", 0);
+	if (len == 4)
+	{
+		PSDef->PMax = cff(R, "PMax", 0);
+		PSDef->PMin = cff(R, "PMin", 0);
+	}
+	else
+	{
+		// Full unsigned range of len bytes, e.g. len 2 gives 65535; signed halves it to 32767.
+		PSDef->PMax = (1 << len * 8) - 1;
+		if (PSDef->isSigned)
+		{
+			PSDef->PMax = PSDef->PMax / 2;
+		}
+		int maxLimit = cff(R, "PMax", 0);
+		// Zero in the table means "no limit"; a stored limit can only tighten the range, never
+		// widen it.
+		if (maxLimit != 0 && maxLimit < PSDef->PMax)
+		{
+			PSDef->PMax = maxLimit;
+		}
+		if (PSDef->isSigned)
+		{
+			// Signed minimum, e.g. len 1 gives 256 * -1 / 2 = -128.
+			PSDef->PMin = (1 << len * 8) * -1 / 2;
+		}
+		else
+		{
+			PSDef->PMin = 0;
+		}
+		int minLimit = cff(R, "PMin", 0);
+		if (minLimit != 0 && minLimit > PSDef->PMin)
+		{
+			PSDef->PMin = minLimit;
+		}
+	}
+	// Product is truncated to sbyte, so values above 127 wrap to negative.
+	PSDef->IODataLen = unchecked((sbyte)((ushort)cff(R, "FieldLen", 0) * (ushort)cff(R, "Length", 0)));
+}
+
+internal static int cze(ldbmisc.Block* b)
+{
+	int result = default;
+	if (b->adr > 0)
+	{
+		result = 1;
+	}
+	else
+	{
+		result = 0;
+	}
+	return result;
+}
+
+internal static int czg(DrvBaseLib.cDevData* devD)
+{
+	int result = default;
+	result = cgd("EE_Size", "DevClassVariants", "ID=" + cdk(devD->devClassTag.variant), 0, 0);
+	return result;
+}
+
+internal static void czl(DrvBaseLib.cDevData* b, string str)
+{
+	for (int i = 0; i < (cdj(str) / 2); i++)
+	{
+		b->SnHexNr[i] = cdx(str, i * 2 + 1);
+	}
+}
+
+internal static void czn(svdidata.SDevData* b)
+{
+	bps(&b->pBlk);
+}
+
+internal static svdidata.SDevData* czr(svdidata.SDevData* b)
+{
+	bpr(&b->pBlk);
+	return b;
+}
+
+internal static void czt(DrvBaseLib.cDeviceDataReader* b, int Z)
+{
+	b->OrigLen = Z;
+	cjr(&b->OriginalData);
+	cjr(&b->TransducedData);
+}
+
+internal static ushort dad(int combinedDevClass)
+{
+	return (ushort)((ushort)combinedDevClass & 0x7FF);
+}
+
+internal static void daf(DrvBaseLib.cDevData* b, string strPub0)
+{
+	dae(b, strPub0);
+}
+
+internal static void daq(short code, DrvBaseLib.b_ByteBlock* DataBlock)
+{
+	dai(DataBlock, 0);
+	dai(DataBlock, (ushort)code);
+}
+
+internal static void dar(byte bytes, void* pData, DrvBaseLib.b_ByteBlock* DataBlock)
+{
+	dai(DataBlock, bytes);
+	cju(DataBlock, pData, bytes);
+}
+
+internal static void dar(DrvBaseLib.b_ByteBlock* Data, DrvBaseLib.b_ByteBlock* DataBlock)
+{
+	dai(DataBlock, boi(Data));
+	if (boi(Data) != 0)
+	{
+		cjv(DataBlock, Data, 0, boi(Data));
+	}
+	else
+	{
+		dai(DataBlock, 65535);
+	}
+}
+
+/// <summary>
+/// Resets the buffer to its defaults; day must run last because it copies physEESz into MaxLen.
+/// </summary>
+internal static void dax(DrvBaseLib.cEA* b)
+{
+	b->eTransMode = DrvBaseLib.eTransMode.airmode;
+	b->physEESz = 123;
+	b->blockSize = 0;
+	b->DoSize = DrvBaseLib.DeviceOperation.Writing;
+	b->transMode = DrvBaseLib.eTransMode.pagemode;
+	b->lSegmentSz = -1;
+	day(b);
+}
+
+/// <summary>
+/// Clears buffer content and restores MaxLen to the full physical size. In bytemode physEESz is
+/// first rounded through cdt by 8, e.g. 123 / 8 = 15.375, so the result depends on cdt's rounding.
+/// </summary>
+internal static void day(DrvBaseLib.cEA* b)
+{
+	byt(&b->eaData, "");
+	b->attachedData.Length = 0;
+	b->lastWriteLen = 0;
+	b->QrCallbackEnabled = false;
+	b->sovHandle = -1;
+	b->fReqLen = 0;
+	b->fInWrDone = false;
+	b->force_remove = false;
+	b->MaxLen = b->physEESz;
+	if (b->eTransMode == DrvBaseLib.eTransMode.bytemode)
+	{
+		b->physEESz = cdt((float)(((float)b->physEESz) / 8d)) * 8;
+	}
+	// In airmode any pending write is flushed before the buffer is reused.
+	if (b->transMode == DrvBaseLib.eTransMode.airmode)
+	{
+		dbx(b);
+	}
+}
+
+internal static void dba(DrvBaseLib.cEA* b, DrvBaseLib.eTransMode transMode)
+{
+	b->transMode = transMode;
+	day(b);
+}
+
+internal static void dbb(DrvBaseLib.cEA* b, int size, int devClass)
+{
+	b->physEESz = size;
+	// File-system classes 2 and up lose 3 bytes of usable memory.
+	if (cgd("fileSystem", "DeviceClasses", "ID=" + devClass, 0, 0) >= 2)
+	{
+		b->physEESz = b->physEESz - 3;
+	}
+	day(b);
+}
+
+internal static void dbc(DrvBaseLib.cEA* b, int blockSize, int cardBufAdr)
+{
+	b->blockSize = blockSize;
+	b->cardBufAdr = cardBufAdr;
+	day(b);
+}
+
+internal static void dbd(DrvBaseLib.cEA* b, int Z)
+{
+	b->lSegmentSz = Z;
+}
+
+/// <summary>
+/// Reserves bytesToWrite from the remaining space; on false nothing is reserved.
+/// </summary>
+internal static bool dbe(DrvBaseLib.cEA* b, int bytesToWrite)
+{
+	bool result = default;
+	if (bytesToWrite > b->MaxLen)
+	{
+		result = false;
+	}
+	else
+	{
+		b->MaxLen = b->MaxLen - bytesToWrite;
+		result = true;
+	}
+	return result;
+}
+
+/// <summary>
+/// Places a header plus payload in the current segment. If even the header and one payload byte
+/// don't fit, a "#" goes in front, the segment restarts and -1 is returned. If the whole item fits
+/// with space left over, that space shrinks. Otherwise the item fills the segment, a "#" goes
+/// behind and the bytes that were still free are returned.
+/// </summary>
+internal static int dbf(DrvBaseLib.cEA* b, int SizeHeader, int SizePL, ref string FrontSep, ref string BackSep)
+{
+	int result = default;
+	int bitsLeft = default;
+	bitsLeft = 0;
+	if (SizePL > 0)
+	{
+		bitsLeft = 1;
+	}
+	FrontSep = "";
+	BackSep = "";
+	if ((SizeHeader + bitsLeft) > b->MaxLen)
+	{
+		FrontSep = "#";
+		b->MaxLen = b->physEESz;
+		result = -1;
+	}
+	else
+	{
+		if ((SizeHeader + SizePL) < b->MaxLen)
+		{
+			b->MaxLen = b->MaxLen - (SizeHeader + SizePL);
+			result = SizeHeader + SizePL;
+		}
+		else
+		{
+			int tmp = default;
+			tmp = b->MaxLen;
+			b->MaxLen = b->physEESz;
+			BackSep = "#";
+			result = tmp;
+		}
+	}
+	return result;
+}
+
+/// <summary>
+/// Like dbf for a header alone; after a "#" wrap the header is charged to the new segment.
+/// </summary>
+internal static void dbg(DrvBaseLib.cEA* b, int SizeHeader, ref string FrontSep)
+{
+	FrontSep = "";
+	if (SizeHeader > b->MaxLen)
+	{
+		FrontSep = "#";
+		b->MaxLen = b->physEESz;
+	}
+	b->MaxLen = b->MaxLen - SizeHeader;
+}
+
+/// <summary>
+/// Closes the current segment with "#" unless it already ends that way, so repeated calls add only
+/// one separator.
+/// </summary>
+internal static void dbh(DrvBaseLib.cEA* b)
+{
+	int strLen = default;
+	strLen = cdj(bys(&b->eaData));
+	if (strLen > 0)
+	{
+		if (cdm(bys(&b->eaData), strLen, 1) != "#")
+		{
+			byt(&b->eaData, bys(&b->eaData) + "#");
+			b->MaxLen = b->physEESz;
+		}
+	}
+}
+
+internal static void dbj(DrvBaseLib.cLog* L, string cmd, t__handle handle, int offs, int len, string addendum)
+{
+}
+
+internal static void dbk(DrvBaseLib.cEA* b, t__handle handle, int Offs, void* data, ushort dataLen, int Z)
+{
+	string tmpStr = null;
+	tmpStr = ced((byte*)data, dataLen);
+	dbk(b, handle, Offs, tmpStr, Z);
+}
+
+internal static void dbp(DrvBaseLib.cEA* b, string data)
+{
+	byt(&b->eaData, bys(&b->eaData) + data);
+}
+
+internal static void dbx(DrvBaseLib.cEA* b)
+{
+	if (((b->DoSize != DrvBaseLib.DeviceOperation.Unknown) && (!b->fInWrDone)))
+	{
+		if (((b->DoSize == DrvBaseLib.DeviceOperation.Writing) || (b->DoSize == DrvBaseLib.DeviceOperation.SomehowWriting)))
+		{
+			dbw(b, true, false, false, false, false, false);
+		}
+	}
+}
+
+internal static void dby(DrvBaseLib.cEA* b)
+{
+	if ((b->DoSize != DrvBaseLib.DeviceOperation.Unknown))
+	{
+		if (((b->DoSize == DrvBaseLib.DeviceOperation.Writing) || (b->DoSize == DrvBaseLib.DeviceOperation.SomehowWriting)))
+		{
+			dbw(b, false, b->fInWrDone, false, false, b->force_remove, false);
+		}
+		b->force_remove = false;
+	}
+}
+
+/// <summary>
+/// Counts the steps needed to reach each position in pos[start..count), with positions ascending. A
+/// gap of 128 or more needs intermediate skips of whole 128-units, capped at 127*128 = 16256;
+/// smaller gaps take one step. For example, from 0 to 300 is a skip of 256 and then a step to 300,
+/// so 2.
+/// </summary>
+internal static int dcc(int* pos, int start, int count)
+{
+	int result = default;
+	int i = default;
+	int cnt = default;
+	result = 0;
+	i = 0;
+	int idx = start;
+	while (idx < count)
+	{
+		cnt = pos[idx] - i;
+		if (cnt >= 128)
+		{
+			if (cdt((float)(((float)cnt) / 128d)) >= 127)
+			{
+				i = i + 16256;
+			}
+			else
+			{
+				i = i + cdt((float)(((float)cnt) / 128d)) * 128;
+			}
+		}
+		else
+		{
+			i = pos[idx];
+			idx = idx + 1;
+		}
+		result = result + 1;
+	}
+	return result;
+}
+
+/// <summary>
+/// Counts entries by probing indexes from 1 until dco returns an empty string; the result is the
+/// last non-empty index.
+/// </summary>
+internal static int dcp(DrvBaseLib.cEA* b)
+{
+	int result = default;
+	int i = default;
+	string str = null;
+	i = 0;
+	str = null;
+	do
+	{
+		i = i + 1;
+		str = dco(b, i);
+	}
+	while (str != "");
+	result = i - 1;
+	return result;
+}
+
+internal static void dcq(Crypto.Header* pCryptoHeader)
+{
+	int i = default;
+	i = 0;
+	// Uses <= so EntryCount+1 entries are touched; vAccessEntry must hold at least that many.
+	for (i = 0; i <= (pCryptoHeader->EntryCount); i++)
+	{
+		pCryptoHeader->vAccessEntry[i].itemSize = pCryptoHeader->vAccessEntry[i].itemSize + 3;
+	}
+}
+
+internal static void dcv(DrvBaseLib.cEA* b, string data)
+{
+	byt(&b->eaData, data);
+}
+
+internal static void dcw(DrvBaseLib.cEA* b)
+{
+	dby(b);
+	if (b->DoSize == DrvBaseLib.DeviceOperation.SomehowWriting)
+	{
+		dcx(b);
+	}
+}
+
+internal static int dcy(DrvBaseLib.cEA* b, int Adr)
+{
+	int result = default;
+	result = cdt((float)(Convert.ToSingle(Adr) / Convert.ToSingle(b->blockSize)));
+	return result;
+}
+
+internal static string dcz(DrvBaseLib.cEA* b)
+{
+	string result = default(string);
+	result = bys(&b->eaData);
+	return result;
+}
+
+internal static void dde(Crypto.Header* crHead, t__handle readKey, int Z)
+{
+}
+
+internal static DrvBaseLib.tOLHeaderData* ddq(DrvBaseLib.tOLHeaderData* b)
+{
+	bmy((aq*)b);
+	return b;
+}
+
+/// <summary>
+/// Moves past an element and aligns to block starts. If the element crosses into a new block, the
+/// position snaps to that block's start; if the next element would straddle a boundary, the
+/// position snaps forward as well. For example, with block size 16, position 10 and size 4, 14 is
+/// returned because 14..17 straddles and becomes 16? No, 14/16 = 0 and (14+3)/16 = 1, so 16 is
+/// returned.
+/// </summary>
+internal static int ddu(int I_currPos, int I_blockSize, int I_elementSize)
+{
+	int result = default;
+	int rs_oldBlockNumber = default;
+	rs_oldBlockNumber = I_currPos / I_blockSize;
+	I_currPos = I_currPos + I_elementSize;
+	result = I_currPos / I_blockSize;
+	if (rs_oldBlockNumber != result)
+	{
+		I_currPos = result * I_blockSize;
+	}
+	else
+	{
+		rs_oldBlockNumber = I_currPos / I_blockSize;
+		result = (I_currPos + I_elementSize - 1) / I_blockSize;
+		if (rs_oldBlockNumber != result)
+		{
+			I_currPos = result * I_blockSize;
+		}
+	}
+	result = I_currPos;
+	return result;
+}
+
+internal static DrvBaseLib.tOLUnsortedListHeaderData* ddx(DrvBaseLib.tOLUnsortedListHeaderData* b)
+{
+	bmy((aq*)b);
+	return b;
+}
+
+internal static void ddy(DrvBaseLib.tOLUnsortedListHeaderData* b)
+{
+	bmx((aq*)b);
+}
+
+/// <summary>
+/// Writes the table after the header: 8 zero hex digits, then one 8-digit pair (credential id,
+/// absolute offset) per matching allocation, then a FFFF0000 terminator. The length word written at
+/// headerObjLen counts entries (including lead and terminator) times 4.
+/// </summary>
+internal static void deb(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA, IEnumerable<DrvBaseLib.cSortedList_Allocation> sortedListAllocation)
+{
+	string value = null;
+	int i = 0;
+	DrvBaseLib.cSortedList_Allocation a = null;
+	IEnumerator<DrvBaseLib.cSortedList_Allocation> enumerator = null;
+	a = null;
+	value = null;
+	int headerObjLen = cha(b->mnversion, bys(&b->ListObjTypeNamePub), 0);
+	value = "00000000";
+	i = 1;
+	enumerator = sortedListAllocation.GetEnumerator();
+	try
+	{
+		while (enumerator.MoveNext())
+		{
+			a = enumerator.Current;
+			{
+				if (a.ListObjectId == b->ListObjectId)
+				{
+					value += cec(a.CredentialId, 4) + cec(headerObjLen + chy(b->ListObjectId) + a.Offset, 4);
+					i = i + 1;
+				}
+			}
+		}
+	}
+	finally
+	{
+		if (enumerator != null)
+		{
+			enumerator.Dispose();
+		}
+	}
+	// i starts at 1 for the leading entry; this adds the terminator.
+	i = i + 1;
+	value += "FFFF0000";
+	dbi(EA, headerObjLen + 2, value);
+	value = cec(i * 4, 4);
+	dbi(EA, headerObjLen, value);
+}
+
+internal static void dec(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA)
+{
+	int headerObjLen = cha(b->mnversion, bys(&b->ListObjTypeNamePub), 0);
+	dbi(EA, headerObjLen, "0000");
+}
+
+internal static void dee(DrvBaseLib.b_ByteBlock* b, void* outData, ushort offset, ushort bytes)
+{
+	memcpy(outData, b->blkAddr + b->offset + offset, bytes);
+}
+
+internal static sbyte des(int* _Meta)
+{
+	sbyte result = default;
+	result = unchecked((sbyte)*_Meta);
+	return result;
+}
+
+internal static int det(sbyte* _Ch)
+{
+	int result = default;
+	result = *_Ch & 0xFF;
+	return result;
+}
+
+internal static bool deu(int* _Left, int* _Right)
+{
+	bool result = default;
+	int num = default;
+	if (*_Left == *_Right)
+	{
+		num = 1;
+	}
+	else
+	{
+		num = 0;
+	}
+	result = num != 0;
+	return result;
+}
+
+/// <summary>
+/// Maps the end-of-file marker -1 to a value different from it (0), so callers can pass through
+/// "not EOF".
+/// </summary>
+internal static int dev(int* _Meta)
+{
+	int result = default;
+	if (*_Meta != dew())
+	{
+		result = *_Meta;
+	}
+	else
+	{
+		int num = default;
+		if (dew() == 0)
+		{
+			num = 1;
+		}
+		else
+		{
+			num = 0;
+		}
+		result = num;
+	}
+	return result;
+}
+
+internal static int dew()
+{
+	int result = default;
+	result = -1;
+	return result;
+}
+
+internal static bool dfa(sbyte* _Byte, _iobuf* _File)
+{
+	bool result = default;
+	int _Ans = default;
+	_Ans = fgetc(_File);
+	if (_Ans == (-1))
+	{
+		result = false;
+	}
+	else
+	{
+		*_Byte = unchecked((sbyte)_Ans);
+		result = true;
+	}
+	return result;
+}
+
+internal static bool dfb(sbyte _Byte, _iobuf* _File)
+{
+	bool result = default;
+	int _Ans = default;
+	if (fputc(_Byte, _File) != (-1))
+	{
+		_Ans = 1;
+	}
+	else
+	{
+		_Ans = 0;
+	}
+	result = _Ans != 0;
+	return result;
+}
+
+internal static bool dfc(sbyte* _Byte, _iobuf* _File)
+{
+	bool result = default;
+	int _Ans = default;
+	if (ungetc((byte)*_Byte, _File) != (-1))
+	{
+		_Ans = 1;
+	}
+	else
+	{
+		_Ans = 0;
+	}
+	result = _Ans != 0;
+	return result;
+}
+
+internal static void dfe(std.jc* b)
+{
+	dgk((std.jc*)&b->_DecConv);
+	dnm((std.aw*)&b->_DecConv);
+}
+
+internal static void dfg(std.jd* b)
+{
+	dgo((std.jd*)&b->_BoolConv);
+	dnm((std.aw*)&b->_BoolConv);
+}
+
+internal static string dfl(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, int A_2, int A_3)
+{
+	string result = default;
+	result = "";
+	return result;
+}
+
+internal static void dfm(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, int A_2, int A_3, int A_4, int A_5, string A_6)
+{
+}
+
+internal static int dfr(DrvBaseLib.DefaultDataTransfer* b, short retCode)
+{
+	int result = default;
+	if (((retCode < 0) && (retCode > (-10))))
+	{
+		result = 7;
+	}
+	else
+	{
+		short EndUserTxt = default;
+		// Only the high byte of retCode selects the message row; a missing row falls back to 7.
+		EndUserTxt = (short)cgd("EnduserMsgID", "FSG_MsgCodes", "msgCode=" + cdk(retCode >> 8), 0, 0);
+		if (EndUserTxt == 0)
+		{
+			result = 7;
+		}
+		else
+		{
+			// Sets high marker bits and keeps the low 8 bits of the message id.
+			result = (EndUserTxt & 0xFF) | -2147450880;
+		}
+	}
+	return result;
+}
+
+internal static string dga(DrvBaseLib.DefaultDataTransfer* b, int Adr, int Bytes, int Z)
+{
+	string result = default;
+	result = deg(Adr, Bytes, Z);
+	return result;
+}
+
+internal static string dgb(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, string A_2, string A_3, SSVDIInterfaces* A_4)
+{
+	string result = default;
+	result = "";
+	return result;
+}
+
+internal static bool dge(DrvBaseLib.DefaultDataTransfer* b)
+{
+	bool result = default;
+	result = false;
+	return result;
+}
+
+internal static void dgq(std.je* b, std.locale* _Loc)
+{
+	dhp(b, dic(_Loc));
+}
+
+/// <summary>
+/// A null buffer with zero count selects unbuffered mode; otherwise mode 0 is passed to setvbuf.
+/// </summary>
+internal static std.av* dgs(std.je* b, sbyte* _Buffer, long _Count)
+{
+	std.av* result = null;
+	if (b->_Myfile != 0)
+	{
+		int _Type = default;
+		if (_Buffer == null && _Count == 0)
+		{
+			_Type = _IONBF;
+		}
+		else
+		{
+			_Type = 0;
+		}
+		if (setvbuf(b->_Myfile, _Buffer, _Type, (uint)_Count) == 0)
+		{
+			dhr(b, b->_Myfile, std.je._Initfl._Openfl);
+			result = (std.av*)b;
+		}
+		else
+		{
+			result = null;
+		}
+	}
+	else
+	{
+		result = null;
+	}
+	return result;
+}
+
+/// <summary>
+/// Without a converter, writes fill the stream buffer first and the rest goes straight to the file;
+/// it returns the count written.
+/// </summary>
+internal static long dgv(std.je* b, sbyte* _Ptr, long _Count)
+{
+	long result = default;
+	long _Num = default;
+	if (b->_Pcvt != null)
+	{
+		result = dni((std.av*)b, _Ptr, _Count);
+	}
+	else
+	{
+		long _Original = default;
+		_Original = _Count;
+		_Num = dnr((std.av*)b);
+		if (((0 < _Count) && (0 < _Num)))
+		{
+			if (_Count < _Num)
+			{
+				_Num = _Count;
+			}
+			bmj(doa((std.av*)b), _Ptr, (uint)_Num);
+			_Ptr = _Ptr + (int)_Num;
+			_Count = _Count - _Num;
+			dnt((std.av*)b, (int)_Num);
+		}
+		if (((0 < _Count) && (b->_Myfile != 0)))
+		{
+			_Count = _Count - fwrite((void*)_Ptr, 1u, (uint)_Count, b->_Myfile);
+		}
+		result = _Original - _Count;
+	}
+	return result;
+}
+
+internal static long dgw(std.je* b, sbyte* _Ptr, long _Count)
+{
+	long result = default;
+	long _Num = default;
+	if (b->_Pcvt != null)
+	{
+		result = dnj((std.av*)b, _Ptr, _Count);
+	}
+	else
+	{
+		long _Original = default;
+		_Original = _Count;
+		_Num = dnu((std.av*)b);
+		if (((0 < _Count) && (0 < _Num)))
+		{
+			if (_Count < _Num)
+			{
+				_Num = _Count;
+			}
+			bmj(_Ptr, dob((std.av*)b), (uint)_Num);
+			_Ptr = _Ptr + (int)_Num;
+			_Count = _Count - _Num;
+			dny((std.av*)b, (int)_Num);
+		}
+		if (((0 < _Count) && (b->_Myfile != 0)))
+		{
+			// Restores the saved get area before reading the file directly, so a byte pushed back
+			// through _Mysavebuf is not lost.
+			dho(b);
+			_Count = _Count - fread((void*)_Ptr, 1u, (uint)_Count, b->_Myfile);
+		}
+		result = _Original - _Count;
+	}
+	return result;
+}
+
+internal static void dhb(std.je* b)
+{
+	if (b->_Myfile != 0)
+	{
+		_unlock_file(b->_Myfile);
+	}
+}
+
+internal static void dhc(std.je* b)
+{
+	if (b->_Myfile != 0)
+	{
+		_lock_file(b->_Myfile);
+	}
+}
+
+internal static long dhe(std.bb* b)
+{
+	long result = default;
+	result = b->pos + b->off;
+	return result;
+}
+
+internal static uint dhi(std.ap* b)
+{
+	uint result = default;
+	result = (uint)(*(int*)((byte*)bni((std.ax*)b) + 0x10));
+	return result;
+}
+
+internal static sbyte* dhj(std.ap* b)
+{
+	sbyte* result = null;
+	result = bng(bni((std.ax*)b));
+	return result;
+}
+
+/// <summary>
+/// Swaps in the one-byte save buffer and stores the current get area, only when it is not already
+/// active, so a second call doesn't overwrite the saved pointer.
+/// </summary>
+internal static void dhn(std.je* b)
+{
+	if (doc((std.av*)b) != &b->_Mysavebuf)
+	{
+		b->_Mysaveptr = doc((std.av*)b);
+		b->_Mysavecnt = dnz((std.av*)b);
+	}
+	doh((std.av*)b, &b->_Mysavebuf, &b->_Mysavebuf, &b->_Mysavebuf + 1);
+}
+
+internal static void dho(std.je* b)
+{
+	if (doc((std.av*)b) == &b->_Mysavebuf)
+	{
+		doh((std.av*)b, b->_Mysaveptr, b->_Mysaveptr, b->_Mysavecnt);
+	}
+}
+
+internal static void dhp(std.je* b, std.ar* _Newcvt)
+{
+	if (dnb((std.codecvt_base*)_Newcvt))
+	{
+		b->_Pcvt = null;
+	}
+	else
+	{
+		b->_Pcvt = die(_Newcvt);
+		dog((std.av*)b);
+	}
+}
+
+/// <summary>
+/// Returns null on any failure; the stream is always reset to closed state afterward, even when
+/// fclose fails.
+/// </summary>
+internal static std.je* dhs(std.je* b)
+{
+	std.je* result = null;
+	result = b;
+	if (b->_Myfile == 0)
+	{
+		result = null;
+	}
+	else
+	{
+		if (!dhq(b))
+		{
+			result = null;
+		}
+		if (fclose(b->_Myfile) != 0)
+		{
+			result = null;
+		}
+	}
+	dhr(b, 0, std.je._Initfl._Closefl);
+	return result;
+}
+
+internal static sbyte* dhx(std.jf* b)
+{
+	sbyte* result = null;
+	result = dhz((std.jg*)b);
+	return result;
+}
+
+internal static std.jf* dhy(std.ap* b, std.jf* c)
+{
+	std.az* result = null;
+	result = bpm(dpe((std.ax*)b));
+	dia(c, dif(dpd(result)), (std._Container_base0*)result);
+	return c;
+}
+
+internal static sbyte* dhz(std.jg* b)
+{
+	sbyte* result = null;
+	result = b->_Current;
+	return result;
+}
+
+internal static std.jf* dia(std.jf* b, sbyte* _Parg, std._Container_base0* _Pstring)
+{
+	dib((std.jg*)b, _Parg, _Pstring);
+	return b;
+}
+
+internal static std.jg* dib(std.jg* b, sbyte* _Parg, std._Container_base0* _Pstring)
+{
+	b->_Current = _Parg;
+	cqn((std._Iterator_base0*)b, (void*)_Pstring);
+	return b;
+}
+
+internal static std.ar* die(std.ar* _Val)
+{
+	std.ar* result = null;
+	result = _Val;
+	return result;
+}
+
+internal static sbyte* dif(sbyte* _Ptr)
+{
+	sbyte* result = null;
+	result = _Ptr;
+	return result;
+}
+
+internal static std._Facet_base* dig(std.bd* b)
+{
+	std._Facet_base* result = null;
+	std._Facet_base* _Res = null;
+	_Res = dik(b);
+	*dii((std.be*)b) = null;
+	result = _Res;
+	return result;
+}
+
+internal static void dih(std.bd* b)
+{
+	if (dik(b) != null)
+	{
+		dil(dij((std.be*)b), dik(b));
+	}
+}
+
+internal static std._Facet_base** dii(std.be* b)
+{
+	std._Facet_base** result = null;
+	result = dim((std.bg*)b);
+	return result;
+}
+
+internal static std.bf* dij(std.be* b)
+{
+	std.bf* result = null;
+	result = din((std.bg*)b);
+	return result;
+}
+
+internal static std._Facet_base* dik(std.bd* b)
+{
+	std._Facet_base* result = null;
+	result = *dpy((std.be*)b);
+	return result;
+}
+
+internal static std._Facet_base** dim(std.bg* b)
+{
+	std._Facet_base** result = null;
+	result = (std._Facet_base**)b;
+	return result;
+}
+
+internal static std.bf* din(std.bg* b)
+{
+	std.bf* result = null;
+	result = (std.bf*)b;
+	return result;
+}
+
+internal static std._Facet_base** dpy(std.be* b)
+{
+	std._Facet_base** result = null;
+	result = dpz((std.bg*)b);
+	return result;
+}
+
+internal static std._Facet_base** dpz(std.bg* b)
+{
+	std._Facet_base** result = null;
+	result = (std._Facet_base**)b;
+	return result;
+}
+
+internal static std.bd* dio(std.bd* b, std._Facet_base* _Ptr)
+{
+	dip((std.be*)b, _Ptr);
+	return b;
+}
+
+internal static std.bg* diq(std.bg* b, std._Zero_then_variadic_args_t __unnamed000, std._Facet_base** c)
+{
+	*(std._Facet_base**)b = *dir(c);
+	return b;
+}
+
+internal static std._Facet_base** dir(std._Facet_base** _Arg)
+{
+	std._Facet_base** result = null;
+	result = _Arg;
+	return result;
+}
+
+/// <summary>
+/// Appends message bytes into a 64-byte block at buffer+37; buffer[32] is the fill count (0..64)
+/// and the int at buffer+33 is the running byte total. Each full block is compressed at once.
+/// </summary>
+internal static void sha_256_update(byte* buffer, byte* message, uint len)
+{
+	while (len > 0)
+	{
+		byte chunk;
+		// Takes only what fits in the current block, e.g. fill 60 and len 10 gives chunk 4,
+		// leaving 6 for the next pass.
+		if (len > (uint)(64 - buffer[32]))
+		{
+			chunk = (byte)(64 - buffer[32]);
+		}
+		else
+		{
+			chunk = (byte)len;
+		}
+		*(int*)(buffer + 33) += chunk;
+		len = len - chunk;
+		while (chunk > 0)
+		{
+			buffer[37 + buffer[32]] = *message;
+			buffer[32] = (byte)(buffer[32] + 1);
+			message = message + 1;
+			chunk = (byte)(chunk - 1);
+		}
+		// A full block is compressed but buffer[32] is not reset here, so the next pass relies on
+		// sha_compression to clear the fill count.
+		if (buffer[32] == 64)
+		{
+			sha_compression(buffer);
+		}
+	}
+}
+
+/// <summary>
+/// Pads the last block with 0x80 then zeros and writes the message length in bits into the last 8
+/// bytes (buffer+93..100). When fewer than 8 bytes remain after the marker, an extra all-zero block
+/// carries the length.
+/// </summary>
+internal static void sha_256_final(byte* buffer)
+{
+	// With fill below 56 the marker, padding and length all fit in one block, so only one
+	// compression follows.
+	if (buffer[32] < 56)
+	{
+		buffer[37 + buffer[32]] = 0x80;
+		buffer[32] = (byte)(buffer[32] + 1);
+		while (buffer[32] < 56)
+		{
+			buffer[37 + buffer[32]] = 0;
+			buffer[32] = (byte)(buffer[32] + 1);
+		}
+		*(int*)(buffer + 93) = 0;
+		*(int*)(buffer + 97) = *(int*)(buffer + 33) << 3;
+	}
+	else
+	{
+		if (buffer[32] < 64)
+		{
+			buffer[37 + buffer[32]] = 0x80;
+			buffer[32] = (byte)(buffer[32] + 1);
+			while (buffer[32] < 64)
+			{
+				buffer[37 + buffer[32]] = 0;
+				buffer[32] = (byte)(buffer[32] + 1);
+			}
+		}
+		sha_compression(buffer);
+		// Second padding block: zeros only, since the 0x80 marker already went into the previous
+		// block; only the low length word is rewritten.
+		memset(buffer + 37, 0, 64u);
+		*(int*)(buffer + 97) = *(int*)(buffer + 33) << 3;
+	}
+	sha_compression(buffer);
+}
+
+internal static string diz(int deviceClass)
+{
+	string result = default;
+	if (cbf(deviceClass))
+	{
+		result = "LCK_OfflineInteg_LS_Data";
+	}
+	else
+	{
+		result = "";
+	}
+	return result;
+}
+
+
+/// <summary>
+/// Stores value as big-endian base-256 digits at arr[adr..adr+digits-1]. It is skipped entirely
+/// unless adr+digits &lt; arrSize.
+/// </summary>
+internal static void djf(int* arr, int value, int digits, int adr, int arrSize)
+{
+	if ((adr + digits >= arrSize))
+	{
+		return;
+	}
+	int i = digits;
+	while (i >= 1)
+	{
+		arr[adr + i - 1] = cdt((float)(value / Math.Pow(256, i - 1)));
+		value = value - (int)(arr[adr + i - 1] * Math.Pow(256, i - 1));
+		i -= 1;
+	}
+}
+
+/// <summary>
+/// Writes runs of non-negative entries as hex. Negative entries inside a run are padded with 00,
+/// and a run ends after more than 4 of them. Trailing pad bytes are stripped before each write.
+/// </summary>
+internal static void djh(int* arr, int size, DrvBaseLib.cEA* EA, int offset)
+{
+    string testString = null;
+    testString = null;
+    int nCounter = default;
+    int pos = default;
+    nCounter = 0;
+    testString = "";
+    int nPos = default;
+    for (nPos = 0; nPos < size; nPos++)
+    {
+        if (arr[nPos] >= 0)
+        {
+            if (testString == "")
+            {
+                pos = nPos;
+            }
+            testString = testString + cec(arr[nPos], 2);
+            nCounter = 0;
+        }
+        else
+        {
+            if (testString != "")
+            {
+                testString = testString + cec(0, 2);
+                nCounter = nCounter + 1;
+                if (nCounter > 4)
+                {
+                    testString = cdm(testString, 1, cdj(testString) - nCounter * 2);
+                    dbi(EA, pos + offset, testString);
+                    testString = "";
+                    nCounter = 0;
+                }
+            }
+        }
+    }
+    if (testString != "")
+    {
+        testString = cdm(testString, 1, cdj(testString) - nCounter * 2);
+        dbi(EA, pos + offset, testString);
+    }
+}
+
+internal static int djk(int Z)
+{
+	int result = 0;
+	return result;
+}
+
+internal static int djl(int phi, IEnumerable<DrvBaseLib.t_VN_OP_BASIC_STATE> lockBasicStateParts)
+{
+	int result = default;
+	IEnumerator<DrvBaseLib.t_VN_OP_BASIC_STATE> enumerator = default;
+	DrvBaseLib.t_VN_OP_BASIC_STATE lockBasicStatePart = default;
+	lockBasicStatePart = null;
+	enumerator = lockBasicStateParts.GetEnumerator();
+	try
+	{
+		while (enumerator.MoveNext())
+		{
+			lockBasicStatePart = enumerator.Current;
+		}
+	}
+	finally
+	{
+		if (enumerator != null)
+		{
+			enumerator.Dispose();
+		}
+	}
+	result = 9999;
+	return result;
+}
+
+internal static void djo(DrvBaseLib.SVDIObserver* b, uint range)
+{
+	b->Range = ((int)range);
+	VNServerCallbacks.TransmitDatablockStarted(b->packetsSent, b->range, b->electionduration);
+}
+
+internal static void djp(DrvBaseLib.SVDIObserver* b, uint size)
+{
+	VNServerCallbacks.TransmitDatablockProgressed((int)size, b->Range, b->packetsSent, b->range, b->electionduration);
+}
+}

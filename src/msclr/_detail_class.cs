@@ -1,0 +1,17 @@
+using System;
+
+namespace msclr
+{
+  /// <summary>
+  /// _safe_true is non-null and _safe_false is null, so truth is tested by reference against null.
+  /// </summary>
+  internal struct _detail_class
+  {
+    public static string _safe_true = _detail_class.dummy_struct.dummy_string;
+    public static string _safe_false = null;
+    public struct dummy_struct
+    {
+      public static readonly String dummy_string = "";
+    }
+  }
+}
