@@ -128,7 +128,7 @@ internal partial class Module1
     {
         if (I_VariantID == 0)
             return false;
-        if (cgg("released", "DevClassVariants", "ID=" + cdk(I_VariantID), 0, false))
+        if (cgg("released", "DevClassVariants", "ID=" + ToDecimalText(I_VariantID), 0, false))
             return false;
         bzp();
         return !uo;
@@ -456,7 +456,7 @@ internal partial class Module1
         // Starting from null is fine, since concatenating null gives "". Text that is already
         // longer than digits comes back unchanged.
         string zeros = null;
-        string text = cdk(value);
+        string text = ToDecimalText(value);
         for (int i = text.Length; i < digits; i++)
         {
             zeros = zeros + "0";
@@ -469,10 +469,10 @@ internal partial class Module1
         // 1234567 becomes "1.234 567" and 12345 becomes "12 345". Negative values are always below
         // 1000, so they pass through unformatted.
         if (value < 1000)
-            return cdk(value);
+            return ToDecimalText(value);
         if (value < 1000000)
-            return cdk(value / 1000) + " " + PadWithZeros(value % 1000, 3);
-        return cdk(value / 1000000) + "." + PadWithZeros(value % 1000000 / 1000, 3) + " " + PadWithZeros(value % 1000, 3);
+            return ToDecimalText(value / 1000) + " " + PadWithZeros(value % 1000, 3);
+        return ToDecimalText(value / 1000000) + "." + PadWithZeros(value % 1000000 / 1000, 3) + " " + PadWithZeros(value % 1000, 3);
     }
 
     // 6 bit packed character -> ASCII
@@ -591,7 +591,7 @@ internal partial class Module1
         {
             if ((byte)ASCIIStr[i] == 0)
                 break;
-            result = result + cec((int)(byte)ASCIIStr[i], 2);
+            result = result + ToPaddedHex((int)(byte)ASCIIStr[i], 2);
         }
         return result + "00";
     }
@@ -611,7 +611,7 @@ internal partial class Module1
         {
             if (str[i] == 0)
                 break;
-            result = result + cec((int)str[i], 2);
+            result = result + ToPaddedHex((int)str[i], 2);
         }
         return result + "00";
     }
@@ -640,7 +640,7 @@ internal partial class Module1
         else if (timeType == t_AX_time.Minutes)
             seconds = seconds * 60d;
 
-        return ccs(seconds, GetAXTimeBaseLegacy());
+        return AddSecondsTo(seconds, GetAXTimeBaseLegacy());
     }
 
     /// <summary>
@@ -658,7 +658,7 @@ internal partial class Module1
         else if (timeType == t_AX_time.Minutes)
             seconds = seconds * 60d;
 
-        return ccs(seconds, GetAXTimeBase());
+        return AddSecondsTo(seconds, GetAXTimeBase());
     }
 
     internal static uint DateTimeToAXTimeLegacy(DateTime time)

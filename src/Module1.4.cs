@@ -20,7 +20,7 @@ internal partial class Module1
 
     internal static unsafe System.Double AxTimeToOADate(System.UInt32 AX_time, t_AX_time timeType)
     {
-        DateTime dtmpTime = ccn(AX_time, timeType);
+        DateTime dtmpTime = AXTimeToDateTime(AX_time, timeType);
         return dtmpTime.ToOADate();
     }
     internal static unsafe System.Double AdvanceWraparound(System.Double rawDate, System.Double now, System.UInt32 wraparoundPeriodSec)
@@ -42,7 +42,7 @@ internal partial class Module1
     }
     internal static unsafe void SplitQuarterHours(System.DateTime dateTime, System.Int32* diffMin, System.Int32* diffQHours, System.Int32* restMin, System.Int32* diffRestSec)
     {
-        DateTime now = Module1.ccl();
+        DateTime now = Module1.GetAXTimeBaseLegacy();
         TimeSpan ts = dateTime.Subtract(now);
         *diffMin = (int)ts.TotalMinutes;
         int int_QHours;
@@ -57,7 +57,7 @@ internal partial class Module1
         SplitQuarterHours(dateTime, diffMin, diffQHours, restMin, diffRestSec);
         // Quarter hours are returned as 6 little-endian hex chars. The other values come back only
         // through the pointers.
-        return Module1.ToPaddedHex((Int32)*diffQHours,6);
+        return Module1.ToPaddedHex((Int32)(*diffQHours),6);
     }
     internal static unsafe System.Int32 HoursFromBase(DateTime tm)
     {
@@ -65,7 +65,7 @@ internal partial class Module1
         DateTime dtNow;
         TimeSpan timeToSendNow;
         timeToSendNow = new System.TimeSpan();
-        dtNow = ccl();
+        dtNow = GetAXTimeBaseLegacy();
         timeToSendNow = tm.Subtract(dtNow);
         i24Bit = cdt((float)timeToSendNow.TotalHours);
         return i24Bit;
@@ -84,9 +84,9 @@ internal partial class Module1
         DateTime baseTime;
         int int_HHmm_0_95;
         // Chars 2-7 are a little-endian 24-bit count of quarter hours (900 s) after the base from
-        // ccl(). Char 1 is a single hex digit of extra minutes.
+        // GetAXTimeBaseLegacy(). Char 1 is a single hex digit of extra minutes.
         int_HHmm_0_95 = ((Int32)Module1.ReadHex24Bit(svTime, 2));
-        baseTime = ccl();
+        baseTime = GetAXTimeBaseLegacy();
         result = Module1.AddSecondsTo((System.Double)(((Int32)int_HHmm_0_95) * 900), baseTime);
         result = Module1.AddSecondsTo((System.Double)(Module1.ParseInteger("0x" + MidString(svTime, 1, 1))) * 60, result);
         return result;
@@ -103,9 +103,9 @@ internal partial class Module1
         // Past due dates are clamped to zero days before the base offset is added. The result can
         // still be negative when that offset is below 33.
         if (days < 0) days = 0;
-        DateTime tEnd = ccl();
+        DateTime tEnd = GetAXTimeBaseLegacy();
         ts = System.DateTime.Now - tEnd;
-        // Whole days since the base from ccl() are taken modulo 256. A C# remainder keeps the
+        // Whole days since the base from GetAXTimeBaseLegacy() are taken modulo 256. A C# remainder keeps the
         // sign, so this is negative if now lies before the base.
         int_CapBaseLocked =((Int32)ts.TotalDays) % 256;
         int_BaseSubDay = int_CapBaseLocked - 33;
@@ -131,7 +131,7 @@ internal partial class Module1
         // Through ToOADateFrom24Bit, 0x123456 gives 0x12345 quarter hours (900 s each) after the
         // base, plus 6 minutes.
         int_HHmm_0_95_0_23 = ((Int32)Module1.ReadHexUShort(svTime, 3))*16 + Module1.ParseInteger("0x" + MidString(svTime, 1, 1));
-        baseTime = ccl();
+        baseTime = GetAXTimeBaseLegacy();
         result = Module1.AddSecondsTo((System.Double)(((Int32)int_HHmm_0_95_0_23) * 900), baseTime);
         result = Module1.AddSecondsTo((System.Double)(Module1.ParseInteger("0x" + MidString(svTime, 2, 1))) * 60, result);
         return result;
@@ -149,7 +149,7 @@ internal partial class Module1
         Int32 int_mm;
         // The hour count is read little-endian, with the width chosen by the string length.
         int_mm = ((Int32)ParseHexValue(svTime));
-        baseTime = ccl();
+        baseTime = GetAXTimeBaseLegacy();
         result = Module1.AddSecondsTo((((Int32)int_mm) * 3600), baseTime);
         return result;
     }
@@ -162,7 +162,7 @@ internal partial class Module1
         Int32 int_mm;
         // A value of 2^31 or more becomes negative here and moves the date before the base.
         int_mm = ((Int32)svTime);
-        baseTime = ccl();
+        baseTime = GetAXTimeBaseLegacy();
         result = Module1.AddSecondsTo((((Int32)int_mm) * 3600), baseTime);
         return result;
     }

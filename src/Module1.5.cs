@@ -7,9 +7,6 @@ using System.Security;
 
 internal partial class Module1
 {
-    [SuppressUnmanagedCodeSecurity, DllImport("*", EntryPoint = "pow", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    internal extern static double pow(double p0, double p1);
     [System.Security.SecuritySafeCritical]
     internal static unsafe System.Data.SQLite.SQLiteDataAdapter GetAdapterFromHandle(AdapterHandle* b)
     {

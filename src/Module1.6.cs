@@ -14,24 +14,24 @@ internal partial class Module1
     DrvBaseLib.b_ByteBlock* ckv = default(DrvBaseLib.b_ByteBlock*);
     DrvBaseLib.b_ByteBlock** hostField = (DrvBaseLib.b_ByteBlock**)((sbyte*)b + 20);
     *hostField = HostBuf;
-    *(int*)((sbyte*)b + 4) = (int)bok(*hostField);
+    *(int*)((sbyte*)b + 4) = (int)GetReadPointer(*hostField);
     // An offset past the host length gives an empty window: bit 7 of the flag byte is set, the
     // length is zero and +4 is taken from cjo instead of the data start.
-    if (offset > boi(*hostField))
+    if (offset > GetUsedLength(*hostField))
     {
         *(byte*)b = (byte)(*(byte*)b | 128);
         *(short*)((sbyte*)b + 10) = 0;
-        *(int*)((sbyte*)b + 4) = (int)cjo(*hostField);
+        *(int*)((sbyte*)b + 4) = (int)GetWriteAddress(*hostField);
         ckv = (DrvBaseLib.b_ByteBlock*)b;
         return ckv;
     }
     // A span that runs past the end is cut to what remains, so offset 10, span 20 on a 24-byte
     // host gives a span of 14.
-    if (offset + byteSpan > boi(*hostField))
+    if (offset + byteSpan > GetUsedLength(*hostField))
     {
-        byteSpan = (ushort)((uint)boi(*hostField) - (uint)offset);
+        byteSpan = (ushort)((uint)GetUsedLength(*hostField) - (uint)offset);
     }
-    *(int*)((sbyte*)b + 4) = (int)bok(*hostField) + offset;
+    *(int*)((sbyte*)b + 4) = (int)GetReadPointer(*hostField) + offset;
     *(ushort*)((sbyte*)b + 10) = byteSpan;
     *(ushort*)((sbyte*)b + 14) = *(ushort*)((sbyte*)b + 10);
     ckv = (DrvBaseLib.b_ByteBlock*)b;
@@ -47,9 +47,9 @@ internal partial class Module1
     // The host buffer is handed to cjl only when ckv flagged the offset as out of range.
     if ((byte)(*(byte*)b >> 7 & 1) != 0)
     {
-        cjl(*(DrvBaseLib.b_ByteBlock**)((sbyte*)b + 20));
+        SetOverflowFlag(*(DrvBaseLib.b_ByteBlock**)((sbyte*)b + 20));
     }
-    cjr((DrvBaseLib.b_ByteBlock*)b);
+    ResetPositions((DrvBaseLib.b_ByteBlock*)b);
 }
 
     internal unsafe static ushort cnt(DrvBaseLib.b_ByteBlock* b)
@@ -74,7 +74,7 @@ internal partial class Module1
 {
     int pos;
     string rawData = null;
-    rawData = bxz(Params);
+    rawData = BlockToTrimmedString(Params);
     pos = rawData.IndexOf(token + "=");
     string cnw = default(string);
     if (pos < 0)
@@ -136,41 +136,41 @@ internal partial class Module1
     // Values up to 0xFFFF go through cdk, larger ones through cds with 8 digits.
     if ((uint)(*(int*)(raw + 16)) <= 0xffffu)
     {
-        RPC = cdk((uint)(*(int*)(raw + 16)));
+        RPC = ToDecimalText((uint)(*(int*)(raw + 16)));
     }
     else
     {
-        RPC = cds(*(int*)(raw + 16), 8);
+        RPC = ToHexString(*(int*)(raw + 16), 8);
     }
     if ((uint)(*(int*)(raw + 20)) <= 0xffffu)
     {
-        SRPC = cdk((uint)(*(int*)(raw + 20)));
+        SRPC = ToDecimalText((uint)(*(int*)(raw + 20)));
     }
     else
     {
-        SRPC = cds(*(int*)(raw + 20), 8);
+        SRPC = ToHexString(*(int*)(raw + 20), 8);
     }
-    RTimer = cds(*(int*)(raw + 24), 8);
-    STimer = cds(*(int*)(raw + 28), 8);
+    RTimer = ToHexString(*(int*)(raw + 24), 8);
+    STimer = ToHexString(*(int*)(raw + 28), 8);
     locString = cca(*(u__location*)(raw + 4), 31);
     itemString = cca(*(u__location*)(raw + 8), 40);
     // When the top byte of the location word is 0xFC, the item field is printed as "i_" plus its 4
     // raw bytes instead of as a location.
     if ((*(int*)(raw + 4) & -16777216) == -67108864)
     {
-        itemString = "i_" + cby((void*)(raw + 8), 4) + "_";
+        itemString = "i_" + DecompressString((void*)(raw + 8), 4) + "_";
     }
     ResultStr = null;
     // Each column is appended relative to the current line length, so the columns must be built in
     // this order.
-    ResultStr = ccb(TSec, default(t_AX_time));
-    ResultStr = ResultStr + cbs(ResultStr.Length, MsgName, 20) + " (" + MsgSubName + ")";
-    ResultStr = ResultStr + cbs(ResultStr.Length, locString, 56);
-    ResultStr = ResultStr + cbs(ResultStr.Length, itemString, 103);
-    ResultStr = ResultStr + cbr(ResultStr.Length, RPC, 152);
-    ResultStr = ResultStr + cbr(ResultStr.Length, SRPC, 162);
-    ResultStr = ResultStr + cbr(ResultStr.Length, RTimer, 172);
-    ResultStr = ResultStr + cbr(ResultStr.Length, STimer, 182);
+    ResultStr = FormatAXTime(TSec, default(t_AX_time));
+    ResultStr = ResultStr + TabLeft(ResultStr.Length, MsgName, 20) + " (" + MsgSubName + ")";
+    ResultStr = ResultStr + TabLeft(ResultStr.Length, locString, 56);
+    ResultStr = ResultStr + TabLeft(ResultStr.Length, itemString, 103);
+    ResultStr = ResultStr + TabRight(ResultStr.Length, RPC, 152);
+    ResultStr = ResultStr + TabRight(ResultStr.Length, SRPC, 162);
+    ResultStr = ResultStr + TabRight(ResultStr.Length, RTimer, 172);
+    ResultStr = ResultStr + TabRight(ResultStr.Length, STimer, 182);
 
     string coh = ResultStr + " \r\n";
     return coh;
@@ -205,12 +205,12 @@ internal partial class Module1
     string com = default(string);
     if (P2 == 0)
     {
-        com = cbr(baseStrLen, " ", 36) + "    DIV 0";
+        com = TabRight(baseStrLen, " ", 36) + "    DIV 0";
         return com;
     }
     var calc = 100d * P1 / P2;
     double test = calc;
-    com = cbr(baseStrLen, test.ToString("N0"), 36) + " %  [" + P1 + "/" + P2 + "]";
+    com = TabRight(baseStrLen, test.ToString("N0"), 36) + " %  [" + P1 + "/" + P2 + "]";
     return com;
 }
 
@@ -221,7 +221,7 @@ internal partial class Module1
     double test = calc;
     var calc1 = P1;
     double test1 = calc1;
-        con = cbr(baseStrLen, test1.ToString("1"), 36) + " " + unit + "  (" + test.ToString("N0") + ") " + unit;
+        con = TabRight(baseStrLen, test1.ToString("1"), 36) + " " + unit + "  (" + test.ToString("N0") + ") " + unit;
     return con;
 }
 
@@ -231,9 +231,9 @@ internal partial class Module1
     bool coo = default(bool);
     char idLen = default(char);
     ushort id = 0; 
-    bom(BB, 0);
+    SetWriteOffset(BB, 0);
 
-    while (ckc(BB) != 0)
+    while (GetUnreadCount(BB) != 0)
     {
         id = ckh(BB);
         if (id == gaugeID)
@@ -241,7 +241,7 @@ internal partial class Module1
             coo = true;return coo;
         }
         idLen = (char)ckh(BB);
-        ckb(BB, (byte)idLen);
+        MoveCursor(BB, (byte)idLen);
     }
 
     coo = false;
@@ -264,7 +264,7 @@ internal partial class Module1
     DTstr = time.ToLongTimeString();
     if (timestamp > 0)
     {
-        DTstr = DTstr + cbr(DTstr.Length, cbw(timestamp % 1000), 13);
+        DTstr = DTstr + TabRight(DTstr.Length, FormatThousands(timestamp % 1000), 13);
         // A timestamp lower than agf is taken as a restart and measured from zero.
         if (timestamp < agf)
         {
@@ -275,17 +275,17 @@ internal partial class Module1
 
         if (diff > 100)
         {
-            tmr = cdk((uint)diff);
+            tmr = ToDecimalText((uint)diff);
             agf = timestamp;
         }
     }
-    cou = cou + cbr(0, DTstr, 13);
-    cou = cou + cbr(cou.Length, tmr, 20);
-    cou = cou + cbs(cou.Length, location, 23);
-    cou = cou + cbs(cou.Length, type, 53);
-    cou = cou + cbs(cou.Length, param8, 68);
-    cou = cou + cbr(cou.Length, param16, 97);
-    cou = cou + cbs(cou.Length, RPCSizes, 100);
+    cou = cou + TabRight(0, DTstr, 13);
+    cou = cou + TabRight(cou.Length, tmr, 20);
+    cou = cou + TabLeft(cou.Length, location, 23);
+    cou = cou + TabLeft(cou.Length, type, 53);
+    cou = cou + TabLeft(cou.Length, param8, 68);
+    cou = cou + TabRight(cou.Length, param16, 97);
+    cou = cou + TabLeft(cou.Length, RPCSizes, 100);
     cou = cou + " \r\n";
     return cou;
 }
@@ -301,9 +301,9 @@ internal partial class Module1
     for (i = 1; i < dataStr.Length; i += 32)
     {
         cow = cow + "                               >>  ";
-        cow = cow + cdm(dataStr, i, 16);
+        cow = cow + MidString(dataStr, i, 16);
         cow = cow + " ";
-        cow = cow + cdm(dataStr, i + 16, 16);
+        cow = cow + MidString(dataStr, i + 16, 16);
     }
 
     cow = cow + " \r\n";
@@ -327,8 +327,8 @@ internal partial class Module1
 {
     string errNum = null;
     errNum = cog(errorCode);
-    bqe(errMsg, errNum.Length);
-    bxx(errNum,boo(errMsg), errNum.Length);
+    ResizeBlock(errMsg, errNum.Length);
+    CopyStringToBuffer(errNum,GetBlockData(errMsg), errNum.Length);
     bool cpl = true;
     return cpl;
 }
@@ -369,7 +369,7 @@ internal partial class Module1
     }
 
     strVal = "0x" + hexByte;
-    iVal = cdp(strVal);
+    iVal = ParseInteger(strVal);
     if (iVal == 0)
     {
         csp = "0x00";
@@ -405,8 +405,8 @@ internal partial class Module1
     }
 
     // The hex value is reversed to big-endian before conversion to a time.
-    cdti = cdp("0x" + cpr(hexValue));
-        cpt = ccn((uint)cdti, default(t_AX_time)).ToString(formatStr);
+    cdti = ParseInteger("0x" + cpr(hexValue));
+        cpt = AXTimeToDateTime((uint)cdti, default(t_AX_time)).ToString(formatStr);
     return cpt;
 }
 
@@ -808,31 +808,31 @@ internal partial class Module1
 
     string HexTime = null;
 
-    test = (uint)cii(rawData, "PHI", -27);
+    test = (uint)ReadBitsAsInt(rawData, "PHI", -27);
     if ((test & 0x80000000) != 0) ((sbyte*)info + 48)[0] = 1;
     ((uint*)info)[1] = test & 0x7fFFffFF;
 
-    int l_devClass = cii(rawData, "device_class", -27);
+    int l_devClass = ReadBitsAsInt(rawData, "device_class", -27);
 
     ((ushort*)info)[0] = dad(l_devClass);
-    ((sbyte*)info + 3)[0] = (sbyte)cii(rawData, "FW_version", -27);
-    ((int*)info)[3] = ((ushort)cii(rawData, "prog_counter", -27));
-    ((sbyte*)info + 16)[0] = (sbyte)cii(rawData, "sequence_no", -27);
-    ((sbyte*)info + 17)[0] = (sbyte)(cii(rawData, "EE_size_and_minutes", -27) & 0xf);
+    ((sbyte*)info + 3)[0] = (sbyte)ReadBitsAsInt(rawData, "FW_version", -27);
+    ((int*)info)[3] = ((ushort)ReadBitsAsInt(rawData, "prog_counter", -27));
+    ((sbyte*)info + 16)[0] = (sbyte)ReadBitsAsInt(rawData, "sequence_no", -27);
+    ((sbyte*)info + 17)[0] = (sbyte)(ReadBitsAsInt(rawData, "EE_size_and_minutes", -27) & 0xf);
     // The time is built from one hex digit of EE_size_and_minutes plus six digits of time_15min.
-    HexTime = cdm(rawData, chw(-27, "EE_size_and_minutes") * 2 + 1, 1) + cdm(rawData, chw(-27, "time_15min") * 2 + 1, 6);
-    ((double*)info)[3] = cda((string)(HexTime)).ToOADate();
-    ((short*)info)[16] = (short)cii(rawData, "FW_version_internal", -27);
+    HexTime = MidString(rawData, GetAttribInt(-27, "EE_size_and_minutes") * 2 + 1, 1) + MidString(rawData, GetAttribInt(-27, "time_15min") * 2 + 1, 6);
+    ((double*)info)[3] = ParseQuarterTime((string)(HexTime)).ToOADate();
+    ((short*)info)[16] = (short)ReadBitsAsInt(rawData, "FW_version_internal", -27);
     ((short*)info)[17] = 0;
-    ((short*)info)[18] = (short)cii(rawData, "S_ID", -27);
-    ((short*)info)[19] = (short)cii(rawData, "LT_ID", -27);
-    ((short*)info)[20] = (short)cii(rawData, "VariantID", -27);
-    ((sbyte*)info + 42)[0] = (sbyte)cii(rawData, "Lock_LAuthErr_TRA_PwdLayers", -27);
-    ((short*)info)[23] = (short)cii(rawData, "Configuration", -27);
-    ((short*)info)[22] = (short)cii(rawData, "state", -27);
+    ((short*)info)[18] = (short)ReadBitsAsInt(rawData, "S_ID", -27);
+    ((short*)info)[19] = (short)ReadBitsAsInt(rawData, "LT_ID", -27);
+    ((short*)info)[20] = (short)ReadBitsAsInt(rawData, "VariantID", -27);
+    ((sbyte*)info + 42)[0] = (sbyte)ReadBitsAsInt(rawData, "Lock_LAuthErr_TRA_PwdLayers", -27);
+    ((short*)info)[23] = (short)ReadBitsAsInt(rawData, "Configuration", -27);
+    ((short*)info)[22] = (short)ReadBitsAsInt(rawData, "state", -27);
 
     int processingState = 0;
-    ((short*)info)[17] = (short)cii(rawData, "progState", -153);
+    ((short*)info)[17] = (short)ReadBitsAsInt(rawData, "progState", -153);
 
     state = (t__BL_RD_PUBLIC_0_AX__state*)((sbyte*)info + 44);
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFFE | (ushort)(byte)(((ushort*)state)[0] >> 3 & 1));
@@ -846,9 +846,9 @@ internal partial class Module1
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xEFFF | (localKeyErr & 1U) * 0x1000U);
 
     string bitString = null;
-    bitString = cih(rawData, "state", -27);
+    bitString = ReadBitsAsString(rawData, "state", -27);
     // Skips the first two characters of the state text before the named bits are decoded.
-    bitString = cdm(bitString, 3, 1073741823);
+    bitString = MidString(bitString, 3, 1073741823);
 
     byte dsecured = (byte)(cij(bitString, "door_secured", -53) ? 1 : 0);
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFDFF | (dsecured & 1U) * 512U);
@@ -872,7 +872,7 @@ internal partial class Module1
 
     // Wait time is the byte at characters 5 and 6 with bit 7 removed; only it is checked against
     // maxTimespan.
-    tWait = cdp("0x" + cdm(BufList[pos], 5, 2));
+    tWait = ParseInteger("0x" + MidString(BufList[pos], 5, 2));
     if (tWait >= 128)
         tWait = tWait - 128;
 
@@ -935,14 +935,14 @@ internal partial class Module1
     internal unsafe static svdidata.SProfileObserverInfo* crv(svdidata.SProfileObserverInfo* b)
 {
     svdidata.SProfileObserverInfo* crv = default(svdidata.SProfileObserverInfo*);
-    bpr((ldbmisc.Block*)((sbyte*)b + 4));
+    ResetBlock((ldbmisc.Block*)((sbyte*)b + 4));
     crv = b;
     return crv;
 }
 
     internal unsafe static void crw(svdidata.SProfileObserverInfo* b)
 {
-    bps((ldbmisc.Block*)((sbyte*)b + 4));
+    FreeBlock((ldbmisc.Block*)((sbyte*)b + 4));
 }
 
     /// <summary>
@@ -977,27 +977,27 @@ internal partial class Module1
     internal unsafe static DrvBaseLib.tExceptionList* csl(std.hm* b, uint _Pos)
 {
     DrvBaseLib.tExceptionList* csl = default(DrvBaseLib.tExceptionList*);
-    csl = (DrvBaseLib.tExceptionList*)((sbyte*)*dpm((std.hp*)b) + (int)(_Pos * 13U));
+    csl = (DrvBaseLib.tExceptionList*)((sbyte*)*GetExceptionFirst((std.hp*)b) + (int)(_Pos * 13U));
     return csl;
 }
 
     internal unsafe static uint csm(std.hm* b)
 {
     uint csm = default(uint);
-    csm = (uint)(((sbyte*)*cti((std.hp*)b) - (sbyte*)*ctk((std.hp*)b)) / 13);
+    csm = (uint)(((sbyte*)*cti((std.hp*)b) - (sbyte*)*GetExceptionFirstConst((std.hp*)b)) / 13);
     return csm;
 }
 
     internal unsafe static uint csn(std.hm* b)
 {
     uint csn = default(uint);
-    csn = (uint)(((sbyte*)*ctj((std.hp*)b) - (sbyte*)*ctk((std.hp*)b)) / 13);
+    csn = (uint)(((sbyte*)*GetExceptionLastConst((std.hp*)b) - (sbyte*)*GetExceptionFirstConst((std.hp*)b)) / 13);
     return csn;
 }
 
     internal unsafe static std.hn* cso(std.hm* b, std.hn* c)
 {
-    cth(c, *dpm((std.hp*)b), (std._Container_base0*)cus(ctl((std.hp*)b)));
+    cth(c, *GetExceptionFirst((std.hp*)b), (std._Container_base0*)ExceptionDataAddress(GetExceptionData((std.hp*)b)));
     std.hn* cso = default(std.hn*);
     cso = c;
     return cso;
@@ -1013,13 +1013,13 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void csr(std.hm* b, DrvBaseLib.tExceptionList* c)
 {
-    if (ctq(b))
+    if (HasUnusedExceptionCapacity(b))
     {
-        css(b, cuw(c));
+        css(b, ExceptionAddress(c));
     }
     else 
     {
-        cuy(b, *dpl((std.hp*)b), cuw(c));
+        cuy(b, *GetExceptionLast((std.hp*)b), ExceptionAddress(c));
     }
 }
 
@@ -1028,20 +1028,20 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void css(std.hm* b, DrvBaseLib.tExceptionList* c)
 {
-    cux(ctm((std.hp*)b), cuu(*dpl((std.hp*)b)), cuw(c));
-    cto(b, *dpl((std.hp*)b), *dpl((std.hp*)b));
-    DrvBaseLib.tExceptionList** last = dpl((std.hp*)b);
+    cux(GetExceptionAllocator((std.hp*)b), UnfancyException(*GetExceptionLast((std.hp*)b)), ExceptionAddress(c));
+    OrphanExceptionRange(b, *GetExceptionLast((std.hp*)b), *GetExceptionLast((std.hp*)b));
+    DrvBaseLib.tExceptionList** last = GetExceptionLast((std.hp*)b);
     *last = (DrvBaseLib.tExceptionList*)((sbyte*)*last + 13);
 }
 
     internal unsafe static void cst(std.hm* b)
 {
-    ctp(b);
+    TidyExceptionVector(b);
 }
 
     internal unsafe static std.hm* csu(std.hm* b)
 {
-    ctn((std.hp*)b);
+    InitExceptionVectorAlloc((std.hp*)b);
     std.hm* csu = default(std.hm*);
     csu = b;
     return csu;
@@ -1053,27 +1053,27 @@ internal partial class Module1
     internal unsafe static DrvBaseLib.tDaySchedules* csw(std.hl* b, uint _Pos)
 {
     DrvBaseLib.tDaySchedules* csw = default(DrvBaseLib.tDaySchedules*);
-    csw = (DrvBaseLib.tDaySchedules*)((sbyte*)*dpr((std.hs*)b) + (int)(_Pos * 24U));
+    csw = (DrvBaseLib.tDaySchedules*)((sbyte*)*GetDayScheduleFirst((std.hs*)b) + (int)(_Pos * 24U));
     return csw;
 }
 
     internal unsafe static uint csx(std.hl* b)
 {
     uint csx = default(uint);
-    csx = (uint)(((sbyte*)*ctt((std.hs*)b) - (sbyte*)*ctv((std.hs*)b)) / 24);
+    csx = (uint)(((sbyte*)*GetDayScheduleEndConst((std.hs*)b) - (sbyte*)*GetDayScheduleFirstConst((std.hs*)b)) / 24);
     return csx;
 }
 
     internal unsafe static uint csy(std.hl* b)
 {
     uint csy = default(uint);
-    csy = (uint)(((sbyte*)*ctu((std.hs*)b) - (sbyte*)*ctv((std.hs*)b)) / 24);
+    csy = (uint)(((sbyte*)*GetDayScheduleLastConst((std.hs*)b) - (sbyte*)*GetDayScheduleFirstConst((std.hs*)b)) / 24);
     return csy;
 }
 
     internal unsafe static std.ho* csz(std.hl* b, std.ho* c)
 {
-    cts(c, *dpr((std.hs*)b), (std._Container_base0*)cuz(ctw((std.hs*)b)));
+    InitDayScheduleIterator(c, *GetDayScheduleFirst((std.hs*)b), (std._Container_base0*)DayScheduleDataAddress(GetDayScheduleData((std.hs*)b)));
     std.ho* csz = default(std.ho*);
     csz = c;
     return csz;
@@ -1086,13 +1086,13 @@ internal partial class Module1
 
     internal unsafe static void ctc(std.hl* b, DrvBaseLib.tDaySchedules* c)
 {
-    if (cub(b))
+    if (HasUnusedDayScheduleCapacity(b))
     {
-        ctd(b, cvd(c));
+        ctd(b, DayScheduleAddress(c));
     }
     else 
     {
-        cvf(b, *dpq((std.hs*)b), cvd(c));
+        cvf(b, *GetDayScheduleLast((std.hs*)b), DayScheduleAddress(c));
     }
 }
 
@@ -1101,20 +1101,20 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void ctd(std.hl* b, DrvBaseLib.tDaySchedules* c)
 {
-    cve(ctx((std.hs*)b), cvb(*dpq((std.hs*)b)), cvd(c));
-    ctz(b, *dpq((std.hs*)b), *dpq((std.hs*)b));
-    DrvBaseLib.tDaySchedules** last = dpq((std.hs*)b);
+    cve(GetDayScheduleAllocator((std.hs*)b), UnfancyDaySchedule(*GetDayScheduleLast((std.hs*)b)), DayScheduleAddress(c));
+    OrphanDayScheduleRange(b, *GetDayScheduleLast((std.hs*)b), *GetDayScheduleLast((std.hs*)b));
+    DrvBaseLib.tDaySchedules** last = GetDayScheduleLast((std.hs*)b);
     *last = (DrvBaseLib.tDaySchedules*)((sbyte*)*last + 24);
 }
 
 internal unsafe static void cte(std.hl* b)
 {
-    cua(b);
+    TidyDayScheduleVector(b);
 }
 
 internal unsafe static std.hl* ctf(std.hl* b)
 {
-    cty((std.hs*)b);
+    InitDayScheduleVectorAlloc((std.hs*)b);
     std.hl* ctf = default(std.hl*);
     ctf = b;
     return ctf;
@@ -1122,7 +1122,7 @@ internal unsafe static std.hl* ctf(std.hl* b)
 
     internal unsafe static std.hn* ctg(std.hn* b, int _Off)
 {
-    cue((std.hk*)b, _Off);
+    AdvanceExceptionIterator((std.hk*)b, _Off);
     std.hn* ctg = default(std.hn*);
     ctg = b;
     return ctg;
@@ -1130,7 +1130,7 @@ internal unsafe static std.hl* ctf(std.hl* b)
 
     internal unsafe static std.hn* cth(std.hn* b, DrvBaseLib.tExceptionList* _Parg, std._Container_base0* _Pvector)
 {
-    cuf((std.hk*)b, _Parg, _Pvector);
+    InitExceptionIterator((std.hk*)b, _Parg, _Pvector);
     std.hn* cth = default(std.hn*);
     cth = b;
     return cth;
@@ -1139,7 +1139,7 @@ internal unsafe static std.hl* ctf(std.hl* b)
     internal unsafe static DrvBaseLib.tExceptionList** cti(std.hp* b)
 {
     DrvBaseLib.tExceptionList** cti = default(DrvBaseLib.tExceptionList**);
-    cti = (DrvBaseLib.tExceptionList**)((sbyte*)dpn(b) + 8);
+    cti = (DrvBaseLib.tExceptionList**)((sbyte*)GetExceptionDataConst(b) + 8);
     return cti;
 }
 }

@@ -197,7 +197,7 @@ internal partial class Module1
     }
     internal static unsafe void OrphanAllExceptions(hp* vector)
     {
-        bml((_Container_base0*)GetExceptionData(vector));
+        ResetContainerBase((_Container_base0*)GetExceptionData(vector));
     }
     internal static unsafe void DestroyExceptionRange(hm* vector, tExceptionList* _First, tExceptionList* _Last)
     {
@@ -242,7 +242,7 @@ internal partial class Module1
     }
     internal static unsafe void OrphanAllDaySchedules(hs* vector)
     {
-        bml((_Container_base0*)GetDayScheduleData(vector));
+        ResetContainerBase((_Container_base0*)GetDayScheduleData(vector));
     }
     internal static unsafe void DestroyDayScheduleRange(hl* vector, tDaySchedules* _First, tDaySchedules* _Last)
     {
@@ -373,7 +373,7 @@ internal partial class Module1
     }
     internal static unsafe tExceptionList* AllocateExceptions(hr* allocator, uint _Count)
     {
-        tExceptionList* result = (tExceptionList*)boa(GetExceptionAllocationSize(_Count));
+        tExceptionList* result = (tExceptionList*)AllocateStorage(GetExceptionAllocationSize(_Count));
         return result;
     }
     internal static unsafe hr* InitExceptionAllocator(hr* allocator)
@@ -434,7 +434,7 @@ internal partial class Module1
     }
     internal static unsafe tDaySchedules* AllocateDaySchedules(hu* allocator, uint _Count)
     {
-        tDaySchedules* result = (tDaySchedules*)boa(GetDayScheduleAllocationSize(_Count));
+        tDaySchedules* result = (tDaySchedules*)AllocateStorage(GetDayScheduleAllocationSize(_Count));
         return result;
     }
     internal static unsafe hu* InitDayScheduleAllocator(hu* allocator)
@@ -675,7 +675,7 @@ internal partial class Module1
                 value = *(int*)((nint)arr + index * 4);
                 end = index + 1;
             }
-            text = text + cec(value, 2);
+            text = text + ToPaddedHex(value, 2);
             if (value == 0 && leading)
             {
                 leadingZeros = leadingZeros + 1;
@@ -688,7 +688,7 @@ internal partial class Module1
         // The substring start is 1-based, two characters per skipped field. For example,
         // leadingZeros = 3 and end = 7 keep 8 characters starting at character 7, which covers
         // fields 3 to 6.
-        text = cdm(text, leadingZeros * 2 + 1, (end - leadingZeros) * 2);
+        text = MidString(text, leadingZeros * 2 + 1, (end - leadingZeros) * 2);
         // When nothing survives the trim, for instance all-zero input, no write is sent.
         if (text.Length > 0)
         {
@@ -706,24 +706,24 @@ internal partial class Module1
         // written to the buffer.
         for (index = 1; index < 10; index = index + 2)
         {
-            *(byte*)((nint)buf + position) = cdx(text, index);
+            *(byte*)((nint)buf + position) = ReadHexByte(text, index);
             position = position + 1;
         }
     }
     internal static uint OADateToAXTime(double OADate)
     {
-        uint result = cco(DateTime.FromOADate(OADate));
+        uint result = DateTimeToAXTimeLegacy(DateTime.FromOADate(OADate));
         return result;
     }
     internal static uint OADateToAXTimeAlternate(double OADate)
     {
-        uint result = ccp(DateTime.FromOADate(OADate));
+        uint result = DateTimeToAXTime(DateTime.FromOADate(OADate));
         return result;
     }
     internal static double AXTimeToOADate(uint AX_timeSec)
     {
         double result;
-        DateTime time = ccn(AX_timeSec, t_AX_time.AX_time_t1970);
+        DateTime time = AXTimeToDateTime(AX_timeSec, t_AX_time.AX_time_t1970);
         result = time.ToOADate();
         return result;
     }

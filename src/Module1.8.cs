@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BraraTo.DeviceStack.CallbackRegistry;
+using static BraraTo.DeviceStack.CallbackRegistry;
 
 unsafe partial class Module1
 {
@@ -10,15 +10,15 @@ unsafe partial class Module1
 /// </summary>
 internal static void cza(svdidata.SPSData* PSDef, DrvBaseLib.Recordset* R)
 {
-	PSDef->isState = cfm(R, "isState", false);
-	PSDef->isSigned = cfm(R, "isSigned", false);
-	PSDef->isASCII = cfm(R, "isASCII", false);
-	PSDef->isAdvUserLevel = cfm(R, "isAdvUserLevel", false);
-	int len = cff(R, "Length", 0);
+	PSDef->isState = GetBoolField(R, "isState", false);
+	PSDef->isSigned = GetBoolField(R, "isSigned", false);
+	PSDef->isASCII = GetBoolField(R, "isASCII", false);
+	PSDef->isAdvUserLevel = GetBoolField(R, "isAdvUserLevel", false);
+	int len = GetIntField(R, "Length", 0);
 	if (len == 4)
 	{
-		PSDef->PMax = cff(R, "PMax", 0);
-		PSDef->PMin = cff(R, "PMin", 0);
+		PSDef->PMax = GetIntField(R, "PMax", 0);
+		PSDef->PMin = GetIntField(R, "PMin", 0);
 	}
 	else
 	{
@@ -28,7 +28,7 @@ internal static void cza(svdidata.SPSData* PSDef, DrvBaseLib.Recordset* R)
 		{
 			PSDef->PMax = PSDef->PMax / 2;
 		}
-		int maxLimit = cff(R, "PMax", 0);
+		int maxLimit = GetIntField(R, "PMax", 0);
 		// Zero in the table means "no limit"; a stored limit can only tighten the range, never
 		// widen it.
 		if (maxLimit != 0 && maxLimit < PSDef->PMax)
@@ -44,14 +44,14 @@ internal static void cza(svdidata.SPSData* PSDef, DrvBaseLib.Recordset* R)
 		{
 			PSDef->PMin = 0;
 		}
-		int minLimit = cff(R, "PMin", 0);
+		int minLimit = GetIntField(R, "PMin", 0);
 		if (minLimit != 0 && minLimit > PSDef->PMin)
 		{
 			PSDef->PMin = minLimit;
 		}
 	}
 	// Product is truncated to sbyte, so values above 127 wrap to negative.
-	PSDef->IODataLen = unchecked((sbyte)((ushort)cff(R, "FieldLen", 0) * (ushort)cff(R, "Length", 0)));
+	PSDef->IODataLen = unchecked((sbyte)((ushort)GetIntField(R, "FieldLen", 0) * (ushort)GetIntField(R, "Length", 0)));
 }
 
 internal static int cze(ldbmisc.Block* b)
@@ -71,7 +71,7 @@ internal static int cze(ldbmisc.Block* b)
 internal static int czg(DrvBaseLib.cDevData* devD)
 {
 	int result = default;
-	result = cgd("EE_Size", "DevClassVariants", "ID=" + cdk(devD->devClassTag.variant), 0, 0);
+	result = cgd("EE_Size", "DevClassVariants", "ID=" + ToDecimalText(devD->devClassTag.variant), 0, 0);
 	return result;
 }
 
@@ -79,26 +79,26 @@ internal static void czl(DrvBaseLib.cDevData* b, string str)
 {
 	for (int i = 0; i < (cdj(str) / 2); i++)
 	{
-		b->SnHexNr[i] = cdx(str, i * 2 + 1);
+		b->SnHexNr[i] = ReadHexByte(str, i * 2 + 1);
 	}
 }
 
 internal static void czn(svdidata.SDevData* b)
 {
-	bps(&b->pBlk);
+	FreeBlock(&b->pBlk);
 }
 
 internal static svdidata.SDevData* czr(svdidata.SDevData* b)
 {
-	bpr(&b->pBlk);
+	ResetBlock(&b->pBlk);
 	return b;
 }
 
 internal static void czt(DrvBaseLib.cDeviceDataReader* b, int Z)
 {
 	b->OrigLen = Z;
-	cjr(&b->OriginalData);
-	cjr(&b->TransducedData);
+	ResetPositions(&b->OriginalData);
+	ResetPositions(&b->TransducedData);
 }
 
 internal static ushort dad(int combinedDevClass)
@@ -120,15 +120,15 @@ internal static void daq(short code, DrvBaseLib.b_ByteBlock* DataBlock)
 internal static void dar(byte bytes, void* pData, DrvBaseLib.b_ByteBlock* DataBlock)
 {
 	dai(DataBlock, bytes);
-	cju(DataBlock, pData, bytes);
+	Append(DataBlock, pData, bytes);
 }
 
 internal static void dar(DrvBaseLib.b_ByteBlock* Data, DrvBaseLib.b_ByteBlock* DataBlock)
 {
-	dai(DataBlock, boi(Data));
-	if (boi(Data) != 0)
+	dai(DataBlock, GetUsedLength(Data));
+	if (GetUsedLength(Data) != 0)
 	{
-		cjv(DataBlock, Data, 0, boi(Data));
+		AppendFrom(DataBlock, Data, 0, GetUsedLength(Data));
 	}
 	else
 	{
@@ -286,12 +286,12 @@ internal static void dbg(DrvBaseLib.cEA* b, int SizeHeader, ref string FrontSep)
 internal static void dbh(DrvBaseLib.cEA* b)
 {
 	int strLen = default;
-	strLen = cdj(bys(&b->eaData));
+	strLen = cdj(GetStringFromHandle(&b->eaData));
 	if (strLen > 0)
 	{
-		if (cdm(bys(&b->eaData), strLen, 1) != "#")
+		if (MidString(GetStringFromHandle(&b->eaData), strLen, 1) != "#")
 		{
-			byt(&b->eaData, bys(&b->eaData) + "#");
+			byt(&b->eaData, GetStringFromHandle(&b->eaData) + "#");
 			b->MaxLen = b->physEESz;
 		}
 	}
@@ -304,13 +304,13 @@ internal static void dbj(DrvBaseLib.cLog* L, string cmd, t__handle handle, int o
 internal static void dbk(DrvBaseLib.cEA* b, t__handle handle, int Offs, void* data, ushort dataLen, int Z)
 {
 	string tmpStr = null;
-	tmpStr = ced((byte*)data, dataLen);
+	tmpStr = BytesToHexString((byte*)data, dataLen);
 	dbk(b, handle, Offs, tmpStr, Z);
 }
 
 internal static void dbp(DrvBaseLib.cEA* b, string data)
 {
-	byt(&b->eaData, bys(&b->eaData) + data);
+	byt(&b->eaData, GetStringFromHandle(&b->eaData) + data);
 }
 
 internal static void dbx(DrvBaseLib.cEA* b)
@@ -430,7 +430,7 @@ internal static int dcy(DrvBaseLib.cEA* b, int Adr)
 internal static string dcz(DrvBaseLib.cEA* b)
 {
 	string result = default(string);
-	result = bys(&b->eaData);
+	result = GetStringFromHandle(&b->eaData);
 	return result;
 }
 
@@ -440,7 +440,7 @@ internal static void dde(Crypto.Header* crHead, t__handle readKey, int Z)
 
 internal static DrvBaseLib.tOLHeaderData* ddq(DrvBaseLib.tOLHeaderData* b)
 {
-	bmy((aq*)b);
+	AllocateHandle((aq*)b);
 	return b;
 }
 
@@ -477,13 +477,13 @@ internal static int ddu(int I_currPos, int I_blockSize, int I_elementSize)
 
 internal static DrvBaseLib.tOLUnsortedListHeaderData* ddx(DrvBaseLib.tOLUnsortedListHeaderData* b)
 {
-	bmy((aq*)b);
+	AllocateHandle((aq*)b);
 	return b;
 }
 
 internal static void ddy(DrvBaseLib.tOLUnsortedListHeaderData* b)
 {
-	bmx((aq*)b);
+	FreeHandle((aq*)b);
 }
 
 /// <summary>
@@ -499,7 +499,7 @@ internal static void deb(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA, IEnumera
 	IEnumerator<DrvBaseLib.cSortedList_Allocation> enumerator = null;
 	a = null;
 	value = null;
-	int headerObjLen = cha(b->mnversion, bys(&b->ListObjTypeNamePub), 0);
+	int headerObjLen = cha(b->mnversion, GetStringFromHandle(&b->ListObjTypeNamePub), 0);
 	value = "00000000";
 	i = 1;
 	enumerator = sortedListAllocation.GetEnumerator();
@@ -511,7 +511,7 @@ internal static void deb(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA, IEnumera
 			{
 				if (a.ListObjectId == b->ListObjectId)
 				{
-					value += cec(a.CredentialId, 4) + cec(headerObjLen + chy(b->ListObjectId) + a.Offset, 4);
+					value += ToPaddedHex(a.CredentialId, 4) + ToPaddedHex(headerObjLen + GetFileAttributeSize(b->ListObjectId) + a.Offset, 4);
 					i = i + 1;
 				}
 			}
@@ -528,13 +528,13 @@ internal static void deb(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA, IEnumera
 	i = i + 1;
 	value += "FFFF0000";
 	dbi(EA, headerObjLen + 2, value);
-	value = cec(i * 4, 4);
+	value = ToPaddedHex(i * 4, 4);
 	dbi(EA, headerObjLen, value);
 }
 
 internal static void dec(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA)
 {
-	int headerObjLen = cha(b->mnversion, bys(&b->ListObjTypeNamePub), 0);
+	int headerObjLen = cha(b->mnversion, GetStringFromHandle(&b->ListObjTypeNamePub), 0);
 	dbi(EA, headerObjLen, "0000");
 }
 
@@ -690,7 +690,7 @@ internal static int dfr(DrvBaseLib.DefaultDataTransfer* b, short retCode)
 	{
 		short EndUserTxt = default;
 		// Only the high byte of retCode selects the message row; a missing row falls back to 7.
-		EndUserTxt = (short)cgd("EnduserMsgID", "FSG_MsgCodes", "msgCode=" + cdk(retCode >> 8), 0, 0);
+		EndUserTxt = (short)cgd("EnduserMsgID", "FSG_MsgCodes", "msgCode=" + ToDecimalText(retCode >> 8), 0, 0);
 		if (EndUserTxt == 0)
 		{
 			result = 7;
@@ -787,7 +787,7 @@ internal static long dgv(std.je* b, sbyte* _Ptr, long _Count)
 			{
 				_Num = _Count;
 			}
-			bmj(doa((std.av*)b), _Ptr, (uint)_Num);
+			CopyBytes(doa((std.av*)b), _Ptr, (uint)_Num);
 			_Ptr = _Ptr + (int)_Num;
 			_Count = _Count - _Num;
 			dnt((std.av*)b, (int)_Num);
@@ -820,7 +820,7 @@ internal static long dgw(std.je* b, sbyte* _Ptr, long _Count)
 			{
 				_Num = _Count;
 			}
-			bmj(_Ptr, dob((std.av*)b), (uint)_Num);
+			CopyBytes(_Ptr, dob((std.av*)b), (uint)_Num);
 			_Ptr = _Ptr + (int)_Num;
 			_Count = _Count - _Num;
 			dny((std.av*)b, (int)_Num);
@@ -863,14 +863,14 @@ internal static long dhe(std.bb* b)
 internal static uint dhi(std.ap* b)
 {
 	uint result = default;
-	result = (uint)(*(int*)((byte*)bni((std.ax*)b) + 0x10));
+	result = (uint)(*(int*)((byte*)GetStorageView((std.ax*)b) + 0x10));
 	return result;
 }
 
 internal static sbyte* dhj(std.ap* b)
 {
 	sbyte* result = null;
-	result = bng(bni((std.ax*)b));
+	result = GetBufferPointer(GetStorageView((std.ax*)b));
 	return result;
 }
 
@@ -946,8 +946,8 @@ internal static sbyte* dhx(std.jf* b)
 internal static std.jf* dhy(std.ap* b, std.jf* c)
 {
 	std.az* result = null;
-	result = bpm(dpe((std.ax*)b));
-	dia(c, dif(dpd(result)), (std._Container_base0*)result);
+	result = PassThroughStorage(GetStorageRecord((std.ax*)b));
+	dia(c, dif(GetBufferData(result)), (std._Container_base0*)result);
 	return c;
 }
 
@@ -1205,18 +1205,18 @@ internal static void djh(int* arr, int size, DrvBaseLib.cEA* EA, int offset)
             {
                 pos = nPos;
             }
-            testString = testString + cec(arr[nPos], 2);
+            testString = testString + ToPaddedHex(arr[nPos], 2);
             nCounter = 0;
         }
         else
         {
             if (testString != "")
             {
-                testString = testString + cec(0, 2);
+                testString = testString + ToPaddedHex(0, 2);
                 nCounter = nCounter + 1;
                 if (nCounter > 4)
                 {
-                    testString = cdm(testString, 1, cdj(testString) - nCounter * 2);
+                    testString = MidString(testString, 1, cdj(testString) - nCounter * 2);
                     dbi(EA, pos + offset, testString);
                     testString = "";
                     nCounter = 0;
@@ -1226,7 +1226,7 @@ internal static void djh(int* arr, int size, DrvBaseLib.cEA* EA, int offset)
     }
     if (testString != "")
     {
-        testString = cdm(testString, 1, cdj(testString) - nCounter * 2);
+        testString = MidString(testString, 1, cdj(testString) - nCounter * 2);
         dbi(EA, pos + offset, testString);
     }
 }
@@ -1243,12 +1243,17 @@ internal static int djl(int phi, IEnumerable<DrvBaseLib.t_VN_OP_BASIC_STATE> loc
 	IEnumerator<DrvBaseLib.t_VN_OP_BASIC_STATE> enumerator = default;
 	DrvBaseLib.t_VN_OP_BASIC_STATE lockBasicStatePart = default;
 	lockBasicStatePart = null;
+	DrvBaseLib.t_VN_OP_BASIC_STATE newestPart = null;
 	enumerator = lockBasicStateParts.GetEnumerator();
 	try
 	{
 		while (enumerator.MoveNext())
 		{
 			lockBasicStatePart = enumerator.Current;
+			if (newestPart == null || lockBasicStatePart.DateTime >= newestPart.DateTime)
+			{
+				newestPart = lockBasicStatePart;
+			}
 		}
 	}
 	finally
@@ -1258,7 +1263,8 @@ internal static int djl(int phi, IEnumerable<DrvBaseLib.t_VN_OP_BASIC_STATE> loc
 			enumerator.Dispose();
 		}
 	}
-	result = 9999;
+	// The battery state is the state bits of the newest part; 9999 when there is no part to judge from.
+	result = newestPart == null ? 9999 : newestPart.BitValues;
 	return result;
 }
 

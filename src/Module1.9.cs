@@ -68,11 +68,11 @@ internal unsafe partial class Module1
     string rxString = null;
     txString = null;
     rxString = null;
-    txString = bxy(txBlock, bon(txBlock));
+    txString = BlockToHexString(txBlock, GetBlockLength(txBlock));
     rxString = BraraTo.DeviceStack.CallbackRegistry.VNServerCallbacks.WriteRead(masterPHI, txString, Timeout_ms);
     // A null reply from the host throws here before the receive block is touched.
-    bqe(rxBlock, rxString.Length / 2);
-    bxv(rxString, boo(rxBlock), bon(rxBlock));
+    ResizeBlock(rxBlock, rxString.Length / 2);
+    ParseStringToBytes(rxString, GetBlockData(rxBlock), GetBlockLength(rxBlock));
     // Always returns 0, whatever the host reply.
     int Returnvalue = 0;
     return Returnvalue;

@@ -3,10 +3,12 @@ using System.Runtime.InteropServices;
 namespace ldbmisc
 {
     /// <summary>
-    /// Opaque 8-byte native block, accessed only through Module1 helpers.
+    /// 8-byte native block: data address @0 and int length @4.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal struct Block
     {
+        internal nint adr;
+        internal int Length;
     }
 }

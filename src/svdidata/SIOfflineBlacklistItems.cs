@@ -3,10 +3,13 @@ using System.Runtime.InteropServices;
 namespace svdidata
 {
     /// <summary>
-    /// Opaque 16-byte native layout with no managed fields.
+    /// 16-byte growable buffer of 40-byte blacklist items: count @4, reserved @8, buffer address @12.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    [StructLayout(LayoutKind.Explicit, Size = 16)]
     internal struct SIOfflineBlacklistItems
     {
+        [FieldOffset(4)] internal int count;
+        [FieldOffset(8)] internal int reserved;
+        [FieldOffset(12)] internal nint IphiListe;
     }
 }

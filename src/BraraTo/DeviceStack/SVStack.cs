@@ -68,7 +68,7 @@ namespace BraraTo.DeviceStack
 
         public static string GetVersion()
         {
-            return Module1.bvz();
+            return Module1.GetVersionString();
         }
 
         public static string GetDeviceDatabaseVersion()
@@ -115,26 +115,28 @@ namespace BraraTo.DeviceStack
         }
 
         /// <summary>
-        /// Always returns zeros; rawData and deviceData are not read.
+        /// rawData is a hex message like every other here: its first three bytes are the opcode,
+        /// the priority and the battery warning. deviceData is not read.
         /// </summary>
         public static UpstreamMessageContent ConvertUpstreamMessage(string rawData, string deviceData)
         {
             UpstreamMessageContent content = null;
             content = new UpstreamMessageContent();
-            content.Opcode = 0;
-            content.Prio = 0;
-            content.BattWarn = 0;
+            content.Opcode = Module1.ReadHexByte(rawData, 1);
+            content.Prio = Module1.ReadHexByte(rawData, 3);
+            content.BattWarn = Module1.ReadHexByte(rawData, 5);
 
             return content;
         }
 
 
         /// <summary>
-        /// Always returns 0 without contacting the gateway.
+        /// Returns 0 once the gateway has the message; otherwise throws AccessingGatewayFailedException.
         /// </summary>
         public static int SendCredentialProgDataToGateway(int credentialId, int messageId, string messageString, int gatewayPhi)
         {
             int returnValue = 0;
+            Module1.SendCredentialEntry(credentialId, messageId, messageString, gatewayPhi);
 
             return returnValue;
         }

@@ -15,14 +15,21 @@ namespace BraraTo.DeviceStack
 
         #region Public functions
 
+        public UpdateGatewayDataBlock(int gatewayPhi, string credentialDataListName)
+        {
+            _gatewayPhi = gatewayPhi;
+            CredentialDataListName = credentialDataListName;
+            Z = Module1.CreateGatewayBlock(gatewayPhi, credentialDataListName);
+        }
 
         public void DeactivateCredentialDataList()
         {
+            Module1.DeactivateCredentialList(Z);
         }
 
         /// <summary>
-        /// Builds the stored form of a credential message. It returns the memory info for the new
-        /// entry, or null when the offset is negative.
+        /// Builds the stored form of a credential message and writes it at a free place of the list.
+        /// It returns the memory info for the new entry, or null when no free place holds it.
         /// </summary>
         public CredentialDataListItemMemoryInfo AddCredentialMessageStringToCredentialDataList(int credentialId, int messageId, string messageString, IEnumerable<CredentialDataListItemMemoryInfo> currentCredentialDataListAllocation)
         {
@@ -42,9 +49,9 @@ namespace BraraTo.DeviceStack
             }
 
             // The stored entry is a two-digit size, a two-digit message id and then the message.
-            string messageStringWithExtendedSize = Module1.cec(size, 2) + Module1.cec(messageId, 2) + messageString;
+            string messageStringWithExtendedSize = Module1.ToPaddedHex(size, 2) + Module1.ToPaddedHex(messageId, 2) + messageString;
 
-            int newOffset = 0;
+            int newOffset = Module1.AddCredentialEntry(Z, internalCredentialDataListAllocation, messageStringWithExtendedSize);
 
             if (newOffset < 0)
             {
@@ -52,7 +59,7 @@ namespace BraraTo.DeviceStack
             }
 
             CredentialDataListItemMemoryInfo credentialDataListItemMemoryInfo = new CredentialDataListItemMemoryInfo();
-            credentialDataListItemMemoryInfo.ListObjectId = 0;
+            credentialDataListItemMemoryInfo.ListObjectId = Module1.GetListObjectId(Z);
             credentialDataListItemMemoryInfo.CredentialId = credentialId;
             // Bytes counts the two prefix fields as well as the message, halved because the hex
             // string uses two characters per byte.
@@ -65,11 +72,12 @@ namespace BraraTo.DeviceStack
 
 
         /// <summary>
-        /// The allocation is converted, but the result is not used.
+        /// Writes the table of the allocation's entries of this list and sends the block's data.
         /// </summary>
         public void ActivateCredentialDataList(IEnumerable<CredentialDataListItemMemoryInfo> credentialDataListAllocation)
         {
             List<cSortedList_Allocation> internalCredentialDataListAllocation = ConvertToInternalAllocation(credentialDataListAllocation);
+            Module1.ActivateCredentialList(Z, internalCredentialDataListAllocation);
         }
 
 

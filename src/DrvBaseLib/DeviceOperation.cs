@@ -1,0 +1,12 @@
+namespace DrvBaseLib
+{
+    /// <summary>
+    /// Pending device operation.
+    /// </summary>
+    internal enum DeviceOperation
+    {
+        Unknown,
+        Writing,
+        SomehowWriting,
+    }
+}

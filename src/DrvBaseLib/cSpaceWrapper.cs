@@ -1,0 +1,20 @@
+using System.Runtime.InteropServices;
+
+namespace DrvBaseLib
+{
+    /// <summary>
+    /// Byte block that borrows free space of a host block; host pointer @20.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    internal unsafe struct cSpaceWrapper
+    {
+        internal byte mask;
+        internal byte* physStart;
+        internal ushort L_space;
+        internal ushort physCapacity;
+        internal ushort logStart;
+        internal ushort logEnd;
+        internal ushort j;
+        internal b_ByteBlock* HostBuf;
+    }
+}

@@ -1,0 +1,12 @@
+namespace DrvBaseLib
+{
+    /// <summary>
+    /// Transfer mode of an EA buffer.
+    /// </summary>
+    internal enum eTransMode
+    {
+        airmode,
+        bytemode,
+        pagemode,
+    }
+}
