@@ -64,7 +64,8 @@ internal unsafe partial class Module1
     {
         if (!databaseInstances.ContainsKey(inst))
         {
-            ceq(Path.Combine(Path.GetDirectoryName(typeof(Module1).Assembly.Location), DeviceDatabaseFile), false, false, inst);
+            // CodeBase, not Location: a host that shadow-copies assemblies leaves the database behind.
+            ceq(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Module1).Assembly.CodeBase).LocalPath), DeviceDatabaseFile), false, false, inst);
         }
         return GetConnection((ConnectionHandle*)databaseInstances[inst]);
     }

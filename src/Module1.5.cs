@@ -923,7 +923,7 @@ internal partial class Module1
             DrvBaseLib.cDataWrapper* functionReturnValue = default;
         InitByteBlock((DrvBaseLib.b_ByteBlock*)b, 0);
         // View of the host's content from offset to its end.
-        AttachHostBufferFrom(b, HostBuf, offset, (ushort)(GetUsedLength(HostBuf) - offset));
+        ckv(b, HostBuf, offset, (ushort)(GetUsedLength(HostBuf) - offset));
         functionReturnValue = b;
         return functionReturnValue;
     }
@@ -931,7 +931,7 @@ internal partial class Module1
     {
             DrvBaseLib.cDataWrapper* functionReturnValue = default;
         InitByteBlock((DrvBaseLib.b_ByteBlock*)b, bytes);
-        AttachHostBufferFrom(b, HostBuf, offset, bytes);
+        ckv(b, HostBuf, offset, bytes);
         functionReturnValue = b;
         return functionReturnValue;
     }
@@ -960,7 +960,7 @@ internal partial class Module1
     internal unsafe static DrvBaseLib.b_ByteBlock* AttachHostBufferFrom(DrvBaseLib.cDataWrapper* b, DrvBaseLib.b_ByteBlock* HostBuf, ushort offset)
     {
             DrvBaseLib.b_ByteBlock* functionReturnValue = default;
-        functionReturnValue = AttachHostBufferFrom(b, HostBuf, offset, 0xFFFF);
+        functionReturnValue = ckv(b, HostBuf, offset, 0xFFFF);
         return functionReturnValue;
     }
     private static string EscapeSqlText(string value)

@@ -440,7 +440,7 @@ internal static void dde(Crypto.Header* crHead, t__handle readKey, int Z)
 
 internal static DrvBaseLib.tOLHeaderData* ddq(DrvBaseLib.tOLHeaderData* b)
 {
-	AllocateHandle((aq*)b);
+	AllocateHandle((GcHandleHolder*)b);
 	return b;
 }
 
@@ -477,13 +477,13 @@ internal static int ddu(int I_currPos, int I_blockSize, int I_elementSize)
 
 internal static DrvBaseLib.tOLUnsortedListHeaderData* ddx(DrvBaseLib.tOLUnsortedListHeaderData* b)
 {
-	AllocateHandle((aq*)b);
+	AllocateHandle((GcHandleHolder*)b);
 	return b;
 }
 
 internal static void ddy(DrvBaseLib.tOLUnsortedListHeaderData* b)
 {
-	FreeHandle((aq*)b);
+	FreeHandle((GcHandleHolder*)b);
 }
 
 /// <summary>

@@ -32,6 +32,82 @@ namespace DrvBaseLib
         }
 
         /// <summary>
+        /// Flushes the pending line: m_line becomes one CRLF-ended row of m_report and one CSV
+        /// record of m_csvStr, m_lastSequence moves to the next interval and m_line is emptied. A
+        /// line of 0 or 1 characters counts as nothing pending. withCounter 1 also flushes the
+        /// counter and addon lines (m_lineCounter, m_lineAddon) the same way, into m_report and
+        /// m_csvStrCounter / m_csvStrAddon. Returns the whole report.
+        /// CSV: fields separated by ';', records end in CRLF. A record is the interval start
+        /// (yyyy-MM-dd HH:mm:ss), its sequence index and the trimmed cells of the row ('|'
+        /// separated). The first record of an empty CSV string is preceded by a settings record:
+        /// "PHI", phi, "FW", 0x + 8 hex digits, "Version", version, "Interval", interval.
+        /// </summary>
+        public string print(int withCounter)
+        {
+            string CR = "\r\n";
+            int sequence = m_lastSequence;
+            string time = intervalStart(sequence).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+            if (m_line != null && m_line.Length > 1)
+            {
+                m_report = m_report + m_line + CR;
+                if (String.IsNullOrEmpty(m_csvStr))
+                {
+                    m_csvStr = "PHI;" + m_settings.phi + ";FW;0x" + String.Format("{0:X8}", (uint)m_settings.fwVersion) + ";Version;" + m_settings.version + ";Interval;" + m_settings.interval + CR;
+                }
+                m_csvStr = m_csvStr + csvRecord(time, sequence, m_line);
+                m_lastSequence = sequence + 1;
+                m_line = "";
+            }
+            if (withCounter != 0)
+            {
+                if (m_lineCounter != null && m_lineCounter.Length > 1)
+                {
+                    m_report = m_report + m_lineCounter + CR;
+                    m_csvStrCounter = m_csvStrCounter + csvRecord(time, sequence, m_lineCounter);
+                    m_lineCounter = "";
+                }
+                if (m_lineAddon != null && m_lineAddon.Length > 1)
+                {
+                    m_report = m_report + m_lineAddon + CR;
+                    m_csvStrAddon = m_csvStrAddon + csvRecord(time, sequence, m_lineAddon);
+                    m_lineAddon = "";
+                }
+            }
+            return m_report;
+        }
+
+        /// <summary>
+        /// Start of interval sequence after the reference time: hours, days, weeks or months for
+        /// interval 0 to 3 (the inverse of setTimeChangEvent); any other interval gives the
+        /// reference time itself.
+        /// </summary>
+        private DateTime intervalStart(int sequence)
+        {
+            switch (m_settings.interval)
+            {
+                case 0: return m_settings.referenceTime.AddHours(sequence);
+                case 1: return m_settings.referenceTime.AddDays(sequence);
+                case 2: return m_settings.referenceTime.AddDays(sequence * 7);
+                case 3: return m_settings.referenceTime.AddMonths(sequence);
+                default: return m_settings.referenceTime;
+            }
+        }
+
+        private static string csvRecord(string time, int sequence, string line)
+        {
+            string record = time + ";" + sequence;
+            string[] cells = line.Split('|');
+            for (int i = 0; i < cells.Length; i++)
+            {
+                // The empty pieces before the first and after the last '|' are not cells.
+                if ((i == 0 || i == cells.Length - 1) && cells[i].Trim().Length == 0)
+                    continue;
+                record = record + ";" + cells[i].Trim();
+            }
+            return record + "\r\n";
+        }
+
+        /// <summary>
         /// interval must be 0 to 3. It indexes text[interval] and text[interval + 4], so any other
         /// value throws IndexOutOfRangeException after the settings are already stored.
         /// </summary>
