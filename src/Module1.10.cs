@@ -5,7 +5,6 @@ using DrvBaseLib;
 
 internal unsafe partial class Module1
 {
-    // ---- Module globals ----
 
     internal static bool uo;
     internal static int qc;
@@ -27,7 +26,6 @@ internal unsafe partial class Module1
     /// </summary>
     internal const int _IONBF = 4;
 
-    // ---- C runtime (msvcrt.dll; Mono maps it to libc.so.6 on Linux) ----
 
     [DllImport("msvcrt.dll", EntryPoint = "memcpy", CallingConvention = CallingConvention.Cdecl)]
     internal static extern void* memcpy(void* dest, void* src, nuint count);
@@ -171,7 +169,6 @@ internal unsafe partial class Module1
         throw new SEHException();
     }
 
-    // ---- COM task memory and Win32 ----
 
     /// <summary>
     /// Returns the address as an integer: it is stored as such in the *Items buffer fields and cast to
@@ -198,7 +195,6 @@ internal unsafe partial class Module1
     [DllImport("kernel32.dll", EntryPoint = "GetPrivateProfileStringW", CharSet = CharSet.Unicode, ExactSpelling = true)]
     internal static extern uint GetPrivateProfileStringW(char* lpAppName, char* lpKeyName, char* lpDefault, char* lpReturnedString, uint nSize, char* lpFileName);
 
-    // ---- std::exception / std::string / allocator ----
 
     /// <summary>
     /// std::exception destructor. The exception record is opaque here and owns no message buffer, so
@@ -284,7 +280,6 @@ internal unsafe partial class Module1
         boc(GetStorageRecord((ax*)_This));
     }
 
-    // ---- std::vector<tExceptionList> (13-byte elements) ----
 
     internal static void cux(hr* allocator, tExceptionList* _Ptr, tExceptionList* _Val)
     {
@@ -337,7 +332,6 @@ internal unsafe partial class Module1
         return UninitializedMoveExceptions(_First, _Last, _Dest, allocator, default(_Really_trivial_ptr_iterator_tag), default(al));
     }
 
-    // ---- std::vector<tDaySchedules> (24-byte elements) ----
 
     internal static void cve(hu* allocator, tDaySchedules* _Ptr, tDaySchedules* _Val)
     {
@@ -389,7 +383,6 @@ internal unsafe partial class Module1
         return UninitializedMoveDaySchedules(_First, _Last, _Dest, allocator, default(_Really_trivial_ptr_iterator_tag), default(al));
     }
 
-    // ---- locale / codecvt / facet holders ----
 
     /// <summary>
     /// The char-to-char codecvt facet that dic hands out for every locale.

@@ -197,11 +197,6 @@ internal unsafe partial class Module1
     }
 
 
-    /// <summary>
-    /// Size of a device record: it must reach the device class at 715 (ushort).
-    /// </summary>
-    private const int DeviceRecordSize = 1024;
-
     private static readonly Dictionary<int, IntPtr> deviceRecords = new Dictionary<int, IntPtr>();
     private static readonly Dictionary<string, int> deviceNumbers = new Dictionary<string, int>();
     private static readonly Dictionary<int, IntPtr> sessionStates = new Dictionary<int, IntPtr>();
@@ -224,7 +219,7 @@ internal unsafe partial class Module1
         IntPtr record;
         if (!deviceRecords.TryGetValue(deviceNr, out record))
         {
-            record = AllocateZeroed(Math.Max(DeviceRecordSize, sizeof(DrvBaseLib.cDevData)));
+            record = AllocateZeroed(sizeof(DrvBaseLib.cDevData));
             deviceRecords[deviceNr] = record;
         }
         return (DrvBaseLib.cDevData*)record;

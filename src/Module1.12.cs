@@ -176,10 +176,8 @@ internal unsafe partial class Module1
     {
         GatewayBlock block = new GatewayBlock();
         block.GatewayPhi = gatewayPhi;
-        block.EA = (cEA*)Marshal.AllocHGlobal(sizeof(cEA));
-        block.List = (cSortedList*)Marshal.AllocHGlobal(sizeof(cSortedList));
-        memset(block.EA, 0, (uint)sizeof(cEA));
-        memset(block.List, 0, (uint)sizeof(cSortedList));
+        block.EA = (cEA*)AllocateZeroed(sizeof(cEA));
+        block.List = (cSortedList*)AllocateZeroed(sizeof(cSortedList));
         dax(block.EA);
         byt(&block.List->ListObjTypeNamePub, listName);
         ReadFirstRow("SELECT ID, Version, DataSize FROM ListObjects WHERE Name=@p0", 0, R =>

@@ -3,14 +3,14 @@ using System.Runtime.InteropServices;
 namespace DrvBaseLib
 {
     /// <summary>
-    /// Device data.
+    /// Device data: the firmware int at 8 and the device class ushort at 715 are read raw.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
+    [StructLayout(LayoutKind.Explicit, Size = 720)]
     internal unsafe struct cDevData
     {
-        internal int OptionField;
-        internal DevClassTag devClassTag;
-        internal fixed byte SnHexNr[32];
+        [FieldOffset(0)] internal int OptionField;
+        [FieldOffset(4)] internal DevClassTag devClassTag;
+        [FieldOffset(12)] internal fixed byte SnHexNr[32];
 
         /// <summary>
         /// Device class tag with its variant.
