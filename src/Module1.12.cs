@@ -344,6 +344,8 @@ internal unsafe partial class Module1
             dcv(b, string.Join("#", packets, sent, packets.Length - sent));
             throw new AccessingGatewayFailedException(dcz(b));
         }
+        // The write is done, so the airmode flush in day does not send it again; day clears the flag.
+        b->fInWrDone = true;
         day(b);
         OnTransmitDatablockSucceeded(&observer);
     }

@@ -407,7 +407,7 @@ internal partial class Module1
 
 	internal unsafe static ushort GetWordAt(Block* b, int i)
 	{
-		if (i >= 0 && i < GetBlockLength(b))
+		if (i >= 0 && i + 1 < GetBlockLength(b))
 		{
 			// Reads the word big-endian from positions i and i+1. Out of range gives 0, which
 			// cannot be told apart from a stored zero.

@@ -310,9 +310,9 @@ internal partial class Module1
         }
         else if (MidString(str, 1, 2).ToLower() != "0x")
         {
-            dotValue = System.Convert.ToInt32(str);
+            dotValue = System.Convert.ToInt32(System.Convert.ToDouble(str));
             str = str.Replace(".", ",");
-            commaValue = System.Convert.ToInt32(str);
+            commaValue = System.Convert.ToInt32(System.Convert.ToDouble(str));
             if (abs(dotValue) < abs(commaValue))
             {
                 result = dotValue;

@@ -172,7 +172,7 @@ internal partial class Module1
         }
         else
         {
-            Bits = Bits & (int)((int)pow(2d, pos) ^ 0x00FFFFFF);
+            Bits = Bits & ~(int)pow(2d, pos);
         }
         functionReturnValue = Bits;
         return functionReturnValue;
@@ -566,7 +566,7 @@ internal partial class Module1
     internal unsafe static DrvBaseLib.b_ByteBlock* InitByteBlock(DrvBaseLib.b_ByteBlock* b, ushort physCapacity)
     {
             DrvBaseLib.b_ByteBlock* functionReturnValue = default;
-        memset(b, 0, 1);
+        memset(b, 0, (uint)sizeof(DrvBaseLib.cByteBlock));
         b->physCapacity = physCapacity;
         b->L_space = 0;
         ResetPositions(b);
@@ -785,7 +785,9 @@ internal partial class Module1
         {
             theLLen = maxBytes;
         }
-        functionReturnValue = ReadBytes(b, outData, theLLen);
+        // Reads from offset within the content and leaves the cursor where it is.
+        memcpy(outData, b->physStart + b->logStart + offset, theLLen);
+        functionReturnValue = theLLen;
         return functionReturnValue;
     }
     internal unsafe static DrvBaseLib.cByteBlock* InitAllocatedBlock(DrvBaseLib.cByteBlock* b, ushort physCapacity)
@@ -858,6 +860,8 @@ internal partial class Module1
         b->mask = (Byte)(b->mask | 0x00000002);
         if (IsExternalFlag(b->HostBuf))
         {
+            // the HostBuffer is locked by another wrapper; like InitSpaceWrapperOverHost this one keeps capacity 0
+            b->physCapacity = 0;
         }
         else if (bytes <= GetFreeLength(HostWhereAppended))
         {

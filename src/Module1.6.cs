@@ -85,8 +85,8 @@ internal partial class Module1
     pos = pos + (token.Length + 1);
     // The search for the closing space starts one character after the value start, so the value
     // always keeps at least its first character; with no space the value runs to the end of the
-    // text.
-    int end = rawData.IndexOf(' ', pos + 1);
+    // text, and a token with nothing after its '=' gives "".
+    int end = rawData.IndexOf(' ', System.Math.Min(pos + 1, rawData.Length));
     if (end < 0) end = rawData.Length;
     cnw = rawData.Substring(pos, end - pos);
     return cnw;
@@ -221,7 +221,7 @@ internal partial class Module1
     double test = calc;
     var calc1 = P1;
     double test1 = calc1;
-        con = TabRight(baseStrLen, test1.ToString("1"), 36) + " " + unit + "  (" + test.ToString("N0") + ") " + unit;
+        con = TabRight(baseStrLen, test1.ToString("N" + decimals), 36) + " " + unit + "  (" + test.ToString("N0") + ") " + unit;
     return con;
 }
 
@@ -641,7 +641,7 @@ internal partial class Module1
 
     if (value <= 48)
     {
-        cqk = value - 33 << 2;
+        cqk = value - 23 << 2;
         return cqk;
     }
 

@@ -848,9 +848,9 @@ internal partial class Module1
         cyw(PSDef, partition, Z);
         *(sbyte*)((nint)PSDef + 4) = 1;
         *(sbyte*)((nint)PSDef + 5) = 1;
-        // The copy length comes straight from the absolute value of the signed byte, so it is at
-        // most 128.
-        memcpy((void*)((nint)PSDef + 8), data, (uint)bytes);
+        // The copy length is the magnitude read as an unsigned byte, because negating -128 leaves
+        // -128; so it is at most 128, the room before offset 136.
+        memcpy((void*)((nint)PSDef + 8), data, (uint)(byte)bytes);
         if (!negative)
         {
             *(byte*)((nint)PSDef + 136) = (byte)bytes;

@@ -156,6 +156,11 @@ internal static void dax(DrvBaseLib.cEA* b)
 /// </summary>
 internal static void day(DrvBaseLib.cEA* b)
 {
+	// In airmode any pending write is flushed before the buffer is cleared and reused.
+	if (b->transMode == DrvBaseLib.eTransMode.airmode)
+	{
+		dbx(b);
+	}
 	byt(&b->eaData, "");
 	b->attachedData.Length = 0;
 	b->lastWriteLen = 0;
@@ -164,16 +169,11 @@ internal static void day(DrvBaseLib.cEA* b)
 	b->fReqLen = 0;
 	b->fInWrDone = false;
 	b->force_remove = false;
-	b->MaxLen = b->physEESz;
 	if (b->eTransMode == DrvBaseLib.eTransMode.bytemode)
 	{
 		b->physEESz = cdt((float)(((float)b->physEESz) / 8d)) * 8;
 	}
-	// In airmode any pending write is flushed before the buffer is reused.
-	if (b->transMode == DrvBaseLib.eTransMode.airmode)
-	{
-		dbx(b);
-	}
+	b->MaxLen = b->physEESz;
 }
 
 internal static void dba(DrvBaseLib.cEA* b, DrvBaseLib.eTransMode transMode)

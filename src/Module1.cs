@@ -409,9 +409,9 @@ partial class Module1
     // An empty mask, or a word index below pos / 32, cannot hold a set bit at or after pos.
     if (*(int*)((byte*)_This + 4) != 0 && *(ushort*)_This >= pos / 32U)
     {
-      // Only the bit offset within a word is kept, so the scan starts at bit pos % 32 of this
-      // word.
-      pos %= 32U;
+      // In the word that holds pos the scan starts at bit pos % 32; a later word is scanned from
+      // bit 0.
+      pos = *(ushort*)_This == pos / 32U ? pos % 32U : 0U;
       uint num4 = 1U << (int)pos;
       for (int num = (int)pos; num < 32; num++)
       {

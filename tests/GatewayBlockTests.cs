@@ -135,4 +135,26 @@ public class GatewayBlockTests : HostTests
             Assert.Throws<AccessingGatewayFailedException>(() => block.DeactivateCredentialDataList());
         }
     }
+
+    [Fact]
+    public unsafe void AnAirmodeResetSendsThePendingDataFirst()
+    {
+        DrvBaseLib.cEA ea = default(DrvBaseLib.cEA);
+        Module1.dax(&ea);
+        ea.transMode = DrvBaseLib.eTransMode.airmode;
+        Module1.dcv(&ea, "0102#0304");
+        Module1.day(&ea);
+        Assert.Equal(new[] { "0102", "0304" }, Host.Received[0]);
+        Assert.Equal("", Module1.dcz(&ea));
+    }
+
+    [Fact]
+    public unsafe void ABytemodeResetLimitsToTheRoundedSize()
+    {
+        DrvBaseLib.cEA ea = default(DrvBaseLib.cEA);
+        Module1.dax(&ea);
+        ea.eTransMode = DrvBaseLib.eTransMode.bytemode;
+        Module1.day(&ea);
+        Assert.Equal(new[] { 120, 120 }, new[] { ea.physEESz, ea.MaxLen });
+    }
 }
