@@ -200,7 +200,7 @@ internal unsafe partial class Module1
     /// std::exception destructor. The exception record is opaque here and owns no message buffer, so
     /// there is nothing to release.
     /// </summary>
-    internal static void bmg(exception* _This)
+    internal static void DisposeExceptionBase(exception* _This)
     {
     }
 
@@ -208,7 +208,7 @@ internal unsafe partial class Module1
     /// Frees a block from AllocateStorage: blocks of 4096 bytes or more came from AllocateAligned,
     /// so the raw address is recovered first.
     /// </summary>
-    internal static void bob(void* _Ptr, uint _Bytes)
+    internal static void DeallocateStorage(void* _Ptr, uint _Bytes)
     {
         if (_Bytes >= 4096U)
         {
@@ -220,7 +220,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Sets the 24-byte string record to the empty inline state: first byte 0, size 0, capacity 15.
     /// </summary>
-    internal static void boc(az* _This)
+    internal static void InitEmptyStringStorage(az* _This)
     {
         *(sbyte*)_This = 0;
         *(uint*)((byte*)_This + 16) = 0U;
@@ -228,12 +228,12 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Constructs the string from _Count chars at _Ptr: empty state first, then bpc.
+    /// Constructs the string from _Count chars at _Ptr: empty state first, then AssignFromChars.
     /// </summary>
-    internal static ap* boz(ap* _This, sbyte* _Ptr, uint _Count)
+    internal static ap* ConstructFromChars(ap* _This, sbyte* _Ptr, uint _Count)
     {
-        bpb(_This);
-        return bpc(_This, _Ptr, _Count);
+        ResetStringToEmpty(_This);
+        return AssignFromChars(_This, _Ptr, _Count);
     }
 
     /// <summary>
@@ -241,7 +241,7 @@ internal unsafe partial class Module1
     /// at +20 suffices; otherwise a heap buffer of (_Count | 15) + 1 bytes, or 1.5 times the old
     /// capacity if that is larger, replaces the old one.
     /// </summary>
-    internal static ap* bpc(ap* _This, sbyte* _Ptr, uint _Count)
+    internal static ap* AssignFromChars(ap* _This, sbyte* _Ptr, uint _Count)
     {
         az* s = GetStorageRecord((ax*)_This);
         uint res = *(uint*)((byte*)s + 20);
@@ -275,13 +275,13 @@ internal unsafe partial class Module1
     /// <summary>
     /// Leaves a moved-from string empty without freeing: its buffer now belongs to the target.
     /// </summary>
-    internal static void bpb(ap* _This)
+    internal static void ResetStringToEmpty(ap* _This)
     {
-        boc(GetStorageRecord((ax*)_This));
+        InitEmptyStringStorage(GetStorageRecord((ax*)_This));
     }
 
 
-    internal static void cux(hr* allocator, tExceptionList* _Ptr, tExceptionList* _Val)
+    internal static void ConstructExceptionCopy(hr* allocator, tExceptionList* _Ptr, tExceptionList* _Val)
     {
         memcpy(_Ptr, _Val, 13U);
     }
@@ -290,13 +290,13 @@ internal unsafe partial class Module1
     /// push_back into a full vector: builds the new element in a larger block first (so _Val may
     /// point into the old one), moves the old elements around it, then installs the block.
     /// </summary>
-    internal static void cuy(hm* b, tExceptionList* _Whereptr, tExceptionList* _Val)
+    internal static void GrowAndInsertException(hm* b, tExceptionList* _Whereptr, tExceptionList* _Val)
     {
         hr* allocator = GetExceptionAllocator((hp*)b);
         tExceptionList* first = *GetExceptionFirst((hp*)b);
         tExceptionList* last = *GetExceptionLast((hp*)b);
-        uint oldSize = csn(b);
-        if (oldSize == cvq(b))
+        uint oldSize = GetExceptionCount(b);
+        if (oldSize == GetExceptionVectorMaxSize(b))
         {
             throw new InvalidOperationException("vector too long");
         }
@@ -304,7 +304,7 @@ internal unsafe partial class Module1
         uint newCapacity = CalculateExceptionGrowth(b, newSize);
         tExceptionList* newvec = AllocateExceptions(allocator, newCapacity);
         tExceptionList* constructed = (tExceptionList*)((sbyte*)newvec + ((sbyte*)_Whereptr - (sbyte*)first));
-        cux(allocator, constructed, _Val);
+        ConstructExceptionCopy(allocator, constructed, _Val);
         if (_Whereptr == last)
         {
             MoveExceptions(b, first, last, newvec);
@@ -317,37 +317,37 @@ internal unsafe partial class Module1
         ChangeExceptionArray(b, newvec, newSize, newCapacity);
     }
 
-    internal static void cvi(tExceptionList* _First, tExceptionList* _Last, hr* allocator)
+    internal static void DestroyExceptionsWithAllocator(tExceptionList* _First, tExceptionList* _Last, hr* allocator)
     {
         DestroyExceptionRangeTrivial(_First, _Last, allocator, default(al));
     }
 
-    internal static uint cvq(hm* b)
+    internal static uint GetExceptionVectorMaxSize(hm* b)
     {
         return GetExceptionMaxSize(GetExceptionAllocatorConst((hp*)b));
     }
 
-    internal static tExceptionList* cwm(tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest, hr* allocator)
+    internal static tExceptionList* MoveExceptionsUninitialized(tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest, hr* allocator)
     {
         return UninitializedMoveExceptions(_First, _Last, _Dest, allocator, default(_Really_trivial_ptr_iterator_tag), default(al));
     }
 
 
-    internal static void cve(hu* allocator, tDaySchedules* _Ptr, tDaySchedules* _Val)
+    internal static void ConstructDayScheduleCopy(hu* allocator, tDaySchedules* _Ptr, tDaySchedules* _Val)
     {
         memcpy(_Ptr, _Val, 24U);
     }
 
     /// <summary>
-    /// As cuy, for day schedules.
+    /// As GrowAndInsertException, for day schedules.
     /// </summary>
-    internal static void cvf(hl* b, tDaySchedules* _Whereptr, tDaySchedules* _Val)
+    internal static void GrowAndInsertDaySchedule(hl* b, tDaySchedules* _Whereptr, tDaySchedules* _Val)
     {
         hu* allocator = GetDayScheduleAllocator((hs*)b);
         tDaySchedules* first = *GetDayScheduleFirst((hs*)b);
         tDaySchedules* last = *GetDayScheduleLast((hs*)b);
-        uint oldSize = csy(b);
-        if (oldSize == cvz(b))
+        uint oldSize = GetDayScheduleCount(b);
+        if (oldSize == GetDayScheduleVectorMaxSize(b))
         {
             throw new InvalidOperationException("vector too long");
         }
@@ -355,7 +355,7 @@ internal unsafe partial class Module1
         uint newCapacity = CalculateDayScheduleGrowth(b, newSize);
         tDaySchedules* newvec = AllocateDaySchedules(allocator, newCapacity);
         tDaySchedules* constructed = (tDaySchedules*)((sbyte*)newvec + ((sbyte*)_Whereptr - (sbyte*)first));
-        cve(allocator, constructed, _Val);
+        ConstructDayScheduleCopy(allocator, constructed, _Val);
         if (_Whereptr == last)
         {
             MoveDaySchedules(b, first, last, newvec);
@@ -368,24 +368,24 @@ internal unsafe partial class Module1
         ChangeDayScheduleArray(b, newvec, newSize, newCapacity);
     }
 
-    internal static void cvj(tDaySchedules* _First, tDaySchedules* _Last, hu* allocator)
+    internal static void DestroyDaySchedulesWithAllocator(tDaySchedules* _First, tDaySchedules* _Last, hu* allocator)
     {
         DestroyDayScheduleRangeTrivial(_First, _Last, allocator, default(al));
     }
 
-    internal static uint cvz(hl* b)
+    internal static uint GetDayScheduleVectorMaxSize(hl* b)
     {
         return GetDayScheduleMaxSize(GetDayScheduleAllocatorConst((hs*)b));
     }
 
-    internal static tDaySchedules* cwp(tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest, hu* allocator)
+    internal static tDaySchedules* MoveDaySchedulesUninitialized(tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest, hu* allocator)
     {
         return UninitializedMoveDaySchedules(_First, _Last, _Dest, allocator, default(_Really_trivial_ptr_iterator_tag), default(al));
     }
 
 
     /// <summary>
-    /// The char-to-char codecvt facet that dic hands out for every locale.
+    /// The char-to-char codecvt facet that GetCharCodecvt hands out for every locale.
     /// </summary>
     private static readonly ar* charCodecvt = (ar*)Marshal.AllocHGlobal(sizeof(ar));
 
@@ -393,19 +393,19 @@ internal unsafe partial class Module1
     /// Destructor bodies of the numeric and bool conversion facets and of their facet base; these
     /// opaque records own nothing, so there is nothing to release.
     /// </summary>
-    internal static void dgk(jc* _This)
+    internal static void DestroyNumericFacet(jc* _This)
     {
     }
 
-    internal static void dgo(jd* _This)
+    internal static void DestroyBoolFacet(jd* _This)
     {
     }
 
-    internal static void dnm(aw* _This)
+    internal static void DestroyFacetBase(aw* _This)
     {
     }
 
-    internal static ar* dic(locale* _Loc)
+    internal static ar* GetCharCodecvt(locale* _Loc)
     {
         return charCodecvt;
     }
@@ -413,7 +413,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// always_noconv: a char-to-char conversion never changes anything.
     /// </summary>
-    internal static bool dnb(codecvt_base* _This)
+    internal static bool CodecvtAlwaysNoconv(codecvt_base* _This)
     {
         return true;
     }
@@ -421,7 +421,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// The deleter of a facet holder: frees a facet allocated with @new.
     /// </summary>
-    internal static void dil(bf* _This, _Facet_base* _Ptr)
+    internal static void DeleteFacet(bf* _This, _Facet_base* _Ptr)
     {
         free(_Ptr);
     }
@@ -429,7 +429,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Stores the facet pointer in the holder's single pointer slot.
     /// </summary>
-    internal static void dip(be* _This, _Facet_base* _Ptr)
+    internal static void StoreFacetPointer(be* _This, _Facet_base* _Ptr)
     {
         *(_Facet_base**)_This = _Ptr;
     }
@@ -440,7 +440,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Empties the get and put areas.
     /// </summary>
-    internal static void dog(av* _This)
+    internal static void StreamBufClearAreas(av* _This)
     {
         _This->_Gfirst = null;
         _This->_Gnext = null;
@@ -450,47 +450,47 @@ internal unsafe partial class Module1
         _This->_Pend = null;
     }
 
-    internal static sbyte* doa(av* _This)
+    internal static sbyte* StreamBufPutNext(av* _This)
     {
         return _This->_Pnext;
     }
 
-    internal static sbyte* dob(av* _This)
+    internal static sbyte* StreamBufGetNext(av* _This)
     {
         return _This->_Gnext;
     }
 
-    internal static sbyte* doc(av* _This)
+    internal static sbyte* StreamBufGetFirst(av* _This)
     {
         return _This->_Gfirst;
     }
 
-    internal static sbyte* dnz(av* _This)
+    internal static sbyte* StreamBufGetEnd(av* _This)
     {
         return _This->_Gend;
     }
 
-    internal static long dnr(av* _This)
+    internal static long StreamBufPutSpace(av* _This)
     {
         return _This->_Pend - _This->_Pnext;
     }
 
-    internal static long dnu(av* _This)
+    internal static long StreamBufGetCount(av* _This)
     {
         return _This->_Gend - _This->_Gnext;
     }
 
-    internal static void dnt(av* _This, int _Off)
+    internal static void StreamBufAdvancePut(av* _This, int _Off)
     {
         _This->_Pnext += _Off;
     }
 
-    internal static void dny(av* _This, int _Off)
+    internal static void StreamBufAdvanceGet(av* _This, int _Off)
     {
         _This->_Gnext += _Off;
     }
 
-    internal static void doh(av* _This, sbyte* _First, sbyte* _Next, sbyte* _Last)
+    internal static void StreamBufSetGetArea(av* _This, sbyte* _First, sbyte* _Next, sbyte* _Last)
     {
         _This->_Gfirst = _First;
         _This->_Gnext = _Next;
@@ -501,9 +501,9 @@ internal unsafe partial class Module1
     /// streambuf::xsputn: copies what fits into the put area and returns that count; the plain
     /// streambuf has no further place to put characters.
     /// </summary>
-    internal static long dni(av* _This, sbyte* _Ptr, long _Count)
+    internal static long StreamBufWriteChars(av* _This, sbyte* _Ptr, long _Count)
     {
-        long n = dnr(_This);
+        long n = StreamBufPutSpace(_This);
         if (_Count < n)
         {
             n = _Count;
@@ -512,17 +512,17 @@ internal unsafe partial class Module1
         {
             return 0;
         }
-        CopyBytes(doa(_This), _Ptr, (uint)n);
-        dnt(_This, (int)n);
+        CopyBytes(StreamBufPutNext(_This), _Ptr, (uint)n);
+        StreamBufAdvancePut(_This, (int)n);
         return n;
     }
 
     /// <summary>
     /// streambuf::xsgetn: copies what the get area holds, up to _Count, and returns that count.
     /// </summary>
-    internal static long dnj(av* _This, sbyte* _Ptr, long _Count)
+    internal static long StreamBufReadChars(av* _This, sbyte* _Ptr, long _Count)
     {
-        long n = dnu(_This);
+        long n = StreamBufGetCount(_This);
         if (_Count < n)
         {
             n = _Count;
@@ -531,8 +531,8 @@ internal unsafe partial class Module1
         {
             return 0;
         }
-        CopyBytes(_Ptr, dob(_This), (uint)n);
-        dny(_This, (int)n);
+        CopyBytes(_Ptr, StreamBufGetNext(_This), (uint)n);
+        StreamBufAdvanceGet(_This, (int)n);
         return n;
     }
 
@@ -540,9 +540,9 @@ internal unsafe partial class Module1
     /// Resets the filebuf to use _File (0 when closing): empty buffer areas, no converter and no
     /// saved get area.
     /// </summary>
-    internal static void dhr(je* _This, nint _File, je._Initfl _Which)
+    internal static void InitFileBuffer(je* _This, nint _File, je._Initfl _Which)
     {
-        dog((av*)_This);
+        StreamBufClearAreas((av*)_This);
         _This->_Myfile = _File;
         _This->_Pcvt = null;
         _This->_Mysaveptr = null;
@@ -553,7 +553,7 @@ internal unsafe partial class Module1
     /// Ends writing before close: characters still in the put area are written to the file. False
     /// if not all of them could be written.
     /// </summary>
-    internal static bool dhq(je* _This)
+    internal static bool EndFileBufferWrite(je* _This)
     {
         av* sb = (av*)_This;
         long pending = sb->_Pnext - sb->_Pfirst;

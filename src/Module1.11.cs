@@ -10,7 +10,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// VB Len: the character count, 0 for null.
     /// </summary>
-    internal static int cdj(string str)
+    internal static int GetStringLength(string str)
     {
         if (str == null)
         {
@@ -20,10 +20,10 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Truncates toward zero (VB Fix), so 2.9 gives 2 and -2.9 gives -2. djf stores base-256
-    /// digits, dcy a block index and day a size rounded down through it.
+    /// Truncates toward zero (VB Fix), so 2.9 gives 2 and -2.9 gives -2. StoreBase256Digits stores base-256
+    /// digits, AddressToBlockIndex a block index and ResetEABuffer a size rounded down through it.
     /// </summary>
-    internal static int cdt(float value)
+    internal static int TruncateToInt(float value)
     {
         return (int)value;
     }
@@ -33,7 +33,7 @@ internal unsafe partial class Module1
     /// found, when str is null or empty, or when start lies past the end. An empty delim gives
     /// start. A start below 1 counts as 1.
     /// </summary>
-    internal static int cdn(int start, string str, string delim)
+    internal static int FindStringPosition(int start, string str, string delim)
     {
         if (start < 1)
         {
@@ -54,7 +54,7 @@ internal unsafe partial class Module1
     /// The 4 bytes of a log location as characters in memory order (CharToString: a 0 byte is a
     /// blank), trailing blanks dropped and cut to width.
     /// </summary>
-    internal static string cca(u__location location, int width)
+    internal static string LocationToString(u__location location, int width)
     {
         byte* bytes = (byte*)&location;
         string text = "";
@@ -69,7 +69,7 @@ internal unsafe partial class Module1
     /// Date as "yyMMddHHmm". WriteDateBytes reads it as five hex pairs, so the device gets the
     /// year, month, day, hour and minute as BCD bytes.
     /// </summary>
-    internal static string ccx(DateTime time)
+    internal static string FormatDeviceDate(DateTime time)
     {
         return time.ToString("yyMMddHHmm", CultureInfo.InvariantCulture);
     }
@@ -87,7 +87,7 @@ internal unsafe partial class Module1
     /// gcroot assignment: a zeroed holder gets a new handle (as AllocGcHandle), otherwise the
     /// existing handle's target is replaced, so nothing leaks.
     /// </summary>
-    internal static void byt(GcHandleHolder* b, string value)
+    internal static void StoreStringInHandle(GcHandleHolder* b, string value)
     {
         if (b->hlp == 0)
         {
@@ -122,7 +122,7 @@ internal unsafe partial class Module1
     /// Reads the ushort at the read cursor (host byte order) and moves the cursor past it. With
     /// fewer than 2 bytes left only those are read.
     /// </summary>
-    internal static ushort ckh(DrvBaseLib.b_ByteBlock* BB)
+    internal static ushort ReadUShort(DrvBaseLib.b_ByteBlock* BB)
     {
         ushort value = 0;
         ReadBytes(BB, &value, 2);
@@ -132,7 +132,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Appends value as 2 bytes (host byte order); on overflow nothing is written.
     /// </summary>
-    internal static void dai(DrvBaseLib.b_ByteBlock* b, ushort value)
+    internal static void AppendUShort(DrvBaseLib.b_ByteBlock* b, ushort value)
     {
         Append(b, &value, 2);
     }
@@ -141,7 +141,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Two file handles are equal when all 8 bytes match.
     /// </summary>
-    internal static bool cyr(t__handle a, t__handle b)
+    internal static bool AreHandlesEqual(t__handle a, t__handle b)
     {
         return *(long*)&a == *(long*)&b;
     }
@@ -158,17 +158,17 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// Writes hex data at offset Offs of the file behind handle. The handle's first word is the
-    /// file's start address in EA memory, so this is dbi at that address plus Offs.
+    /// file's start address in EA memory, so this is WriteEAMemory at that address plus Offs.
     /// </summary>
-    internal static void dbk(DrvBaseLib.cEA* b, t__handle handle, int Offs, string data, int Z)
+    internal static void WriteFileData(DrvBaseLib.cEA* b, t__handle handle, int Offs, string data, int Z)
     {
-        dbi(b, *(int*)&handle + Offs, data);
+        WriteEAMemory(b, *(int*)&handle + Offs, data);
     }
 
     /// <summary>
     /// The i-th (1-based) '#'-separated segment of the EA data, "" when there is none.
     /// </summary>
-    internal static string dco(DrvBaseLib.cEA* b, int i)
+    internal static string GetEASegment(DrvBaseLib.cEA* b, int i)
     {
         string data = GetStringFromHandle(&b->eaData);
         if (data == null || i < 1)
@@ -185,12 +185,12 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// Drops what a "somehow writing" operation left in the buffer once it was flushed: the data
-    /// and attached data are cleared and the segment budget starts over. Unlike day nothing else
+    /// and attached data are cleared and the segment budget starts over. Unlike ResetEABuffer nothing else
     /// is reset and no flush is started.
     /// </summary>
-    internal static void dcx(DrvBaseLib.cEA* b)
+    internal static void DiscardWrittenEAData(DrvBaseLib.cEA* b)
     {
-        byt(&b->eaData, "");
+        StoreStringInHandle(&b->eaData, "");
         b->attachedData.Length = 0;
         b->lastWriteLen = 0;
         b->MaxLen = b->physEESz;
@@ -210,11 +210,11 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// The device record of device deviceNr: firmware int at 8, device class ushort at 715 (dae
+    /// The device record of device deviceNr: firmware int at 8, device class ushort at 715 (LoadDevDataFromPublicPage0
     /// fills them). A number seen for the first time gets a zeroed record, so it reads as class 0,
     /// firmware 0. Records live for the whole process.
     /// </summary>
-    internal static DrvBaseLib.cDevData* bvw(int deviceNr)
+    internal static DrvBaseLib.cDevData* GetDevDataRecord(int deviceNr)
     {
         IntPtr record;
         if (!deviceRecords.TryGetValue(deviceNr, out record))
@@ -229,7 +229,7 @@ internal unsafe partial class Module1
     /// Device number of an address (all 12 bytes, partition at 8 included) within session Z.
     /// Unknown addresses get the next free number, starting at 1.
     /// </summary>
-    internal static int czh(svdidata.SDevAddr devAddr, int Z)
+    internal static int GetDeviceNumber(svdidata.SDevAddr devAddr, int Z)
     {
         string key = Z.ToString(CultureInfo.InvariantCulture) + ":" + BytesToHexString((byte*)&devAddr, sizeof(svdidata.SDevAddr));
         int deviceNr;
@@ -244,16 +244,16 @@ internal unsafe partial class Module1
     /// <summary>
     /// Makes deviceNr the current device of session Z (int at 0 of the session state).
     /// </summary>
-    internal static void czi(int deviceNr, int Z)
+    internal static void SetCurrentDevice(int deviceNr, int Z)
     {
-        *(int*)czj(Z) = deviceNr;
+        *(int*)GetSessionState(Z) = deviceNr;
     }
 
     /// <summary>
     /// State block of session Z, 32 zeroed bytes on first use: current device number at 0; the
     /// byte at 18 is the dry store/send flag that tmpSetDebug* set.
     /// </summary>
-    internal static void* czj(int Z)
+    internal static void* GetSessionState(int Z)
     {
         IntPtr state;
         if (!sessionStates.TryGetValue(Z, out state))
@@ -265,23 +265,23 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Fills a device record from the public page 0 read (struct -27, the fields cqv reads):
+    /// Fills a device record from the public page 0 read (struct -27, the fields ParsePublicLockG2Info reads):
     /// device class at 715, firmware at 8 as FW_version in the high and FW_version_internal in
     /// the low 16 bits (the layout the firmware thresholds such as 0x1E000F compare), and the
     /// variant.
     /// </summary>
-    internal static void dae(DrvBaseLib.cDevData* b, string strPub0)
+    internal static void LoadDevDataFromPublicPage0(DrvBaseLib.cDevData* b, string strPub0)
     {
-        *(ushort*)((byte*)b + DEV_DATA_DEVICE_CLASS_OFFSET) = dad(ReadBitsAsInt(strPub0, "device_class", -27));
+        *(ushort*)((byte*)b + DEV_DATA_DEVICE_CLASS_OFFSET) = MaskDeviceClass(ReadBitsAsInt(strPub0, "device_class", -27));
         *(int*)((byte*)b + DEV_DATA_FIRMWARE_OFFSET) = (ReadBitsAsInt(strPub0, "FW_version", -27) & 0xFF) << 16 | (ReadBitsAsInt(strPub0, "FW_version_internal", -27) & 0xFFFF);
         b->devClassTag.variant = ReadBitsAsInt(strPub0, "VariantID", -27);
     }
 
     /// <summary>
     /// Per-variant setting of a device (e.g. Local_Buffer_140/600): the column name of its
-    /// DevClassVariants row, as czg reads EE_Size; def when there is none.
+    /// DevClassVariants row, as GetVariantEESize reads EE_Size; def when there is none.
     /// </summary>
-    internal static int chd(DrvBaseLib.cDevData* devD, string name, int def)
+    internal static int GetVariantSetting(DrvBaseLib.cDevData* devD, string name, int def)
     {
         return ReadFirstRow("SELECT " + name + " FROM DevClassVariants WHERE ID=@p0", 0, R => GetIntField(R, name, def), devD->devClassTag.variant);
     }
@@ -290,16 +290,16 @@ internal unsafe partial class Module1
     /// Whether a device class keeps LCK_OfflineInteg_LS_Data: the offlineIntegLS flag of its
     /// DeviceClasses row, false when there is none.
     /// </summary>
-    internal static bool cbf(int deviceClass)
+    internal static bool KeepsOfflineIntegLSData(int deviceClass)
     {
         return ReadFirstRow("SELECT offlineIntegLS FROM DeviceClasses WHERE ID=@p0", 0, R => GetBoolField(R, "offlineIntegLS", false), deviceClass);
     }
 
     /// <summary>
-    /// Records that 256-bit block idx of the profile data of session Z changed (cry calls it once
+    /// Records that 256-bit block idx of the profile data of session Z changed (MarkChangedProfileBlocks calls it once
     /// per changed block).
     /// </summary>
-    internal static void crx(ushort idx, int Z)
+    internal static void MarkProfileBlockChanged(ushort idx, int Z)
     {
         SortedSet<int> blocks;
         if (!changedProfileBlocks.TryGetValue(Z, out blocks))
@@ -314,7 +314,7 @@ internal unsafe partial class Module1
     /// Reads Bytes of memory at Adr of the device behind Z (Z taken as its PHI, as
     /// GetMasterDeviceClass does) through the host's Read; "" without a host or reply.
     /// </summary>
-    internal static string deg(int Adr, int Bytes, int Z)
+    internal static string ReadDeviceMemory(int Adr, int Bytes, int Z)
     {
         IVNServerCallbacks host = CallbackRegistry.VNServerCallbacks;
         if (host == null)
@@ -333,7 +333,7 @@ internal unsafe partial class Module1
     /// Logs the handling of a not-released variant; it must leave uo as it is, since
     /// IsVariantRejected returns !uo right after it.
     /// </summary>
-    internal static void bzp()
+    internal static void LogNotReleasedVariantPolicy()
     {
         System.Diagnostics.Trace.WriteLine("Not released device variants are " + (uo ? "accepted" : "rejected") + " (AcceptNotReleasedVariants).");
     }
@@ -341,15 +341,15 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// Loads the definition of the record's PS token (partition as given) into the record: the
-    /// row of table PSDefinitions read by cza. Without a row the flags are false and the range
+    /// row of table PSDefinitions read by LoadPSDefinitionFromRow. Without a row the flags are false and the range
     /// is that of a zero-length field.
     /// </summary>
-    internal static void cyw(svdidata.SPSData* PSDef, DrvBaseLib.e_partition partition, int Z)
+    internal static void LoadPSDefinition(svdidata.SPSData* PSDef, DrvBaseLib.e_partition partition, int Z)
     {
         int token = *(int*)PSDef;
         ReadFirstRow("SELECT * FROM PSDefinitions WHERE Token=@p0 AND Partition=@p1", 0, R =>
         {
-            cza(PSDef, R);
+            LoadPSDefinitionFromRow(PSDef, R);
             return 0;
         }, token, (int)partition);
     }
@@ -359,9 +359,9 @@ internal unsafe partial class Module1
     /// as PHI, the token as read index) for each value and stores the reply bytes at 8 and
     /// their count at 136; the length asked for is the stored length or else IODataLen, and a
     /// record with neither, or with no reply, is left as it is. ReadGlobals reloads each
-    /// record's definition through cyw. *count is not changed.
+    /// record's definition through LoadPSDefinition. *count is not changed.
     /// </summary>
-    internal static void czb(TPSAction action, svdidata.SPSData* PSData, int* count, int maxCount, DrvBaseLib.e_partition partition, int Z)
+    internal static void ProcessPSRecords(TPSAction action, svdidata.SPSData* PSData, int* count, int maxCount, DrvBaseLib.e_partition partition, int Z)
     {
         int n = Math.Min(*count, maxCount);
         for (int i = 0; i < n; i++)
@@ -369,7 +369,7 @@ internal unsafe partial class Module1
             svdidata.SPSData* ps = (svdidata.SPSData*)((byte*)PSData + i * 232);
             if (action == TPSAction.ReadGlobals)
             {
-                cyw(ps, partition, Z);
+                LoadPSDefinition(ps, partition, Z);
                 continue;
             }
             IVNServerCallbacks host = CallbackRegistry.VNServerCallbacks;
@@ -391,7 +391,7 @@ internal unsafe partial class Module1
             {
                 continue;
             }
-            int bytes = Math.Min(cdj(reply) / 2, 128);
+            int bytes = Math.Min(GetStringLength(reply) / 2, 128);
             ParseStringToBytes(reply, (byte*)ps + 8, bytes);
             *((byte*)ps + 136) = (byte)bytes;
         }
@@ -402,23 +402,18 @@ internal unsafe partial class Module1
     /// Whether attribute bitName of struct KNo is set in the hex record str: the value
     /// ReadBitsAsInt reads (a bit masked in place, or a whole field) is not 0.
     /// </summary>
-    internal static bool cij(string str, string bitName, int KNo)
-    {
-        return ReadBitsAsInt(str, bitName, KNo) != 0;
-    }
-
     internal static bool IsBitSetByName(string str, string bitName, int KNo)
     {
-        return cij(str, bitName, KNo);
+        return ReadBitsAsInt(str, bitName, KNo) != 0;
     }
 
     /// <summary>
     /// Bit test on two values: they form a 4-byte record, value1 in bytes 0-1 and value2 in
     /// bytes 2-3 (little-endian), in which bitName of struct KNo is tested.
     /// </summary>
-    internal static bool cij(int value1, int value2, int KNo, string bitName)
+    internal static bool IsBitSetByName(int value1, int value2, int KNo, string bitName)
     {
-        return cij(ToPaddedHex(value1, 4) + ToPaddedHex(value2, 4), bitName, KNo);
+        return IsBitSetByName(ToPaddedHex(value1, 4) + ToPaddedHex(value2, 4), bitName, KNo);
     }
 
     /// <summary>
@@ -458,7 +453,7 @@ internal unsafe partial class Module1
         int size = (int)GetAttribSize(KNo, attrib);
         int pos = GetAttribInt(KNo, attrib) * 2 + 1;
         int chars = size > 0 ? size * 2 : 2;
-        if (pos < 1 || cdj(str) < pos + chars - 1)
+        if (pos < 1 || GetStringLength(str) < pos + chars - 1)
         {
             return;
         }

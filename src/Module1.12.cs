@@ -41,7 +41,7 @@ internal unsafe partial class Module1
     /// Opens the database at path as instance inst. isADS and isADSlocal chose the server of the
     /// former database engine; SQLite opens the file itself.
     /// </summary>
-    internal static void ceq(string path, bool isADS, bool isADSlocal, int inst)
+    internal static void OpenDatabaseFile(string path, bool isADS, bool isADSlocal, int inst)
     {
         SQLiteConnection connection = new SQLiteConnection("Data Source=" + path + ";FailIfMissing=True");
         connection.Open();
@@ -65,7 +65,7 @@ internal unsafe partial class Module1
         if (!databaseInstances.ContainsKey(inst))
         {
             // CodeBase, not Location: a host that shadow-copies assemblies leaves the database behind.
-            ceq(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Module1).Assembly.CodeBase).LocalPath), DeviceDatabaseFile), false, false, inst);
+            OpenDatabaseFile(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Module1).Assembly.CodeBase).LocalPath), DeviceDatabaseFile), false, false, inst);
         }
         return GetConnection((ConnectionHandle*)databaseInstances[inst]);
     }
@@ -105,7 +105,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// The cell as text; "" for DBNull or past the last row, which every Get*Field reads as "use NZ".
     /// </summary>
-    internal static string cfc(Recordset* R, string name)
+    internal static string GetFieldText(Recordset* R, string name)
     {
         if (IsEndOfFile(R))
         {
@@ -114,7 +114,7 @@ internal unsafe partial class Module1
         return Convert.ToString(GetDataSet(R).Tables["KlassX"].Rows[*RowIndexOf(R)][name], CultureInfo.InvariantCulture);
     }
 
-    internal static string cgc(string field, string table, string where, int inst, string NZ)
+    internal static string LookupDbString(string field, string table, string where, int inst, string NZ)
     {
         return ReadFirstRow("SELECT " + field + " FROM " + table + " WHERE " + where, inst, R => GetStringField(R, field, NZ));
     }
@@ -124,12 +124,7 @@ internal unsafe partial class Module1
         return ReadFirstRow("SELECT " + field + " FROM " + table + " WHERE " + where, inst, R => GetIntField(R, field, NZ));
     }
 
-    internal static int cgd(string field, string table, string where, int inst, int NZ)
-    {
-        return LookupDbInt(field, table, where, inst, NZ);
-    }
-
-    internal static bool cgg(string field, string table, string where, int inst, bool NZ)
+    internal static bool LookupDbBool(string field, string table, string where, int inst, bool NZ)
     {
         return ReadFirstRow("SELECT " + field + " FROM " + table + " WHERE " + where, inst, R => GetBoolField(R, field, NZ));
     }
@@ -151,7 +146,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// The value of the first "key=value" line for key in any section of the ini file, or NZ.
     /// </summary>
-    internal static string bzq(string iniPath, string key, string NZ)
+    internal static string ReadIniValue(string iniPath, string key, string NZ)
     {
         foreach (string line in File.ReadAllLines(iniPath))
         {
@@ -167,7 +162,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Header length of a list object of that type and version.
     /// </summary>
-    internal static int cha(int mnversion, string typeName, int inst)
+    internal static int GetListHeaderLength(int mnversion, string typeName, int inst)
     {
         return ReadFirstRow("SELECT HeaderLen FROM ListObjects WHERE Name=@p0 AND Version=@p1", inst, R => GetIntField(R, "HeaderLen", 0), typeName, mnversion);
     }
@@ -178,8 +173,8 @@ internal unsafe partial class Module1
         block.GatewayPhi = gatewayPhi;
         block.EA = (cEA*)AllocateZeroed(sizeof(cEA));
         block.List = (cSortedList*)AllocateZeroed(sizeof(cSortedList));
-        dax(block.EA);
-        byt(&block.List->ListObjTypeNamePub, listName);
+        InitEABuffer(block.EA);
+        StoreStringInHandle(&block.List->ListObjTypeNamePub, listName);
         ReadFirstRow("SELECT ID, Version, DataSize FROM ListObjects WHERE Name=@p0", 0, R =>
         {
             block.List->ListObjectId = GetIntField(R, "ID", 0);
@@ -194,7 +189,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Releases the block state behind Z; -1 and any other Z without state are left alone.
     /// </summary>
-    internal static void bwi(int Z)
+    internal static void ReleaseGatewayBlock(int Z)
     {
         GatewayBlock block;
         if (!gatewayBlocks.TryGetValue(Z, out block))
@@ -216,15 +211,15 @@ internal unsafe partial class Module1
     internal static void DeactivateCredentialList(int Z)
     {
         GatewayBlock block = gatewayBlocks[Z];
-        dec(block.List, block.EA);
-        dcw(block.EA);
+        ClearSortedListTable(block.List, block.EA);
+        CommitEAWrite(block.EA);
     }
 
     internal static void ActivateCredentialList(int Z, List<cSortedList_Allocation> allocation)
     {
         GatewayBlock block = gatewayBlocks[Z];
-        deb(block.List, block.EA, allocation);
-        dcw(block.EA);
+        WriteSortedListTable(block.List, block.EA, allocation);
+        CommitEAWrite(block.EA);
     }
 
     /// <summary>
@@ -234,7 +229,7 @@ internal unsafe partial class Module1
     internal static int AddCredentialEntry(int Z, List<cSortedList_Allocation> allocation, string entry)
     {
         GatewayBlock block = gatewayBlocks[Z];
-        int bytes = cdj(entry) / 2;
+        int bytes = GetStringLength(entry) / 2;
         int offset = 0;
         foreach (cSortedList_Allocation a in allocation.Where(a => a.ListObjectId == block.List->ListObjectId).OrderBy(a => a.Offset))
         {
@@ -248,28 +243,28 @@ internal unsafe partial class Module1
         {
             return -1;
         }
-        int headerObjLen = cha(block.List->mnversion, GetStringFromHandle(&block.List->ListObjTypeNamePub), 0);
-        dbi(block.EA, headerObjLen + GetFileAttributeSize(block.List->ListObjectId) + offset, entry);
+        int headerObjLen = GetListHeaderLength(block.List->mnversion, GetStringFromHandle(&block.List->ListObjTypeNamePub), 0);
+        WriteEAMemory(block.EA, headerObjLen + GetFileAttributeSize(block.List->ListObjectId) + offset, entry);
         return offset;
     }
 
     /// <summary>
     /// Records a write of the hex data at adr as records of address (2 bytes), length (1 byte) and
-    /// data, split by dbf across '#'-separated packets.
+    /// data, split by FitIntoSegment across '#'-separated packets.
     /// </summary>
-    internal static void dbi(cEA* EA, int adr, string data)
+    internal static void WriteEAMemory(cEA* EA, int adr, string data)
     {
         string frontSep = "";
         string backSep = "";
-        int bytes = cdj(data) / 2;
+        int bytes = GetStringLength(data) / 2;
         while (bytes > 0)
         {
-            int fit = dbf(EA, 3, bytes, ref frontSep, ref backSep);
-            dbp(EA, frontSep);
+            int fit = FitIntoSegment(EA, 3, bytes, ref frontSep, ref backSep);
+            AppendEAData(EA, frontSep);
             if (fit > 0)
             {
                 int n = fit - 3;
-                dbp(EA, ToPaddedHex(adr, 4) + ToPaddedHex(n, 2) + MidString(data, 1, n * 2) + backSep);
+                AppendEAData(EA, ToPaddedHex(adr, 4) + ToPaddedHex(n, 2) + MidString(data, 1, n * 2) + backSep);
                 data = MidString(data, n * 2 + 1, 1073741823);
                 adr = adr + n;
                 bytes = bytes - n;
@@ -281,32 +276,27 @@ internal unsafe partial class Module1
     /// Puts update data, EA text as AccessingGatewayFailedException.PendingData carries it, into the
     /// block's buffer and closes its packet.
     /// </summary>
-    internal static void bya(string updateData, int Z)
+    internal static void LoadGatewayUpdateData(string updateData, int Z)
     {
-        dbp(gatewayBlocks[Z].EA, updateData);
-        dbh(gatewayBlocks[Z].EA);
+        AppendEAData(gatewayBlocks[Z].EA, updateData);
+        CloseEASegment(gatewayBlocks[Z].EA);
     }
 
     /// <summary>
     /// The data bytes the block holds for the gateway: two hex characters a byte, '#' not counted.
     /// </summary>
-    internal static int bwf(int Z)
+    internal static int GetGatewayDataByteCount(int Z)
     {
-        return cdj(dcz(gatewayBlocks[Z].EA).Replace("#", "")) / 2;
+        return GetStringLength(GetEAData(gatewayBlocks[Z].EA).Replace("#", "")) / 2;
     }
 
     /// <summary>
     /// Whether the gateway's device class, as the host reports it, is marked in DeviceClasses.
     /// </summary>
-    internal static bool cay(int Z)
+    internal static bool HasGatewayEapSizeBug(int Z)
     {
         int deviceClass = GetMasterDeviceClass(null, gatewayBlocks[Z].GatewayPhi);
         return ReadFirstRow("SELECT eapSizeBug FROM DeviceClasses WHERE ID=@p0", 0, R => GetBoolField(R, "eapSizeBug", false), deviceClass);
-    }
-
-    internal static bool bvs(int Z)
-    {
-        return cay(Z);
     }
 
     /// <summary>
@@ -314,7 +304,7 @@ internal unsafe partial class Module1
     /// per host WriteRead, and reports the transfer to the host. What the gateway did not take stays
     /// pending and is thrown with AccessingGatewayFailedException.
     /// </summary>
-    internal static void dbw(cEA* b, bool A_1, bool A_2, bool A_3, bool A_4, bool A_5, bool A_6)
+    internal static void SendEADataToGateway(cEA* b, bool A_1, bool A_2, bool A_3, bool A_4, bool A_5, bool A_6)
     {
         SVDIObserver observer = default(SVDIObserver);
         foreach (GatewayBlock block in gatewayBlocks.Values)
@@ -324,15 +314,15 @@ internal unsafe partial class Module1
                 observer.packetsSent = block.GatewayPhi;
             }
         }
-        string[] packets = dcz(b).Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] packets = GetEAData(b).Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries);
         int sent = 0;
         try
         {
-            djo(&observer, (uint)packets.Length);
+            ObserverTransmitStarted(&observer, (uint)packets.Length);
             while (sent < packets.Length && CallbackRegistry.VNServerCallbacks.WriteRead(observer.packetsSent, packets[sent], GatewayTimeout_ms) != null)
             {
                 sent = sent + 1;
-                djp(&observer, (uint)sent);
+                ObserverTransmitProgressed(&observer, (uint)sent);
             }
         }
         catch (Exception)
@@ -341,12 +331,12 @@ internal unsafe partial class Module1
         }
         if (sent < packets.Length)
         {
-            dcv(b, string.Join("#", packets, sent, packets.Length - sent));
-            throw new AccessingGatewayFailedException(dcz(b));
+            SetEAData(b, string.Join("#", packets, sent, packets.Length - sent));
+            throw new AccessingGatewayFailedException(GetEAData(b));
         }
-        // The write is done, so the airmode flush in day does not send it again; day clears the flag.
+        // The write is done, so the airmode flush in ResetEABuffer does not send it again; ResetEABuffer clears the flag.
         b->fInWrDone = true;
-        day(b);
+        ResetEABuffer(b);
         OnTransmitDatablockSucceeded(&observer);
     }
 
@@ -354,10 +344,10 @@ internal unsafe partial class Module1
     /// Device type 2: each payload byte as a 14-bit word of two 7-bit-plus-even-parity bytes
     /// (ComputeParityHigh, ComputeParityLow), which DecodeG1Value reads back.
     /// </summary>
-    internal static string dji(int format, string payload)
+    internal static string EncodeParityCredentialMessage(int format, string payload)
     {
         string message = "";
-        for (int pos = 1; pos < cdj(payload); pos += 2)
+        for (int pos = 1; pos < GetStringLength(payload); pos += 2)
         {
             byte value = ReadHexByte(payload, pos);
             message = message + ToPaddedHex(ComputeParityHigh(value), 2) + ToPaddedHex(ComputeParityLow(value), 2);
@@ -369,9 +359,9 @@ internal unsafe partial class Module1
     /// Device type 3: the payload bytes and their XOR check byte, as AppendNullTerminator appends
     /// it and ComputeBlockChecksum computes it.
     /// </summary>
-    internal static string djj(int format, string payload)
+    internal static string EncodeChecksumCredentialMessage(int format, string payload)
     {
-        byte[] bytes = new byte[cdj(payload) / 2];
+        byte[] bytes = new byte[GetStringLength(payload) / 2];
         fixed (byte* p = bytes)
         {
             ParseStringToBytes(payload, p, bytes.Length);
@@ -385,7 +375,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void SendCredentialEntry(int credentialId, int messageId, string message, int gatewayPhi)
     {
-        int size = cdt((float)(cdj(message) / 2.0 / 30.0)) + 1;
+        int size = TruncateToInt((float)(GetStringLength(message) / 2.0 / 30.0)) + 1;
         string frame = ToPaddedHex(credentialId, 4) + ToPaddedHex(size, 2) + ToPaddedHex(messageId, 2) + message;
         string reply = null;
         try

@@ -577,7 +577,7 @@ internal partial class Module1
 
 	internal unsafe static bool ResetOperState(SSVDIOperState* rState, int Z)
 	{
-		bwi(Z);
+		ReleaseGatewayBlock(Z);
 		rState->operationState2 = 0;
 		rState->operationState = 0;
 		if (rState->operationState != 0)
@@ -693,7 +693,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int ParseStringToBytes(string str, byte* buf, int length)
 	{
-		int num = cdj(str);
+		int num = GetStringLength(str);
 		num /= 2;
 		for (int i = 0; i < num; i++)
 		{
@@ -708,7 +708,7 @@ internal partial class Module1
 
 	internal unsafe static int ParseStringToBlock(string str, Block* block)
 	{
-		int num = cdj(str);
+		int num = GetStringLength(str);
 		num /= 2;
 		ResizeBlock(block, num);
 		for (int i = 0; i < num; i++)
@@ -724,7 +724,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int CopyStringToBuffer(string str, byte* buffer, int maxLen)
 	{
-		int num = cdj(str);
+		int num = GetStringLength(str);
 		for (int i = 0; i < num; i++)
 		{
 			if (i >= maxLen)
@@ -870,8 +870,8 @@ internal partial class Module1
 	internal unsafe static void InitObserver(cObserver* b, int Release, int ReleaseOld)
 	{
 		b->inizF = 0;
-		byt(&b->defPrio, "");
-		byt(&b->defProf, "");
+		StoreStringInHandle(&b->defPrio, "");
+		StoreStringInHandle(&b->defProf, "");
 		b->relOk = Release;
 		b->relNot = ReleaseOld;
 	}
@@ -881,12 +881,12 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void AppendProfile(cObserver* b, int portion, int firstID, string prof)
 	{
-		byt(&b->defProf, GetStringFromHandle(&b->defProf) + ToPaddedHex(portion, 4) + ToPaddedHex(firstID, 4) + ToPaddedHex(cdj(prof), 4) + prof);
+		StoreStringInHandle(&b->defProf, GetStringFromHandle(&b->defProf) + ToPaddedHex(portion, 4) + ToPaddedHex(firstID, 4) + ToPaddedHex(GetStringLength(prof), 4) + prof);
 	}
 
 	internal unsafe static void AppendPriorityProfile(cObserver* b, int portion, int firstID, string prio)
 	{
-		byt(&b->defPrio, GetStringFromHandle(&b->defPrio) + ToPaddedHex(portion, 4) + ToPaddedHex(firstID, 4) + ToPaddedHex(cdj(prio), 4) + prio);
+		StoreStringInHandle(&b->defPrio, GetStringFromHandle(&b->defPrio) + ToPaddedHex(portion, 4) + ToPaddedHex(firstID, 4) + ToPaddedHex(GetStringLength(prio), 4) + prio);
 	}
 
 	/// <summary>
@@ -903,7 +903,7 @@ internal partial class Module1
 		}
 		while (true)
 		{
-			if (b->inizF <= cdj(GetStringFromHandle(&b->defProf)))
+			if (b->inizF <= GetStringLength(GetStringFromHandle(&b->defProf)))
 			{
 				int num = ReadHexUShort(GetStringFromHandle(&b->defProf), b->inizF);
 				int num2 = b->inizF;
@@ -920,7 +920,7 @@ internal partial class Module1
 					*firstID = ReadHexUShort(GetStringFromHandle(&b->defProf), num2 + 4);
 					return MidString(GetStringFromHandle(&b->defProf), num2 + 12, num3);
 				}
-				if (b->inizF > cdj(GetStringFromHandle(&b->defProf)))
+				if (b->inizF > GetStringLength(GetStringFromHandle(&b->defProf)))
 				{
 					return "";
 				}
@@ -936,7 +936,7 @@ internal partial class Module1
 		{
 			b->inizF = 1;
 		}
-		if (b->inizF < cdj(GetStringFromHandle(&b->defPrio)))
+		if (b->inizF < GetStringLength(GetStringFromHandle(&b->defPrio)))
 		{
 			while (true)
 			{
@@ -953,7 +953,7 @@ internal partial class Module1
 					*firstID = ReadHexUShort(GetStringFromHandle(&b->defPrio), num2 + 4);
 					return MidString(GetStringFromHandle(&b->defPrio), num2 + 12, num3);
 				}
-				if (b->inizF >= cdj(GetStringFromHandle(&b->defPrio)))
+				if (b->inizF >= GetStringLength(GetStringFromHandle(&b->defPrio)))
 				{
 					return "";
 				}

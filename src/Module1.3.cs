@@ -15,12 +15,12 @@ internal partial class Module1
 
     internal static bool IsOSDeviceClass(int devClass)
     {
-        return cgg("isOS", "DeviceClasses", "ID=" + devClass, 0, false);
+        return LookupDbBool("isOS", "DeviceClasses", "ID=" + devClass, 0, false);
     }
 
     internal static bool IsMobileDeviceClass(int devClass)
     {
-        return cgd("isMobile", "DeviceClasses", "ID=" + devClass, 0, 0) != 0;
+        return LookupDbInt("isMobile", "DeviceClasses", "ID=" + devClass, 0, 0) != 0;
     }
 
     internal static bool IsDeviceClassGroupA(int I_deviceClass)
@@ -86,11 +86,11 @@ internal partial class Module1
         }
         if (!string.IsNullOrWhiteSpace(iniPath))
         {
-            // bzp runs only when the setting is on, and at that point uo has already been updated.
-            uo = IsTrueString(bzq(iniPath, "AcceptNotReleasedVariants", null));
+            // LogNotReleasedVariantPolicy runs only when the setting is on, and at that point uo has already been updated.
+            uo = IsTrueString(ReadIniValue(iniPath, "AcceptNotReleasedVariants", null));
             if (uo)
             {
-                bzp();
+                LogNotReleasedVariantPolicy();
             }
         }
     }
@@ -128,9 +128,9 @@ internal partial class Module1
     {
         if (I_VariantID == 0)
             return false;
-        if (cgg("released", "DevClassVariants", "ID=" + ToDecimalText(I_VariantID), 0, false))
+        if (LookupDbBool("released", "DevClassVariants", "ID=" + ToDecimalText(I_VariantID), 0, false))
             return false;
-        bzp();
+        LogNotReleasedVariantPolicy();
         return !uo;
     }
 
@@ -320,7 +320,7 @@ internal partial class Module1
         // The device class is read as a 16-bit value at the fixed offset inside the device data
         // block, so that layout must not change.
         int deviceClass = *(ushort*)((byte*)devD + DEV_DATA_DEVICE_CLASS_OFFSET);
-        return chd(devD, GetLocalBufferName(deviceClass), 0);
+        return GetVariantSetting(devD, GetLocalBufferName(deviceClass), 0);
     }
 
     internal static unsafe void GetAccessMarks(DrvBaseLib.cDevData* devD, int* O_maxTimespan, int* O_accessDeniedMark, int* O_doubleEntryMark)
@@ -332,25 +332,25 @@ internal partial class Module1
 
     internal static unsafe bool IsDeviceClass15WithOldFirmware(int deviceNr)
     {
-        // bvw is called once for each field. Firmware is compared as a single packed int, so only
+        // GetDevDataRecord is called once for each field. Firmware is compared as a single packed int, so only
         // the order of the packed values decides the result.
-        return *(ushort*)((byte*)bvw(deviceNr) + DEV_DATA_DEVICE_CLASS_OFFSET) == 15
-            && *(int*)((byte*)bvw(deviceNr) + DEV_DATA_FIRMWARE_OFFSET) < 0x1E000F;
+        return *(ushort*)((byte*)GetDevDataRecord(deviceNr) + DEV_DATA_DEVICE_CLASS_OFFSET) == 15
+            && *(int*)((byte*)GetDevDataRecord(deviceNr) + DEV_DATA_FIRMWARE_OFFSET) < 0x1E000F;
     }
 
     internal static unsafe bool HasRequiredFirmwareForClass18(int deviceNr)
     {
         // Returns false only for class 18 when its firmware is below the threshold; every other
         // class passes.
-        if (IsDeviceClass18(*(ushort*)((byte*)bvw(deviceNr) + DEV_DATA_DEVICE_CLASS_OFFSET))
-            && *(int*)((byte*)bvw(deviceNr) + DEV_DATA_FIRMWARE_OFFSET) < 0x210001)
+        if (IsDeviceClass18(*(ushort*)((byte*)GetDevDataRecord(deviceNr) + DEV_DATA_DEVICE_CLASS_OFFSET))
+            && *(int*)((byte*)GetDevDataRecord(deviceNr) + DEV_DATA_FIRMWARE_OFFSET) < 0x210001)
             return false;
         return true;
     }
 
     internal static unsafe bool IsDeviceGroupD(int deviceNr)
     {
-        int deviceClass = *(ushort*)((byte*)bvw(deviceNr) + DEV_DATA_DEVICE_CLASS_OFFSET);
+        int deviceClass = *(ushort*)((byte*)GetDevDataRecord(deviceNr) + DEV_DATA_DEVICE_CLASS_OFFSET);
         switch (deviceClass)
         {
             case 1:
@@ -359,7 +359,7 @@ internal partial class Module1
                 return true;
             case 2:
                 // Class 2 counts as group D only on firmware below 0x17000A.
-                return *(int*)((byte*)bvw(deviceNr) + DEV_DATA_FIRMWARE_OFFSET) < 0x17000A;
+                return *(int*)((byte*)GetDevDataRecord(deviceNr) + DEV_DATA_FIRMWARE_OFFSET) < 0x17000A;
             default:
                 return false;
         }
@@ -430,7 +430,7 @@ internal partial class Module1
 
     internal static unsafe void CopyToAnsiBuffer(string str, sbyte* buf, int maxBuf)
     {
-        int length = cdj(str);
+        int length = GetStringLength(str);
         // Keeps one byte for the terminating 0, so maxBuf has to be at least 1. Each char is
         // narrowed to its low byte, so any character above 127 is changed.
         if (length > maxBuf - 1)
@@ -582,10 +582,10 @@ internal partial class Module1
         int length;
         // Stops at sizeIncl_0 - 1 or at the first 0 character and always appends "00" as the
         // terminator: "AB" gives "414200".
-        if (cdj(ASCIIStr) >= sizeIncl_0)
+        if (GetStringLength(ASCIIStr) >= sizeIncl_0)
             length = sizeIncl_0 - 1;
         else
-            length = cdj(ASCIIStr);
+            length = GetStringLength(ASCIIStr);
 
         for (int i = 0; i < length; i++)
         {
@@ -601,7 +601,7 @@ internal partial class Module1
         string result = "";
         int length;
         // strlen runs twice and needs a 0-terminated buffer. A negative char turns into a negative
-        // int before cec is called.
+        // int before ToPaddedHex is called.
         if (strlen(str) >= (uint)sizeIncl_0)
             length = sizeIncl_0 - 1;
         else
@@ -667,7 +667,7 @@ internal partial class Module1
         // The difference in seconds is first narrowed to float, so a result above about 16.7
         // million seconds keeps only about 7 significant digits and may be off by several seconds.
         // Dates before the base give a negative span, and the cast to uint does not keep it.
-        return (uint)(ulong)cdt((float)span.TotalSeconds);
+        return (uint)(ulong)TruncateToInt((float)span.TotalSeconds);
     }
 
     internal static uint DateTimeToAXTime(DateTime time)
@@ -675,6 +675,6 @@ internal partial class Module1
         TimeSpan span = time - GetAXTimeBase();
         // Same conversion as the legacy version but counted from the 2015 base, so both routines
         // must be paired with the matching AXTimeToDateTime routine.
-        return (uint)(ulong)cdt((float)span.TotalSeconds);
+        return (uint)(ulong)TruncateToInt((float)span.TotalSeconds);
     }
 }

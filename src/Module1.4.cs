@@ -46,7 +46,7 @@ internal partial class Module1
         TimeSpan ts = dateTime.Subtract(now);
         *diffMin = (int)ts.TotalMinutes;
         int int_QHours;
-        int_QHours = cdt((float)((float)*diffMin / 15.0));
+        int_QHours = TruncateToInt((float)((float)*diffMin / 15.0));
         *diffQHours = int_QHours;
         *restMin = (*diffMin % 15);
         *diffRestSec = dateTime.Second;
@@ -67,7 +67,7 @@ internal partial class Module1
         timeToSendNow = new System.TimeSpan();
         dtNow = GetAXTimeBaseLegacy();
         timeToSendNow = tm.Subtract(dtNow);
-        i24Bit = cdt((float)timeToSendNow.TotalHours);
+        i24Bit = TruncateToInt((float)timeToSendNow.TotalHours);
         return i24Bit;
     }
     internal static unsafe System.String FormatHoursFromBase(DateTime tm)
@@ -324,7 +324,7 @@ internal partial class Module1
         }
         else
         {
-            if (cdj(str) > 2)
+            if (GetStringLength(str) > 2)
             {
                 hexValue = System.Convert.ToInt32(str, 16);
             }
@@ -440,17 +440,17 @@ internal partial class Module1
         // end of the string.
         for (int field = 1; field < n; field++)
         {
-            start = cdn(start, str, delimiter);
+            start = FindStringPosition(start, str, delimiter);
             if (start == 0)
             {
                 return "";
             }
             start += 1;
         }
-        end = cdn(start, str, delimiter);
+        end = FindStringPosition(start, str, delimiter);
         if (end <= 0)
         {
-            end = cdj(str) + 1;
+            end = GetStringLength(str) + 1;
         }
         return MidString(str, start, end - start).Trim();
     }
@@ -494,19 +494,19 @@ internal partial class Module1
         uint value;
         // The field width picks the reader: up to 2, 4, 6 or 8 hex chars, each read little-endian.
         // Longer input gives 0.
-        if (cdj(str) <= 2)
+        if (GetStringLength(str) <= 2)
         {
             value = (uint)ParseInteger("0x" + str);
         }
-        else if (cdj(str) <= 4)
+        else if (GetStringLength(str) <= 4)
         {
             value = ReadHexUShort(str, 1);
         }
-        else if (cdj(str) <= 6)
+        else if (GetStringLength(str) <= 6)
         {
             value = (uint)ReadHex24Bit(str, 1);
         }
-        else if (cdj(str) <= 8)
+        else if (GetStringLength(str) <= 8)
         {
             value = (uint)ReadHex32Bit(str, 1);
         }
@@ -545,15 +545,15 @@ internal partial class Module1
         // Pads to Chars digits, keeps only the low Chars digits when longer, then emits byte pairs
         // lowest first. For 0x1234 with 6 chars, "001234" becomes "341200". For 5 chars, "01234"
         // becomes "34120": with an odd width the top nibble goes last on its own.
-        while (pos >= cdj(hex) + 1)
+        while (pos >= GetStringLength(hex) + 1)
         {
             padded = padded + "0";
             pos -= 1;
         }
         padded = padded + hex;
-        if (cdj(padded) > Chars)
+        if (GetStringLength(padded) > Chars)
         {
-            padded = MidString(padded, cdj(padded) + 1 - Chars, 1073741823);
+            padded = MidString(padded, GetStringLength(padded) + 1 - Chars, 1073741823);
         }
         pos = Chars - 1;
         while (pos >= 1)
@@ -573,15 +573,15 @@ internal partial class Module1
         string reversed = null;
         string hex = ToHexString(Zahl, 0);
         int pos = Chars;
-        while (pos >= cdj(hex) + 1)
+        while (pos >= GetStringLength(hex) + 1)
         {
             padded = padded + "0";
             pos -= 1;
         }
         padded = padded + hex;
-        if (cdj(padded) > Chars)
+        if (GetStringLength(padded) > Chars)
         {
-            padded = MidString(padded, cdj(padded) + 1 - Chars, 1073741823);
+            padded = MidString(padded, GetStringLength(padded) + 1 - Chars, 1073741823);
         }
         pos = Chars - 1;
         while (pos >= 1)
@@ -642,7 +642,7 @@ internal partial class Module1
         int gap;
         string spaces = null;
         spaces = "                                                                            ";
-        gap = width - cdj(str1) - cdj(str2);
+        gap = width - GetStringLength(str1) - GetStringLength(str2);
         // At least three spaces always separate the two parts. The gap is also limited by the
         // length of the spaces literal.
         if (gap < 3)
@@ -656,7 +656,7 @@ internal partial class Module1
         int gap;
         string spaces = null;
         spaces = "                                                                            ";
-        gap = width - cdj(str1);
+        gap = width - GetStringLength(str1);
         if (gap < 3)
         {
             gap = 3;
@@ -667,7 +667,7 @@ internal partial class Module1
     {
         string path = null;
         path = new string(Path);
-        ceq(path, isADS, isADSlocal, Inst);
+        OpenDatabaseFile(path, isADS, isADSlocal, Inst);
     }
     internal static System.String EscapeControlChars(System.String str)
     {
@@ -771,7 +771,7 @@ internal partial class Module1
     }
     internal static unsafe System.String GetStringField(DrvBaseLib.Recordset* b, System.String name, System.String NZ)
     {
-        string value = cfc(b, name);
+        string value = GetFieldText(b, name);
         string result;
         if (value == "")
         {
@@ -785,7 +785,7 @@ internal partial class Module1
     }
     internal static unsafe System.Double GetDateField(DrvBaseLib.Recordset* b, System.String name, System.Double NZ)
     {
-        string value = cfc(b, name);
+        string value = GetFieldText(b, name);
         double result;
         if (value == "")
         {
@@ -801,7 +801,7 @@ internal partial class Module1
     }
     internal static unsafe System.Int32 GetIntField(DrvBaseLib.Recordset* b, System.String name, System.Int32 NZ)
     {
-        string value = cfc(b, name);
+        string value = GetFieldText(b, name);
         int result;
         if (value == "")
         {
@@ -837,7 +837,7 @@ internal partial class Module1
     }
     internal static unsafe bool GetBoolField(DrvBaseLib.Recordset* b, System.String name, bool NZ)
     {
-        string value = cfc(b, name);
+        string value = GetFieldText(b, name);
         bool result;
         if (value == "")
         {
@@ -852,7 +852,7 @@ internal partial class Module1
     internal static unsafe System.Single GetFloatField(DrvBaseLib.Recordset* b, System.String name, System.Single NZ)
     {
         float result;
-        string value = cfc(b, name);
+        string value = GetFieldText(b, name);
         if (value == "")
         {
             result = NZ;
@@ -868,7 +868,7 @@ internal partial class Module1
     internal static unsafe System.Double GetDoubleField(DrvBaseLib.Recordset* b, System.String name, System.Double NZ)
     {
         double result;
-        string value = cfc(b, name);
+        string value = GetFieldText(b, name);
         if (value == "")
         {
             result = NZ;

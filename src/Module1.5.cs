@@ -927,7 +927,7 @@ internal partial class Module1
             DrvBaseLib.cDataWrapper* functionReturnValue = default;
         InitByteBlock((DrvBaseLib.b_ByteBlock*)b, 0);
         // View of the host's content from offset to its end.
-        ckv(b, HostBuf, offset, (ushort)(GetUsedLength(HostBuf) - offset));
+        AttachHostRange(b, HostBuf, offset, (ushort)(GetUsedLength(HostBuf) - offset));
         functionReturnValue = b;
         return functionReturnValue;
     }
@@ -935,7 +935,7 @@ internal partial class Module1
     {
             DrvBaseLib.cDataWrapper* functionReturnValue = default;
         InitByteBlock((DrvBaseLib.b_ByteBlock*)b, bytes);
-        ckv(b, HostBuf, offset, bytes);
+        AttachHostRange(b, HostBuf, offset, bytes);
         functionReturnValue = b;
         return functionReturnValue;
     }
@@ -964,7 +964,7 @@ internal partial class Module1
     internal unsafe static DrvBaseLib.b_ByteBlock* AttachHostBufferFrom(DrvBaseLib.cDataWrapper* b, DrvBaseLib.b_ByteBlock* HostBuf, ushort offset)
     {
             DrvBaseLib.b_ByteBlock* functionReturnValue = default;
-        functionReturnValue = ckv(b, HostBuf, offset, 0xFFFF);
+        functionReturnValue = AttachHostRange(b, HostBuf, offset, 0xFFFF);
         return functionReturnValue;
     }
     private static string EscapeSqlText(string value)

@@ -9,21 +9,21 @@ internal partial class Module1
     /// Points the wrapper b at a window of HostBuf: stores HostBuf at +20, sets the data pointer at
     /// +4 and the lengths at +10 and +14, and returns b itself.
     /// </summary>
-    internal unsafe static DrvBaseLib.b_ByteBlock* ckv(DrvBaseLib.cDataWrapper* b, DrvBaseLib.b_ByteBlock* HostBuf, ushort offset, ushort byteSpan)
+    internal unsafe static DrvBaseLib.b_ByteBlock* AttachHostRange(DrvBaseLib.cDataWrapper* b, DrvBaseLib.b_ByteBlock* HostBuf, ushort offset, ushort byteSpan)
 {
-    DrvBaseLib.b_ByteBlock* ckv = default(DrvBaseLib.b_ByteBlock*);
+    DrvBaseLib.b_ByteBlock* result = default(DrvBaseLib.b_ByteBlock*);
     DrvBaseLib.b_ByteBlock** hostField = (DrvBaseLib.b_ByteBlock**)((sbyte*)b + 20);
     *hostField = HostBuf;
     *(int*)((sbyte*)b + 4) = (int)GetReadPointer(*hostField);
     // An offset past the host length gives an empty window: bit 7 of the flag byte is set, the
-    // length is zero and +4 is taken from cjo instead of the data start.
+    // length is zero and +4 is taken from GetWriteAddress instead of the data start.
     if (offset > GetUsedLength(*hostField))
     {
         *(byte*)b = (byte)(*(byte*)b | 128);
         *(short*)((sbyte*)b + 10) = 0;
         *(int*)((sbyte*)b + 4) = (int)GetWriteAddress(*hostField);
-        ckv = (DrvBaseLib.b_ByteBlock*)b;
-        return ckv;
+        result = (DrvBaseLib.b_ByteBlock*)b;
+        return result;
     }
     // A span that runs past the end is cut to what remains, so offset 10, span 20 on a 24-byte
     // host gives a span of 14.
@@ -34,17 +34,17 @@ internal partial class Module1
     *(int*)((sbyte*)b + 4) = (int)GetReadPointer(*hostField) + offset;
     *(ushort*)((sbyte*)b + 10) = byteSpan;
     *(ushort*)((sbyte*)b + 14) = *(ushort*)((sbyte*)b + 10);
-    ckv = (DrvBaseLib.b_ByteBlock*)b;
-    return ckv;
+    result = (DrvBaseLib.b_ByteBlock*)b;
+    return result;
 }
 
     /// <summary>
-    /// Releases a wrapper that ckv filled; one with no host pointer at +20 is left as it is.
+    /// Releases a wrapper that AttachHostRange filled; one with no host pointer at +20 is left as it is.
     /// </summary>
-    internal unsafe static void ckw(DrvBaseLib.cDataWrapper* b)
+    internal unsafe static void DetachDataWrapper(DrvBaseLib.cDataWrapper* b)
 {
     if (*(int*)((sbyte*)b + 20) == 0) return;
-    // The host buffer is handed to cjl only when ckv flagged the offset as out of range.
+    // The host buffer is handed to SetOverflowFlag only when AttachHostRange flagged the offset as out of range.
     if ((byte)(*(byte*)b >> 7 & 1) != 0)
     {
         SetOverflowFlag(*(DrvBaseLib.b_ByteBlock**)((sbyte*)b + 20));
@@ -52,35 +52,35 @@ internal partial class Module1
     ResetPositions((DrvBaseLib.b_ByteBlock*)b);
 }
 
-    internal unsafe static ushort cnt(DrvBaseLib.b_ByteBlock* b)
+    internal unsafe static ushort GetCursorOffset(DrvBaseLib.b_ByteBlock* b)
 {
-    ushort cnt = default(ushort);
-    cnt = *(ushort*)((sbyte*)b + 16);
-    return cnt;
+    ushort result = default(ushort);
+    result = *(ushort*)((sbyte*)b + 16);
+    return result;
 }
 
-    internal unsafe static uint cnv(svdidata.SIOfflineBlacklistItems* b)
+    internal unsafe static uint GetOfflineBlacklistCount(svdidata.SIOfflineBlacklistItems* b)
 {
-    uint cnv = default(uint);
-    cnv = (uint)(*(int*)((sbyte*)b + 4));
-    return cnv;
+    uint result = default(uint);
+    result = (uint)(*(int*)((sbyte*)b + 4));
+    return result;
 }
 
     /// <summary>
     /// Returns the value that follows "token=" in the parameter text, or "" when the token is
     /// absent.
     /// </summary>
-    internal unsafe static string cnw(ldbmisc.Block* Params, string token)
+    internal unsafe static string GetParameterValue(ldbmisc.Block* Params, string token)
 {
     int pos;
     string rawData = null;
     rawData = BlockToTrimmedString(Params);
     pos = rawData.IndexOf(token + "=");
-    string cnw = default(string);
+    string result = default(string);
     if (pos < 0)
     {
-        cnw = "";
-        return cnw;
+        result = "";
+        return result;
     }
     pos = pos + (token.Length + 1);
     // The search for the closing space starts one character after the value start, so the value
@@ -88,26 +88,26 @@ internal partial class Module1
     // text, and a token with nothing after its '=' gives "".
     int end = rawData.IndexOf(' ', System.Math.Min(pos + 1, rawData.Length));
     if (end < 0) end = rawData.Length;
-    cnw = rawData.Substring(pos, end - pos);
-    return cnw;
+    result = rawData.Substring(pos, end - pos);
+    return result;
 }
 
     /// <summary>
     /// The high byte of errorCode is the signed message code and the low byte the sub code; 0x0305
     /// looks up code 3 with sub code 5.
     /// </summary>
-    internal static string cog(short errorCode)
+    internal static string GetMsgCodeName(short errorCode)
 {
     string msgErrStr = null;
     sbyte msgCode = 0;
     byte msgSubCode = 0;
     msgCode = (sbyte)(errorCode >> 8);
     msgSubCode = (byte)(errorCode & 0xff);
-    msgErrStr = cgc("msgCodeName", "FSG_MsgCodes", "msgCode =" + msgCode, 0, "");
+    msgErrStr = LookupDbString("msgCodeName", "FSG_MsgCodes", "msgCode =" + msgCode, 0, "");
     // A sub code of zero adds no "__" suffix.
     if (msgSubCode != 0)
     {
-        msgErrStr = msgErrStr + "__" + cgc("msgSubCodeName", "FSG_MsgSubCodes", "msgCodeID =" + msgCode + " AND ID=" + msgSubCode, 0, "");
+        msgErrStr = msgErrStr + "__" + LookupDbString("msgSubCodeName", "FSG_MsgSubCodes", "msgCodeID =" + msgCode + " AND ID=" + msgSubCode, 0, "");
     }
     return msgErrStr;
 }
@@ -116,7 +116,7 @@ internal partial class Module1
     /// Formats one log entry as one line with fixed columns; the layout offsets of the entry are
     /// read as raw 32-bit words.
     /// </summary>
-    internal unsafe static string coh(t__FSG_logEntry* entry, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool longLine)
+    internal unsafe static string FormatLogEntryLine(t__FSG_logEntry* entry, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool longLine)
 {
     string ResultStr = null;
     string RPC = null;
@@ -131,9 +131,9 @@ internal partial class Module1
     uint TSec = (uint)(*(int*)raw);
     RPC = null;
     SRPC = null;
-    MsgName = cgc("msgCodeName", "FSG_MsgCodes", "msgCode=" + *(sbyte*)(raw + 12), 0, "");
-    MsgSubName = cgc("msgSubCodeName", "FSG_MsgSubCodes", "ID=" + *(byte*)(raw + 13) + "  AND  msgCodeID=" + *(sbyte*)(raw + 12), 0, "");
-    // Values up to 0xFFFF go through cdk, larger ones through cds with 8 digits.
+    MsgName = LookupDbString("msgCodeName", "FSG_MsgCodes", "msgCode=" + *(sbyte*)(raw + 12), 0, "");
+    MsgSubName = LookupDbString("msgSubCodeName", "FSG_MsgSubCodes", "ID=" + *(byte*)(raw + 13) + "  AND  msgCodeID=" + *(sbyte*)(raw + 12), 0, "");
+    // Values up to 0xFFFF go through ToDecimalText, larger ones through ToHexString with 8 digits.
     if ((uint)(*(int*)(raw + 16)) <= 0xffffu)
     {
         RPC = ToDecimalText((uint)(*(int*)(raw + 16)));
@@ -152,8 +152,8 @@ internal partial class Module1
     }
     RTimer = ToHexString(*(int*)(raw + 24), 8);
     STimer = ToHexString(*(int*)(raw + 28), 8);
-    locString = cca(*(u__location*)(raw + 4), 31);
-    itemString = cca(*(u__location*)(raw + 8), 40);
+    locString = LocationToString(*(u__location*)(raw + 4), 31);
+    itemString = LocationToString(*(u__location*)(raw + 8), 40);
     // When the top byte of the location word is 0xFC, the item field is printed as "i_" plus its 4
     // raw bytes instead of as a location.
     if ((*(int*)(raw + 4) & -16777216) == -67108864)
@@ -172,93 +172,93 @@ internal partial class Module1
     ResultStr = ResultStr + TabRight(ResultStr.Length, RTimer, 172);
     ResultStr = ResultStr + TabRight(ResultStr.Length, STimer, 182);
 
-    string coh = ResultStr + " \r\n";
-    return coh;
+    string result = ResultStr + " \r\n";
+    return result;
 }
 
-    internal static string cok(long value, double factor, int decimalPlace)
+    internal static string FormatScaledNumber(long value, double factor, int decimalPlace)
 {
-    string cok = default(string);
+    string result = default(string);
     var calc = factor * value;
     double test = calc;
-        cok = test.ToString("N" + decimalPlace);
-    return cok;
+        result = test.ToString("N" + decimalPlace);
+    return result;
 }
 
-    internal static string col(long value, double factor, int decimalPlace)
+    internal static string FormatScaledNumberGerman(long value, double factor, int decimalPlace)
 {
-    string col = default(string);
+    string result = default(string);
     var calc = factor * value;
     double test = calc;
         // German grouping uses '.' as the thousands separator, which is removed, so 1234.5 with
         // one decimal becomes "1234,5".
-        col = test.ToString("N" + decimalPlace, System.Globalization.CultureInfo.CreateSpecificCulture("de-DE")).Replace(".", "");
-    return col;
+        result = test.ToString("N" + decimalPlace, System.Globalization.CultureInfo.CreateSpecificCulture("de-DE")).Replace(".", "");
+    return result;
 }
 
     /// <summary>
     /// Prints P1 as a whole percent of P2 with the raw pair, so 1 of 3 gives "33 %  [1/3]"; a zero
     /// P2 prints "DIV 0" instead of dividing.
     /// </summary>
-    internal static string com(int baseStrLen, long P1, long P2)
+    internal static string FormatPercentColumn(int baseStrLen, long P1, long P2)
 {
-    string com = default(string);
+    string result = default(string);
     if (P2 == 0)
     {
-        com = TabRight(baseStrLen, " ", 36) + "    DIV 0";
-        return com;
+        result = TabRight(baseStrLen, " ", 36) + "    DIV 0";
+        return result;
     }
     var calc = 100d * P1 / P2;
     double test = calc;
-    com = TabRight(baseStrLen, test.ToString("N0"), 36) + " %  [" + P1 + "/" + P2 + "]";
-    return com;
+    result = TabRight(baseStrLen, test.ToString("N0"), 36) + " %  [" + P1 + "/" + P2 + "]";
+    return result;
 }
 
-    internal static string con(int baseStrLen, double P1, double P2, int decimals, string unit)
+    internal static string FormatValueWithUnitColumn(int baseStrLen, double P1, double P2, int decimals, string unit)
 {
-    string con = default(string);
+    string result = default(string);
     var calc = P2;
     double test = calc;
     var calc1 = P1;
     double test1 = calc1;
-        con = TabRight(baseStrLen, test1.ToString("N" + decimals), 36) + " " + unit + "  (" + test.ToString("N0") + ") " + unit;
-    return con;
+        result = TabRight(baseStrLen, test1.ToString("N" + decimals), 36) + " " + unit + "  (" + test.ToString("N0") + ") " + unit;
+    return result;
 }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool coo(DrvBaseLib.b_ByteBlock* BB, ushort gaugeID)
+    internal unsafe static bool ContainsGaugeId(DrvBaseLib.b_ByteBlock* BB, ushort gaugeID)
 {
-    bool coo = default(bool);
+    bool result = default(bool);
     char idLen = default(char);
     ushort id = 0; 
     SetWriteOffset(BB, 0);
 
     while (GetUnreadCount(BB) != 0)
     {
-        id = ckh(BB);
+        id = ReadUShort(BB);
         if (id == gaugeID)
         {
-            coo = true;return coo;
+            result = true;return result;
         }
-        idLen = (char)ckh(BB);
+        idLen = (char)ReadUShort(BB);
         MoveCursor(BB, (byte)idLen);
     }
 
-    coo = false;
-    return coo;
+    result = false;
+    return result;
 }
 
     /// <summary>
     /// Builds one trace line; the timer column shows only gaps above 100 since the last shown
     /// timestamp in agf.
     /// </summary>
-    internal static string cou(double RTime, int timestamp, string type, string location, string param8, string param16, string RPCSizes)
+    internal static string FormatTraceLine(double RTime, int timestamp, string type, string location, string param8, string param16, string RPCSizes)
 {
-    string cou = null;
+    string result = null;
     string DTstr = null;
     int diff;
     string tmr = " ";
-    cou = null;
+    result = null;
     DTstr = null;
     System.DateTime time = System.DateTime.FromOADate(RTime);
     DTstr = time.ToLongTimeString();
@@ -279,85 +279,85 @@ internal partial class Module1
             agf = timestamp;
         }
     }
-    cou = cou + TabRight(0, DTstr, 13);
-    cou = cou + TabRight(cou.Length, tmr, 20);
-    cou = cou + TabLeft(cou.Length, location, 23);
-    cou = cou + TabLeft(cou.Length, type, 53);
-    cou = cou + TabLeft(cou.Length, param8, 68);
-    cou = cou + TabRight(cou.Length, param16, 97);
-    cou = cou + TabLeft(cou.Length, RPCSizes, 100);
-    cou = cou + " \r\n";
-    return cou;
+    result = result + TabRight(0, DTstr, 13);
+    result = result + TabRight(result.Length, tmr, 20);
+    result = result + TabLeft(result.Length, location, 23);
+    result = result + TabLeft(result.Length, type, 53);
+    result = result + TabLeft(result.Length, param8, 68);
+    result = result + TabRight(result.Length, param16, 97);
+    result = result + TabLeft(result.Length, RPCSizes, 100);
+    result = result + " \r\n";
+    return result;
 }
 
-    internal static string cow(string dataStr)
+    internal static string FormatDataDumpLines(string dataStr)
 {
-    string cow = null;
+    string result = null;
     int i = 0;
-    cow = null;
+    result = null;
 
     // The string is walked from index 1 in steps of 32, each step printed as two groups of 16
     // behind an indented marker.
     for (i = 1; i < dataStr.Length; i += 32)
     {
-        cow = cow + "                               >>  ";
-        cow = cow + MidString(dataStr, i, 16);
-        cow = cow + " ";
-        cow = cow + MidString(dataStr, i + 16, 16);
+        result = result + "                               >>  ";
+        result = result + MidString(dataStr, i, 16);
+        result = result + " ";
+        result = result + MidString(dataStr, i + 16, 16);
     }
 
-    cow = cow + " \r\n";
-    return cow;
+    result = result + " \r\n";
+    return result;
 }
 
-    internal static uint cpj(uint limit, uint value)
+    internal static uint ClampToLimit(uint limit, uint value)
 {
-    uint cpj = 0;
+    uint result = 0;
     if (value > limit)
     {
-        cpj = limit;
-        return cpj;
+        result = limit;
+        return result;
     }
-    cpj = value;
-    return cpj;
+    result = value;
+    return result;
 }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool cpl(short errorCode, ldbmisc.Block* errMsg)
+    internal unsafe static bool WriteMsgCodeNameToBlock(short errorCode, ldbmisc.Block* errMsg)
 {
     string errNum = null;
-    errNum = cog(errorCode);
+    errNum = GetMsgCodeName(errorCode);
     ResizeBlock(errMsg, errNum.Length);
     CopyStringToBuffer(errNum,GetBlockData(errMsg), errNum.Length);
-    bool cpl = true;
-    return cpl;
+    bool result = true;
+    return result;
 }
 
     /// <summary>
     /// Reverses the byte order of a hex string, so "A1B2C3" becomes "C3B2A1"; an odd trailing
     /// character is dropped.
     /// </summary>
-    internal static string cpr(string hexStr)
+    internal static string ReverseHexBytes(string hexStr)
 {
     int i = 0;
-    string cpr = null;
-    cpr = "";
+    string result = null;
+    result = "";
     int len = 0;
     len = hexStr.Length;
 
     for (i = 0; i < len / 2; i += 1)
     {
-        cpr = cpr + hexStr.Substring(len - i * 2 - 2, 2);
+        result = result + hexStr.Substring(len - i * 2 - 2, 2);
     }
 
-    return cpr;
+    return result;
 }
 
     /// <summary>
     /// Decodes a reset-cause byte into names for bits 0 to 4; bits 5 to 7 are shown as "free=" with
     /// their value, so 0x09 becomes "0x09:Hardfault, SoftReset".
     /// </summary>
-    internal static string cps(string hexByte, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool invalid)
+    internal static string DecodeResetCause(string hexByte, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool invalid)
 {
     string strVal = null;
     int iVal;
@@ -394,37 +394,37 @@ internal partial class Module1
     return csp;
 }
 
-    internal static string cpt(string hexValue, string formatStr, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool invalid)
+    internal static string FormatReversedHexAXTime(string hexValue, string formatStr, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool invalid)
 {
-    string cpt = default(string);
+    string result = default(string);
     int cdti;
     if (invalid)
     {
-        cpt = "";
-        return cpt;
+        result = "";
+        return result;
     }
 
     // The hex value is reversed to big-endian before conversion to a time.
-    cdti = ParseInteger("0x" + cpr(hexValue));
-        cpt = AXTimeToDateTime((uint)cdti, default(t_AX_time)).ToString(formatStr);
-    return cpt;
+    cdti = ParseInteger("0x" + ReverseHexBytes(hexValue));
+        result = AXTimeToDateTime((uint)cdti, default(t_AX_time)).ToString(formatStr);
+    return result;
 }
 
     /// <summary>
     /// Prints one field from four 128-character slots of hexStr, starting at slot hfi modulo 4, so
     /// hfi 2 reads slots 2, 3, 0 and 1; pos is advanced by the field width.
     /// </summary>
-    internal unsafe static string cpu(string name, int colum, string hexStr, int* pos, int len, uint* invalidMask, int hfi)
+    internal unsafe static string FormatFourSlotField(string name, int colum, string hexStr, int* pos, int len, uint* invalidMask, int hfi)
 {
-    string cpu = null;
+    string result = null;
     string valid = null;
     string recent = null;
     string previous = null;
     string bevorePrevious = null;
-    valid = "0x" + cpr(hexStr.Substring(((int*)pos)[0] + hfi % 4 * 128, len * 2));
-    recent = "0x" + cpr(hexStr.Substring(((int*)pos)[0] + (hfi + 1) % 4 * 128, len * 2));
-    previous = "0x" + cpr(hexStr.Substring(((int*)pos)[0] + (hfi + 2) % 4 * 128, len * 2));
-    bevorePrevious = "0x" + cpr(hexStr.Substring(((int*)pos)[0] + (hfi + 3) % 4 * 128, len * 2));
+    valid = "0x" + ReverseHexBytes(hexStr.Substring(((int*)pos)[0] + hfi % 4 * 128, len * 2));
+    recent = "0x" + ReverseHexBytes(hexStr.Substring(((int*)pos)[0] + (hfi + 1) % 4 * 128, len * 2));
+    previous = "0x" + ReverseHexBytes(hexStr.Substring(((int*)pos)[0] + (hfi + 2) % 4 * 128, len * 2));
+    bevorePrevious = "0x" + ReverseHexBytes(hexStr.Substring(((int*)pos)[0] + (hfi + 3) % 4 * 128, len * 2));
     if ((invalidMask[0] & 1) != 0)
     {
         valid = "";
@@ -441,7 +441,7 @@ internal partial class Module1
     {
         bevorePrevious = "";
     }
-    cpu = name.PadRight(colum) + " =" + " " + valid.PadRight(16) + " " + recent.PadRight(16) + " " + previous.PadRight(16) + " " + bevorePrevious.PadRight(16) + " \r\n";
+    result = name.PadRight(colum) + " =" + " " + valid.PadRight(16) + " " + recent.PadRight(16) + " " + previous.PadRight(16) + " " + bevorePrevious.PadRight(16) + " \r\n";
     ((int*)pos)[0] = ((int*)pos)[0] + len * 2;
     // The "valid" row marks each slot whose marker is not 0xDEADBEAF, and the rows read after it
     // are then blanked for those slots.
@@ -456,14 +456,14 @@ internal partial class Module1
         if (bevorePrevious != "0xDEADBEAF")
             invalidMask[0] = invalidMask[0] | 8u;
     }
-    return cpu;
+    return result;
 }
 
     /// <summary>
     /// Keeps only the leading run of hex digits after removing NULs, line breaks and spaces, and
     /// cuts it to an even length, so "1A2BZ9" gives "1A2B".
     /// </summary>
-    internal static string cpw(string text)
+    internal static string ExtractLeadingHexDigits(string text)
 {
     int test = 0;
     text = text.Replace("\0", "");
@@ -488,11 +488,11 @@ internal partial class Module1
     return text;
 }
 
-    internal static string cpy(int FWVer)
+    internal static string FormatFirmwareVersion(int FWVer)
 {
     string x = default(string);
     int p = default(int);
-    string cpy = default(string);
+    string result = default(string);
     if ((FWVer / 0x1000000 & 0xff) == 0)
     {
         x = "";
@@ -503,106 +503,106 @@ internal partial class Module1
     }
 
     p = FWVer & 0xff;
-    cpy = p.ToString("00").Insert(1, ".") + "." + (FWVer / 0x100 / 0x100 & 0xff) + "." + (FWVer / 0x100 & 0xff) + x;
-    return cpy;
+    result = p.ToString("00").Insert(1, ".") + "." + (FWVer / 0x100 / 0x100 & 0xff) + "." + (FWVer / 0x100 & 0xff) + x;
+    return result;
 }
 
-    internal static string cpz(ushort FWVer)
+    internal static string FormatByteVersion(ushort FWVer)
 {
-    string cpz = default(string);
-    cpz = (FWVer >> 8) + "." + (byte)FWVer;
-    return cpz;
+    string result = default(string);
+    result = (FWVer >> 8) + "." + (byte)FWVer;
+    return result;
 }
 
-    internal unsafe static string cpz(ushort* FWVer, byte count)
+    internal unsafe static string FormatByteVersion(ushort* FWVer, byte count)
 {
     byte i = 0;
-    string cpz = null;
-    cpz = null;
+    string result = null;
+    result = null;
 
     for (i = 0; i < (byte)count; i += 1)
     {
-        cpz = cpz + (((ushort*)FWVer)[i] >> 8) + "." + (byte)((ushort*)FWVer)[i] + "  ";
+        result = result + (((ushort*)FWVer)[i] >> 8) + "." + (byte)((ushort*)FWVer)[i] + "  ";
     }
 
-    return cpz;
+    return result;
 }
 
-    internal unsafe static string cqa(byte* arr, byte count)
+    internal unsafe static string FormatByteList(byte* arr, byte count)
 {
     byte i = 0;
-    string cqa = null;
-    cqa = null;
+    string result = null;
+    result = null;
 
     for (i = 0; i < (byte)count; i += 1)
     {
-        cqa = cqa + arr[i].ToString() + "  ";
+        result = result + arr[i].ToString() + "  ";
     }
 
-    return cqa;
+    return result;
 }
 
-    internal unsafe static string cqb(ushort* arr, byte count)
+    internal unsafe static string FormatUShortList(ushort* arr, byte count)
 {
     byte i = 0;
-    string cqb = null;
-    cqb = null;
+    string result = null;
+    result = null;
 
     for (i = 0; i < (byte)count; i += 1)
     {
-        cqb = cqb + (((ushort*)arr)[i]).ToString() + "  ";
+        result = result + (((ushort*)arr)[i]).ToString() + "  ";
     }
 
-    return cqb;
+    return result;
 }
 
-    internal unsafe static string cqc(uint* arr, byte count)
+    internal unsafe static string FormatHexUIntList(uint* arr, byte count)
 {
     byte i = 0;
-    string cqc = default(string);
-    cqc = null;
+    string result = default(string);
+    result = null;
 
     for (i = 0; i < (byte)count; i += 1)
     {
         var tmp = ((uint*)arr)[i];
-        cqc = cqc + "0x" + tmp.ToString("x") + "  ";
+        result = result + "0x" + tmp.ToString("x") + "  ";
     }
 
-    return cqc;
+    return result;
 }
 
     /// <summary>
     /// Splits a decimal version such as 1234 into "1.23.4".
     /// </summary>
-    internal static string cqd(ushort version)
+    internal static string FormatDecimalVersion(ushort version)
 {
-    string cqd = default(string);
+    string result = default(string);
     int major = default(int);
     int medium = default(int);
     int minor = default(int);
     major = (int)(version / 1000);
     medium = (int)(version / 10 % 100);
     minor = (int)(version % 10);
-    cqd = major + "." + medium.ToString().PadLeft(2, '0') + "." + minor;
-    return cqd;
+    result = major + "." + medium.ToString().PadLeft(2, '0') + "." + minor;
+    return result;
 }
 
     /// <summary>
     /// Starts from 1 and 2 and steps through sums of the two previous values, giving 1, 2, 3, 5, 8
     /// for inputs 0 to 4.
     /// </summary>
-    internal static int cqj(byte value)
+    internal static int GetFibonacciValue(byte value)
 {
     byte num = 0;
-    int cqj = default(int);
+    int result = default(int);
     int tMP1 = default(int);
     int tMP0 = default(int);
     int tMP2 = default(int);
 
     if (value < 1)
     {
-        cqj = 1;
-        return cqj;
+        result = 1;
+        return result;
     }
 
     tMP1 = 1;
@@ -616,128 +616,128 @@ internal partial class Module1
         tMP0 = tMP2;
     }
 
-    cqj = tMP1;
-    return cqj;
+    result = tMP1;
+    return result;
 }
 
     /// <summary>
     /// Expands a one-byte code into a range that grows by powers of two per band; 30 gives 40, 254
     /// gives 2000000 and 255 gives 5000000.
     /// </summary>
-    internal static int cqk(byte value)
+    internal static int DecodeRangeCode(byte value)
 {
-    int cqk = default(int);
+    int result = default(int);
     if (value <= 20)
     {
-        cqk = value;
-        return cqk;
+        result = value;
+        return result;
     }
 
     if (value <= 35)
     {
-        cqk = value - 10 << 1;
-        return cqk;
+        result = value - 10 << 1;
+        return result;
     }
 
     if (value <= 48)
     {
-        cqk = value - 23 << 2;
-        return cqk;
+        result = value - 23 << 2;
+        return result;
     }
 
     if (value <= 61)
     {
-        cqk = value - 36 << 3;
-        return cqk;
+        result = value - 36 << 3;
+        return result;
     }
 
     if (value <= 80)
     {
-        cqk = value - 49 << 4;
-        return cqk;
+        result = value - 49 << 4;
+        return result;
     }
 
     if (value <= 97)
     {
-        cqk = value - 65 << 5;
-        return cqk;
+        result = value - 65 << 5;
+        return result;
     }
 
     if (value <= 112)
     {
-        cqk = value - 81 << 6;
-        return cqk;
+        result = value - 81 << 6;
+        return result;
     }
 
     if (value <= 136)
     {
-        cqk = value - 97 << 7;
-        return cqk;
+        result = value - 97 << 7;
+        return result;
     }
 
     if (value <= 156)
     {
-        cqk = value - 117 << 8;
-        return cqk;
+        result = value - 117 << 8;
+        return result;
     }
 
     if (value <= 166)
     {
-        cqk = value - 147 << 10;
-        return cqk;
+        result = value - 147 << 10;
+        return result;
     }
 
     if (value <= 181)
     {
-        cqk = value - 157 << 0xB;
-        return cqk;
+        result = value - 157 << 0xB;
+        return result;
     }
 
     if (value <= 193)
     {
-        cqk = value - 169 << 0xC;
-        return cqk;
+        result = value - 169 << 0xC;
+        return result;
     }
 
     if (value <= 205)
     {
-        cqk = value - 181 << 0xD;
-        return cqk;
+        result = value - 181 << 0xD;
+        return result;
     }
 
     if (value <= 223)
     {
-        cqk = value - 193 << 0xE;
-        return cqk;
+        result = value - 193 << 0xE;
+        return result;
     }
 
     if (value <= 238)
     {
-        cqk = value - 208 << 0xF;
-        return cqk;
+        result = value - 208 << 0xF;
+        return result;
     }
 
     if (value <= 253)
     {
-        cqk = value - 223 << 16;
-        return cqk;
+        result = value - 223 << 16;
+        return result;
     }
 
     if (value == 254)
     {
-        cqk = 2000000;
-        return cqk;
+        result = 2000000;
+        return result;
     }
 
-    cqk = 5000000;
-    return cqk;
+    result = 5000000;
+    return result;
 }
 
     /// <summary>
     /// Week number where week 1 is the one holding the year's first Thursday; week 0 takes the last
     /// week of the year before, and a week 53 that falls in week 1 of the next year becomes 1.
     /// </summary>
-    internal static int cql(System.DateTime time)
+    internal static int GetIsoWeekNumber(System.DateTime time)
 {
     int result = default(int);
     var s1 = new System.DateTime(time.Year, 1, 1);
@@ -745,13 +745,13 @@ internal partial class Module1
     result = (time.DayOfYear + (int)s2.DayOfWeek - 1) / 7;
     if ((int)s2.DayOfWeek <= 4)
         result = result + 1;
-    if (result == 53 && cql(time.AddDays(14.0)) == 3)
+    if (result == 53 && GetIsoWeekNumber(time.AddDays(14.0)) == 3)
         result = 1;
     else if (result == 0)
     {
         var oneWeek = default(System.TimeSpan);
         oneWeek = new System.TimeSpan(7, 0, 0, 0);
-        result = cql(time.Subtract(oneWeek)) + 1;
+        result = GetIsoWeekNumber(time.Subtract(oneWeek)) + 1;
     }
 
     return result;
@@ -779,29 +779,29 @@ internal partial class Module1
     return pow;
 }
 
-    internal unsafe static void cqn(std._Iterator_base0* b, void* A_0)
+    internal unsafe static void AdoptIteratorContainer(std._Iterator_base0* b, void* A_0)
 {
 }
 
-    internal unsafe static svdidata.SAccessItem* cqo(svdidata.SAccessItems* b)
+    internal unsafe static svdidata.SAccessItem* GetAccessItemsBuffer(svdidata.SAccessItems* b)
 {
-    svdidata.SAccessItem* cqo = default(svdidata.SAccessItem*);
-    cqo = *(svdidata.SAccessItem**)((sbyte*)b + 12);
-    return cqo;
+    svdidata.SAccessItem* result = default(svdidata.SAccessItem*);
+    result = *(svdidata.SAccessItem**)((sbyte*)b + 12);
+    return result;
 }
 
-    internal unsafe static uint cqp(svdidata.SAccessItems* b)
+    internal unsafe static uint GetAccessItemCount(svdidata.SAccessItems* b)
 {
-    uint cqp = default(uint);
-    cqp = (uint)(*(int*)((sbyte*)b + 4));
-    return cqp;
+    uint result = default(uint);
+    result = (uint)(*(int*)((sbyte*)b + 4));
+    return result;
 }
 
     /// <summary>
     /// Fills the lock info from named fields of the raw read; bit 31 of PHI sets the flag at +48
     /// and is stripped from the stored value.
     /// </summary>
-    internal unsafe static void cqv(string rawData, svdidata.SReadPublicLockG2Info* info)
+    internal unsafe static void ParsePublicLockG2Info(string rawData, svdidata.SReadPublicLockG2Info* info)
 {
     t__BL_RD_PUBLIC_0_AX__state* state;
     uint test = default(uint);
@@ -814,7 +814,7 @@ internal partial class Module1
 
     int l_devClass = ReadBitsAsInt(rawData, "device_class", -27);
 
-    ((ushort*)info)[0] = dad(l_devClass);
+    ((ushort*)info)[0] = MaskDeviceClass(l_devClass);
     ((sbyte*)info + 3)[0] = (sbyte)ReadBitsAsInt(rawData, "FW_version", -27);
     ((int*)info)[3] = ((ushort)ReadBitsAsInt(rawData, "prog_counter", -27));
     ((sbyte*)info + 16)[0] = (sbyte)ReadBitsAsInt(rawData, "sequence_no", -27);
@@ -842,7 +842,7 @@ internal partial class Module1
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFBF | ((ushort)(byte)(((ushort*)state)[0] >> 6 & 1) & 1) * 64U);
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFDF | ((ushort)(byte)(((ushort*)state)[0] & 1) & 1) * 32U);
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFEF | ((ushort)(byte)(((ushort*)state)[0] >> 2 & 1) & 1) * 16U);
-    byte localKeyErr = (byte)(cij((int)((ushort*)info)[22], processingState, 0, "localKeyError") ? 1 : 0);
+    byte localKeyErr = (byte)(IsBitSetByName((int)((ushort*)info)[22], processingState, 0, "localKeyError") ? 1 : 0);
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xEFFF | (localKeyErr & 1U) * 0x1000U);
 
     string bitString = null;
@@ -850,23 +850,23 @@ internal partial class Module1
     // Skips the first two characters of the state text before the named bits are decoded.
     bitString = MidString(bitString, 3, 1073741823);
 
-    byte dsecured = (byte)(cij(bitString, "door_secured", -53) ? 1 : 0);
+    byte dsecured = (byte)(IsBitSetByName(bitString, "door_secured", -53) ? 1 : 0);
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFDFF | (dsecured & 1U) * 512U);
 
-    byte dopened = (byte)(cij(bitString, "door_open", -53) ? 1 : 0);
+    byte dopened = (byte)(IsBitSetByName(bitString, "door_open", -53) ? 1 : 0);
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFEFF | (dopened & 1U) * 256U);
 
-    byte hwError = (byte)(cij(bitString, "hw_error", -53) ? 1 : 0);
+    byte hwError = (byte)(IsBitSetByName(bitString, "hw_error", -53) ? 1 : 0);
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xF7FF | (hwError & 1U) * 2048U);
 
-    byte manipu = (byte)(cij(bitString, "manipulation", -53) ? 1 : 0);
+    byte manipu = (byte)(IsBitSetByName(bitString, "manipulation", -53) ? 1 : 0);
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFBFF | (manipu & 1U) * 1024U);
 
     ((sbyte*)info + 49)[0] = 0;
 }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool crn(string[] BufList, int pos, int maxPos, int lastTime, int deviceClass, int maxTimespan)
+    internal static bool IsWaitTimeWithinSpan(string[] BufList, int pos, int maxPos, int lastTime, int deviceClass, int maxTimespan)
 {
     int tWait;
 
@@ -876,12 +876,12 @@ internal partial class Module1
     if (tWait >= 128)
         tWait = tWait - 128;
 
-    bool crn;
+    bool result;
     if (tWait <= maxTimespan)
-        crn = true;
+        result = true;
     else
-        crn = false;
-    return crn;
+        result = false;
+    return result;
 }
 
     /// <summary>
@@ -889,7 +889,7 @@ internal partial class Module1
     /// that differs from oldL; the range reaches 9 bits past the count, so both arrays need that
     /// many entries.
     /// </summary>
-    internal unsafe static void crr(bool* oldL, bool* newL, int* newM, bool* diff_in_Byte, int bits, int offsetBits)
+    internal unsafe static void PackBitsMarkChangedBytes(bool* oldL, bool* newL, int* newM, bool* diff_in_Byte, int bits, int offsetBits)
 {
     int i = 0;
     int i2 = 0;
@@ -932,24 +932,24 @@ internal partial class Module1
     }
 }
 
-    internal unsafe static svdidata.SProfileObserverInfo* crv(svdidata.SProfileObserverInfo* b)
+    internal unsafe static svdidata.SProfileObserverInfo* InitProfileObserverInfo(svdidata.SProfileObserverInfo* b)
 {
-    svdidata.SProfileObserverInfo* crv = default(svdidata.SProfileObserverInfo*);
+    svdidata.SProfileObserverInfo* result = default(svdidata.SProfileObserverInfo*);
     ResetBlock((ldbmisc.Block*)((sbyte*)b + 4));
-    crv = b;
-    return crv;
+    result = b;
+    return result;
 }
 
-    internal unsafe static void crw(svdidata.SProfileObserverInfo* b)
+    internal unsafe static void FreeProfileObserverInfo(svdidata.SProfileObserverInfo* b)
 {
     FreeBlock((ldbmisc.Block*)((sbyte*)b + 4));
 }
 
     /// <summary>
-    /// Compares bits and calls crx once per 256-bit block that changed, using the block index from
+    /// Compares bits and calls MarkProfileBlockChanged once per 256-bit block that changed, using the block index from
     /// baseAddr; the last bit always closes a block.
     /// </summary>
-    internal unsafe static void cry(bool* oldP, bool* newP, int baseAddr, int offsetBits, int count, int Z)
+    internal unsafe static void MarkChangedProfileBlocks(bool* oldP, bool* newP, int baseAddr, int offsetBits, int count, int Z)
 {
     int i = 0;
     bool diff = false;
@@ -964,7 +964,7 @@ internal partial class Module1
         if ((i + baseAddr * 8) % 256 == 255 || i == count - 1)
         {
             int idx = (i / 8 + baseAddr) / 32;
-            if (diff) { crx((ushort)idx, Z); }
+            if (diff) { MarkProfileBlockChanged((ushort)idx, Z); }
             diff = false;
         }
     }
@@ -974,172 +974,172 @@ internal partial class Module1
     /// Elements in this container are 13 bytes wide, so counts and positions divide and multiply by
     /// 13.
     /// </summary>
-    internal unsafe static DrvBaseLib.tExceptionList* csl(std.hm* b, uint _Pos)
+    internal unsafe static DrvBaseLib.tExceptionList* GetExceptionAt(std.hm* b, uint _Pos)
 {
-    DrvBaseLib.tExceptionList* csl = default(DrvBaseLib.tExceptionList*);
-    csl = (DrvBaseLib.tExceptionList*)((sbyte*)*GetExceptionFirst((std.hp*)b) + (int)(_Pos * 13U));
-    return csl;
+    DrvBaseLib.tExceptionList* result = default(DrvBaseLib.tExceptionList*);
+    result = (DrvBaseLib.tExceptionList*)((sbyte*)*GetExceptionFirst((std.hp*)b) + (int)(_Pos * 13U));
+    return result;
 }
 
-    internal unsafe static uint csm(std.hm* b)
+    internal unsafe static uint GetExceptionCapacity(std.hm* b)
 {
-    uint csm = default(uint);
-    csm = (uint)(((sbyte*)*cti((std.hp*)b) - (sbyte*)*GetExceptionFirstConst((std.hp*)b)) / 13);
-    return csm;
+    uint result = default(uint);
+    result = (uint)(((sbyte*)*GetExceptionEndConst((std.hp*)b) - (sbyte*)*GetExceptionFirstConst((std.hp*)b)) / 13);
+    return result;
 }
 
-    internal unsafe static uint csn(std.hm* b)
+    internal unsafe static uint GetExceptionCount(std.hm* b)
 {
-    uint csn = default(uint);
-    csn = (uint)(((sbyte*)*GetExceptionLastConst((std.hp*)b) - (sbyte*)*GetExceptionFirstConst((std.hp*)b)) / 13);
-    return csn;
+    uint result = default(uint);
+    result = (uint)(((sbyte*)*GetExceptionLastConst((std.hp*)b) - (sbyte*)*GetExceptionFirstConst((std.hp*)b)) / 13);
+    return result;
 }
 
-    internal unsafe static std.hn* cso(std.hm* b, std.hn* c)
+    internal unsafe static std.hn* GetExceptionBegin(std.hm* b, std.hn* c)
 {
-    cth(c, *GetExceptionFirst((std.hp*)b), (std._Container_base0*)ExceptionDataAddress(GetExceptionData((std.hp*)b)));
-    std.hn* cso = default(std.hn*);
-    cso = c;
-    return cso;
+    InitExceptionMutableIterator(c, *GetExceptionFirst((std.hp*)b), (std._Container_base0*)ExceptionDataAddress(GetExceptionData((std.hp*)b)));
+    std.hn* result = default(std.hn*);
+    result = c;
+    return result;
 }
 
-    internal unsafe static void csq(std.hm* b, DrvBaseLib.tExceptionList* _Val)
+    internal unsafe static void PushBackException(std.hm* b, DrvBaseLib.tExceptionList* _Val)
 {
-    csr(b, _Val);
+    EmplaceBackException(b, _Val);
 }
 
     /// <summary>
-    /// Appends directly when ctq allows it, otherwise goes through cuy at the end position.
+    /// Appends directly when HasUnusedExceptionCapacity allows it, otherwise goes through GrowAndInsertException at the end position.
     /// </summary>
-    internal unsafe static void csr(std.hm* b, DrvBaseLib.tExceptionList* c)
+    internal unsafe static void EmplaceBackException(std.hm* b, DrvBaseLib.tExceptionList* c)
 {
     if (HasUnusedExceptionCapacity(b))
     {
-        css(b, ExceptionAddress(c));
+        EmplaceExceptionInCapacity(b, ExceptionAddress(c));
     }
     else 
     {
-        cuy(b, *GetExceptionLast((std.hp*)b), ExceptionAddress(c));
+        GrowAndInsertException(b, *GetExceptionLast((std.hp*)b), ExceptionAddress(c));
     }
 }
 
     /// <summary>
     /// Constructs the element at the end, then advances the end pointer by one 13-byte element.
     /// </summary>
-    internal unsafe static void css(std.hm* b, DrvBaseLib.tExceptionList* c)
+    internal unsafe static void EmplaceExceptionInCapacity(std.hm* b, DrvBaseLib.tExceptionList* c)
 {
-    cux(GetExceptionAllocator((std.hp*)b), UnfancyException(*GetExceptionLast((std.hp*)b)), ExceptionAddress(c));
+    ConstructExceptionCopy(GetExceptionAllocator((std.hp*)b), UnfancyException(*GetExceptionLast((std.hp*)b)), ExceptionAddress(c));
     OrphanExceptionRange(b, *GetExceptionLast((std.hp*)b), *GetExceptionLast((std.hp*)b));
     DrvBaseLib.tExceptionList** last = GetExceptionLast((std.hp*)b);
     *last = (DrvBaseLib.tExceptionList*)((sbyte*)*last + 13);
 }
 
-    internal unsafe static void cst(std.hm* b)
+    internal unsafe static void DestroyExceptionVector(std.hm* b)
 {
     TidyExceptionVector(b);
 }
 
-    internal unsafe static std.hm* csu(std.hm* b)
+    internal unsafe static std.hm* InitExceptionVector(std.hm* b)
 {
     InitExceptionVectorAlloc((std.hp*)b);
-    std.hm* csu = default(std.hm*);
-    csu = b;
-    return csu;
+    std.hm* result = default(std.hm*);
+    result = b;
+    return result;
 }
 
     /// <summary>
     /// Elements in this container are 24 bytes wide.
     /// </summary>
-    internal unsafe static DrvBaseLib.tDaySchedules* csw(std.hl* b, uint _Pos)
+    internal unsafe static DrvBaseLib.tDaySchedules* GetDayScheduleAt(std.hl* b, uint _Pos)
 {
-    DrvBaseLib.tDaySchedules* csw = default(DrvBaseLib.tDaySchedules*);
-    csw = (DrvBaseLib.tDaySchedules*)((sbyte*)*GetDayScheduleFirst((std.hs*)b) + (int)(_Pos * 24U));
-    return csw;
+    DrvBaseLib.tDaySchedules* result = default(DrvBaseLib.tDaySchedules*);
+    result = (DrvBaseLib.tDaySchedules*)((sbyte*)*GetDayScheduleFirst((std.hs*)b) + (int)(_Pos * 24U));
+    return result;
 }
 
-    internal unsafe static uint csx(std.hl* b)
+    internal unsafe static uint GetDayScheduleCapacity(std.hl* b)
 {
-    uint csx = default(uint);
-    csx = (uint)(((sbyte*)*GetDayScheduleEndConst((std.hs*)b) - (sbyte*)*GetDayScheduleFirstConst((std.hs*)b)) / 24);
-    return csx;
+    uint result = default(uint);
+    result = (uint)(((sbyte*)*GetDayScheduleEndConst((std.hs*)b) - (sbyte*)*GetDayScheduleFirstConst((std.hs*)b)) / 24);
+    return result;
 }
 
-    internal unsafe static uint csy(std.hl* b)
+    internal unsafe static uint GetDayScheduleCount(std.hl* b)
 {
-    uint csy = default(uint);
-    csy = (uint)(((sbyte*)*GetDayScheduleLastConst((std.hs*)b) - (sbyte*)*GetDayScheduleFirstConst((std.hs*)b)) / 24);
-    return csy;
+    uint result = default(uint);
+    result = (uint)(((sbyte*)*GetDayScheduleLastConst((std.hs*)b) - (sbyte*)*GetDayScheduleFirstConst((std.hs*)b)) / 24);
+    return result;
 }
 
-    internal unsafe static std.ho* csz(std.hl* b, std.ho* c)
+    internal unsafe static std.ho* GetDayScheduleBegin(std.hl* b, std.ho* c)
 {
     InitDayScheduleIterator(c, *GetDayScheduleFirst((std.hs*)b), (std._Container_base0*)DayScheduleDataAddress(GetDayScheduleData((std.hs*)b)));
-    std.ho* csz = default(std.ho*);
-    csz = c;
-    return csz;
+    std.ho* result = default(std.ho*);
+    result = c;
+    return result;
 }
 
-    internal unsafe static void ctb(std.hl* b, DrvBaseLib.tDaySchedules* _Val)
+    internal unsafe static void PushBackDaySchedule(std.hl* b, DrvBaseLib.tDaySchedules* _Val)
 {
-    ctc(b, _Val);
+    EmplaceBackDaySchedule(b, _Val);
 }
 
-    internal unsafe static void ctc(std.hl* b, DrvBaseLib.tDaySchedules* c)
+    internal unsafe static void EmplaceBackDaySchedule(std.hl* b, DrvBaseLib.tDaySchedules* c)
 {
     if (HasUnusedDayScheduleCapacity(b))
     {
-        ctd(b, DayScheduleAddress(c));
+        EmplaceDayScheduleInCapacity(b, DayScheduleAddress(c));
     }
     else 
     {
-        cvf(b, *GetDayScheduleLast((std.hs*)b), DayScheduleAddress(c));
+        GrowAndInsertDaySchedule(b, *GetDayScheduleLast((std.hs*)b), DayScheduleAddress(c));
     }
 }
 
     /// <summary>
     /// Constructs the element at the end, then advances the end pointer by one 24-byte element.
     /// </summary>
-    internal unsafe static void ctd(std.hl* b, DrvBaseLib.tDaySchedules* c)
+    internal unsafe static void EmplaceDayScheduleInCapacity(std.hl* b, DrvBaseLib.tDaySchedules* c)
 {
-    cve(GetDayScheduleAllocator((std.hs*)b), UnfancyDaySchedule(*GetDayScheduleLast((std.hs*)b)), DayScheduleAddress(c));
+    ConstructDayScheduleCopy(GetDayScheduleAllocator((std.hs*)b), UnfancyDaySchedule(*GetDayScheduleLast((std.hs*)b)), DayScheduleAddress(c));
     OrphanDayScheduleRange(b, *GetDayScheduleLast((std.hs*)b), *GetDayScheduleLast((std.hs*)b));
     DrvBaseLib.tDaySchedules** last = GetDayScheduleLast((std.hs*)b);
     *last = (DrvBaseLib.tDaySchedules*)((sbyte*)*last + 24);
 }
 
-internal unsafe static void cte(std.hl* b)
+internal unsafe static void DestroyDayScheduleVector(std.hl* b)
 {
     TidyDayScheduleVector(b);
 }
 
-internal unsafe static std.hl* ctf(std.hl* b)
+internal unsafe static std.hl* InitDayScheduleVector(std.hl* b)
 {
     InitDayScheduleVectorAlloc((std.hs*)b);
-    std.hl* ctf = default(std.hl*);
-    ctf = b;
-    return ctf;
+    std.hl* result = default(std.hl*);
+    result = b;
+    return result;
 }
 
-    internal unsafe static std.hn* ctg(std.hn* b, int _Off)
+    internal unsafe static std.hn* AdvanceExceptionMutableIterator(std.hn* b, int _Off)
 {
     AdvanceExceptionIterator((std.hk*)b, _Off);
-    std.hn* ctg = default(std.hn*);
-    ctg = b;
-    return ctg;
+    std.hn* result = default(std.hn*);
+    result = b;
+    return result;
 }
 
-    internal unsafe static std.hn* cth(std.hn* b, DrvBaseLib.tExceptionList* _Parg, std._Container_base0* _Pvector)
+    internal unsafe static std.hn* InitExceptionMutableIterator(std.hn* b, DrvBaseLib.tExceptionList* _Parg, std._Container_base0* _Pvector)
 {
     InitExceptionIterator((std.hk*)b, _Parg, _Pvector);
-    std.hn* cth = default(std.hn*);
-    cth = b;
-    return cth;
+    std.hn* result = default(std.hn*);
+    result = b;
+    return result;
 }
 
-    internal unsafe static DrvBaseLib.tExceptionList** cti(std.hp* b)
+    internal unsafe static DrvBaseLib.tExceptionList** GetExceptionEndConst(std.hp* b)
 {
-    DrvBaseLib.tExceptionList** cti = default(DrvBaseLib.tExceptionList**);
-    cti = (DrvBaseLib.tExceptionList**)((sbyte*)GetExceptionDataConst(b) + 8);
-    return cti;
+    DrvBaseLib.tExceptionList** result = default(DrvBaseLib.tExceptionList**);
+    result = (DrvBaseLib.tExceptionList**)((sbyte*)GetExceptionDataConst(b) + 8);
+    return result;
 }
 }

@@ -54,7 +54,7 @@ internal partial class Module1
         if (*(int*)GetExceptionFirst((hp*)vector) != 0)
         {
             DestroyExceptionRange(vector, *GetExceptionFirst((hp*)vector), *GetExceptionLast((hp*)vector));
-            DeallocateExceptions(GetExceptionAllocator((hp*)vector), *GetExceptionFirst((hp*)vector), csm(vector));
+            DeallocateExceptions(GetExceptionAllocator((hp*)vector), *GetExceptionFirst((hp*)vector), GetExceptionCapacity(vector));
             *(int*)GetExceptionFirst((hp*)vector) = 0;
             *(int*)GetExceptionLast((hp*)vector) = 0;
             *(int*)GetExceptionEnd((hp*)vector) = 0;
@@ -66,7 +66,7 @@ internal partial class Module1
         int differs;
         // Compares the end pointer with the last pointer. They differ when space is allocated but
         // not yet used.
-        if (*(int*)cti((hp*)vector) != *(int*)GetExceptionLastConst((hp*)vector))
+        if (*(int*)GetExceptionEndConst((hp*)vector) != *(int*)GetExceptionLastConst((hp*)vector))
         {
             differs = 1;
         }
@@ -140,7 +140,7 @@ internal partial class Module1
             DestroyDayScheduleRange(vector, *GetDayScheduleFirst((hs*)vector), *GetDayScheduleLast((hs*)vector));
             // The size freed is the capacity, not the element count, to match the original
             // allocation.
-            DeallocateDaySchedules(GetDayScheduleAllocator((hs*)vector), *GetDayScheduleFirst((hs*)vector), csx(vector));
+            DeallocateDaySchedules(GetDayScheduleAllocator((hs*)vector), *GetDayScheduleFirst((hs*)vector), GetDayScheduleCapacity(vector));
             *(int*)GetDayScheduleFirst((hs*)vector) = 0;
             *(int*)GetDayScheduleLast((hs*)vector) = 0;
             *(int*)GetDayScheduleEnd((hs*)vector) = 0;
@@ -182,7 +182,7 @@ internal partial class Module1
     internal static unsafe hk* InitExceptionIterator(hk* iterator, tExceptionList* _Parg, _Container_base0* _Pvector)
     {
         *(int*)iterator = (int)_Parg;
-        cqn((_Iterator_base0*)iterator, (void*)_Pvector);
+        AdoptIteratorContainer((_Iterator_base0*)iterator, (void*)_Pvector);
         return iterator;
     }
     internal static unsafe tExceptionList** GetExceptionEnd(hp* vector)
@@ -201,11 +201,11 @@ internal partial class Module1
     }
     internal static unsafe void DestroyExceptionRange(hm* vector, tExceptionList* _First, tExceptionList* _Last)
     {
-        cvi(_First, _Last, GetExceptionAllocator((hp*)vector));
+        DestroyExceptionsWithAllocator(_First, _Last, GetExceptionAllocator((hp*)vector));
     }
     internal static unsafe void DeallocateExceptions(hr* allocator, tExceptionList* _Ptr, uint _Count)
     {
-        bob((void*)_Ptr, _Count * 13u);
+        DeallocateStorage((void*)_Ptr, _Count * 13u);
     }
     internal static unsafe ht* GetDaySchedulePairValue(hw* pair)
     {
@@ -227,7 +227,7 @@ internal partial class Module1
     internal static unsafe hj* InitDayScheduleConstIterator(hj* iterator, tDaySchedules* _Parg, _Container_base0* _Pvector)
     {
         *(int*)iterator = (int)_Parg;
-        cqn((_Iterator_base0*)iterator, (void*)_Pvector);
+        AdoptIteratorContainer((_Iterator_base0*)iterator, (void*)_Pvector);
         return iterator;
     }
     internal static unsafe tDaySchedules** GetDayScheduleEnd(hs* vector)
@@ -246,11 +246,11 @@ internal partial class Module1
     }
     internal static unsafe void DestroyDayScheduleRange(hl* vector, tDaySchedules* _First, tDaySchedules* _Last)
     {
-        cvj(_First, _Last, GetDayScheduleAllocator((hs*)vector));
+        DestroyDaySchedulesWithAllocator(_First, _Last, GetDayScheduleAllocator((hs*)vector));
     }
     internal static unsafe void DeallocateDaySchedules(hu* allocator, tDaySchedules* _Ptr, uint _Count)
     {
-        bob((void*)_Ptr, _Count * 24u);
+        DeallocateStorage((void*)_Ptr, _Count * 24u);
     }
     internal static unsafe hq* GetExceptionPairValueConst(hv* pair)
     {
@@ -334,7 +334,7 @@ internal partial class Module1
         if (*(int*)GetExceptionFirst((hp*)vector) != 0)
         {
             DestroyExceptionRange(vector, *GetExceptionFirst((hp*)vector), *GetExceptionLast((hp*)vector));
-            DeallocateExceptions(GetExceptionAllocator((hp*)vector), *GetExceptionFirst((hp*)vector), csm(vector));
+            DeallocateExceptions(GetExceptionAllocator((hp*)vector), *GetExceptionFirst((hp*)vector), GetExceptionCapacity(vector));
         }
         *(int*)GetExceptionFirst((hp*)vector) = (int)_Newvec;
         *(int*)GetExceptionLast((hp*)vector) = (int)((nint)_Newvec + (int)_Newsize * 13);
@@ -343,12 +343,12 @@ internal partial class Module1
     internal static unsafe uint CalculateExceptionGrowth(hm* vector, uint _Newsize)
     {
         uint result;
-        uint capacity = csm(vector);
+        uint capacity = GetExceptionCapacity(vector);
         // Growth is by half the current capacity, unless that would pass the maximum size; in that
         // case it is exactly the requested size. The check subtracts from the maximum rather than
         // adding to the capacity, so it cannot overflow. For example, capacity 10 and size 11 give
         // 15.
-        if (capacity > cvq(vector) - capacity / 2u)
+        if (capacity > GetExceptionVectorMaxSize(vector) - capacity / 2u)
         {
             result = _Newsize;
         }
@@ -368,7 +368,7 @@ internal partial class Module1
     }
     internal static unsafe tExceptionList* MoveExceptions(hm* vector, tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest)
     {
-        tExceptionList* result = cwm(_First, _Last, _Dest, GetExceptionAllocator((hp*)vector));
+        tExceptionList* result = MoveExceptionsUninitialized(_First, _Last, _Dest, GetExceptionAllocator((hp*)vector));
         return result;
     }
     internal static unsafe tExceptionList* AllocateExceptions(hr* allocator, uint _Count)
@@ -397,7 +397,7 @@ internal partial class Module1
         if (*(int*)GetDayScheduleFirst((hs*)vector) != 0)
         {
             DestroyDayScheduleRange(vector, *GetDayScheduleFirst((hs*)vector), *GetDayScheduleLast((hs*)vector));
-            DeallocateDaySchedules(GetDayScheduleAllocator((hs*)vector), *GetDayScheduleFirst((hs*)vector), csx(vector));
+            DeallocateDaySchedules(GetDayScheduleAllocator((hs*)vector), *GetDayScheduleFirst((hs*)vector), GetDayScheduleCapacity(vector));
         }
         *(int*)GetDayScheduleFirst((hs*)vector) = (int)_Newvec;
         *(int*)GetDayScheduleLast((hs*)vector) = (int)((nint)_Newvec + (int)_Newsize * 24);
@@ -406,10 +406,10 @@ internal partial class Module1
     internal static unsafe uint CalculateDayScheduleGrowth(hl* vector, uint _Newsize)
     {
         uint result;
-        uint capacity = csx(vector);
+        uint capacity = GetDayScheduleCapacity(vector);
         // Same rule as for exceptions: the capacity grows by 1.5x unless it is near the maximum,
         // and never ends up below the requested size.
-        if (capacity > cvz(vector) - capacity / 2u)
+        if (capacity > GetDayScheduleVectorMaxSize(vector) - capacity / 2u)
         {
             result = _Newsize;
         }
@@ -429,7 +429,7 @@ internal partial class Module1
     }
     internal static unsafe tDaySchedules* MoveDaySchedules(hl* vector, tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest)
     {
-        tDaySchedules* result = cwp(_First, _Last, _Dest, GetDayScheduleAllocator((hs*)vector));
+        tDaySchedules* result = MoveDaySchedulesUninitialized(_First, _Last, _Dest, GetDayScheduleAllocator((hs*)vector));
         return result;
     }
     internal static unsafe tDaySchedules* AllocateDaySchedules(hu* allocator, uint _Count)
@@ -455,7 +455,7 @@ internal partial class Module1
     }
     internal static unsafe void MoveExceptionsIfNoexcept(hm* vector, tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest, al tag)
     {
-        cwm(_First, _Last, _Dest, GetExceptionAllocator((hp*)vector));
+        MoveExceptionsUninitialized(_First, _Last, _Dest, GetExceptionAllocator((hp*)vector));
     }
     internal static unsafe uint GetDayScheduleMaxSize(hu* allocator)
     {
@@ -469,7 +469,7 @@ internal partial class Module1
     }
     internal static unsafe void MoveDaySchedulesIfNoexcept(hl* vector, tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest, al tag)
     {
-        cwp(_First, _Last, _Dest, GetDayScheduleAllocator((hs*)vector));
+        MoveDaySchedulesUninitialized(_First, _Last, _Dest, GetDayScheduleAllocator((hs*)vector));
     }
     internal static unsafe hr* GetExceptionPairAllocatorConst(hv* pair)
     {
@@ -692,7 +692,7 @@ internal partial class Module1
         // When nothing survives the trim, for instance all-zero input, no write is sent.
         if (text.Length > 0)
         {
-            dbk(EA, handle, leadingZeros, text, Z);
+            WriteFileData(EA, handle, leadingZeros, text, Z);
         }
     }
     internal static unsafe void WriteDateBytes(double OADate, byte* buf)
@@ -700,7 +700,7 @@ internal partial class Module1
         int index;
         int position;
         string text = null;
-        text = ccx(DateTime.FromOADate(OADate));
+        text = FormatDeviceDate(DateTime.FromOADate(OADate));
         position = 0;
         // Takes characters 1, 3, 5, 7 and 9 of the formatted date, so exactly five bytes are
         // written to the buffer.
@@ -760,8 +760,8 @@ internal partial class Module1
     {
         // Property/state values are read first, then globals, over the same records. The count is
         // passed by pointer, so either call may change it.
-        czb(TPSAction.ReadPS, (SPSData*)*(int*)((nint)states + 8), (int*)((nint)states + 5016), *(int*)((nint)states + 5012), (e_partition)(*(int*)((nint)states + 4)), *(int*)states);
-        czb(TPSAction.ReadGlobals, (SPSData*)*(int*)((nint)states + 8), (int*)((nint)states + 5016), *(int*)((nint)states + 5012), (e_partition)(*(int*)((nint)states + 4)), *(int*)states);
+        ProcessPSRecords(TPSAction.ReadPS, (SPSData*)*(int*)((nint)states + 8), (int*)((nint)states + 5016), *(int*)((nint)states + 5012), (e_partition)(*(int*)((nint)states + 4)), *(int*)states);
+        ProcessPSRecords(TPSAction.ReadGlobals, (SPSData*)*(int*)((nint)states + 8), (int*)((nint)states + 5016), *(int*)((nint)states + 5012), (e_partition)(*(int*)((nint)states + 4)), *(int*)states);
     }
     internal static unsafe void AddPropertyStateWithBuffer(cPropertiesStates* states, uint PSToken, byte instanceIndex, void* buf, byte len)
     {
@@ -780,7 +780,7 @@ internal partial class Module1
         for (int index = 0; index < count; index = index + 1)
         {
             // Entries in this table are 12 bytes apart, with the handle in the first field.
-            if (cyr(*(t__handle*)((nint)rp + index * 12), xHandle))
+            if (AreHandlesEqual(*(t__handle*)((nint)rp + index * 12), xHandle))
             {
                 return true;
             }
@@ -793,7 +793,7 @@ internal partial class Module1
         {
             // Read atoms are 28 bytes each, with the handle at +8, the offset at +16 and the
             // length at +20. Returns the first atom matching both handle and offset, or -1.
-            if (cyr(*(t__handle*)((nint)bt + index * 28 + 8), xHandle) && *(int*)((nint)bt + index * 28 + 16) == offset)
+            if (AreHandlesEqual(*(t__handle*)((nint)bt + index * 28 + 8), xHandle) && *(int*)((nint)bt + index * 28 + 16) == offset)
             {
                 return index;
             }
@@ -806,7 +806,7 @@ internal partial class Module1
         int minOffset = int.MaxValue;
         for (int index = 0; index < count; index = index + 1)
         {
-            if (cyr(*(t__handle*)((nint)bt + index * 28 + 8), xHandle) && *(int*)((nint)bt + index * 28 + 16) < minOffset)
+            if (AreHandlesEqual(*(t__handle*)((nint)bt + index * 28 + 8), xHandle) && *(int*)((nint)bt + index * 28 + 16) < minOffset)
             {
                 minOffset = *(int*)((nint)bt + index * 28 + 16);
             }
@@ -819,7 +819,7 @@ internal partial class Module1
         int maxEnd = 0;
         for (int index = 0; index < count; index = index + 1)
         {
-            if (cyr(*(t__handle*)((nint)bt + index * 28 + 8), xHandle) && *(int*)((nint)bt + index * 28 + 16) + *(int*)((nint)bt + index * 28 + 20) >= maxEnd)
+            if (AreHandlesEqual(*(t__handle*)((nint)bt + index * 28 + 8), xHandle) && *(int*)((nint)bt + index * 28 + 16) + *(int*)((nint)bt + index * 28 + 20) >= maxEnd)
             {
                 maxEnd = *(int*)((nint)bt + index * 28 + 16) + *(int*)((nint)bt + index * 28 + 20);
             }
@@ -845,7 +845,7 @@ internal partial class Module1
         memset(PSDef, 0, 232u);
         *(int*)PSDef = (int)PS_Token;
         *(int*)((nint)PSDef + 220) = (*(int*)((nint)PSDef + 220) & -65281) | (instanceIndex & 255) << 8;
-        cyw(PSDef, partition, Z);
+        LoadPSDefinition(PSDef, partition, Z);
         *(sbyte*)((nint)PSDef + 4) = 1;
         *(sbyte*)((nint)PSDef + 5) = 1;
         // The copy length is the magnitude read as an unsigned byte, because negating -128 leaves

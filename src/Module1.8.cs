@@ -8,7 +8,7 @@ unsafe partial class Module1
 /// Loads one parameter definition from a recordset row. A Length of 4 takes PMax/PMin as stored;
 /// other lengths derive the range from the byte width and let the stored limits only narrow it.
 /// </summary>
-internal static void cza(svdidata.SPSData* PSDef, DrvBaseLib.Recordset* R)
+internal static void LoadPSDefinitionFromRow(svdidata.SPSData* PSDef, DrvBaseLib.Recordset* R)
 {
 	PSDef->isState = GetBoolField(R, "isState", false);
 	PSDef->isSigned = GetBoolField(R, "isSigned", false);
@@ -54,7 +54,7 @@ internal static void cza(svdidata.SPSData* PSDef, DrvBaseLib.Recordset* R)
 	PSDef->IODataLen = unchecked((sbyte)((ushort)GetIntField(R, "FieldLen", 0) * (ushort)GetIntField(R, "Length", 0)));
 }
 
-internal static int cze(ldbmisc.Block* b)
+internal static int HasBlockAddress(ldbmisc.Block* b)
 {
 	int result = default;
 	if (b->adr > 0)
@@ -68,78 +68,78 @@ internal static int cze(ldbmisc.Block* b)
 	return result;
 }
 
-internal static int czg(DrvBaseLib.cDevData* devD)
+internal static int GetVariantEESize(DrvBaseLib.cDevData* devD)
 {
 	int result = default;
-	result = cgd("EE_Size", "DevClassVariants", "ID=" + ToDecimalText(devD->devClassTag.variant), 0, 0);
+	result = LookupDbInt("EE_Size", "DevClassVariants", "ID=" + ToDecimalText(devD->devClassTag.variant), 0, 0);
 	return result;
 }
 
-internal static void czl(DrvBaseLib.cDevData* b, string str)
+internal static void SetSerialHexBytes(DrvBaseLib.cDevData* b, string str)
 {
-	for (int i = 0; i < (cdj(str) / 2); i++)
+	for (int i = 0; i < (GetStringLength(str) / 2); i++)
 	{
 		b->SnHexNr[i] = ReadHexByte(str, i * 2 + 1);
 	}
 }
 
-internal static void czn(svdidata.SDevData* b)
+internal static void FreeDevDataBlock(svdidata.SDevData* b)
 {
 	FreeBlock(&b->pBlk);
 }
 
-internal static svdidata.SDevData* czr(svdidata.SDevData* b)
+internal static svdidata.SDevData* InitDevData(svdidata.SDevData* b)
 {
 	ResetBlock(&b->pBlk);
 	return b;
 }
 
-internal static void czt(DrvBaseLib.cDeviceDataReader* b, int Z)
+internal static void InitDeviceDataReader(DrvBaseLib.cDeviceDataReader* b, int Z)
 {
 	b->OrigLen = Z;
 	ResetPositions(&b->OriginalData);
 	ResetPositions(&b->TransducedData);
 }
 
-internal static ushort dad(int combinedDevClass)
+internal static ushort MaskDeviceClass(int combinedDevClass)
 {
 	return (ushort)((ushort)combinedDevClass & 0x7FF);
 }
 
-internal static void daf(DrvBaseLib.cDevData* b, string strPub0)
+internal static void ApplyPublicPage0(DrvBaseLib.cDevData* b, string strPub0)
 {
-	dae(b, strPub0);
+	LoadDevDataFromPublicPage0(b, strPub0);
 }
 
-internal static void daq(short code, DrvBaseLib.b_ByteBlock* DataBlock)
+internal static void AppendResultCode(short code, DrvBaseLib.b_ByteBlock* DataBlock)
 {
-	dai(DataBlock, 0);
-	dai(DataBlock, (ushort)code);
+	AppendUShort(DataBlock, 0);
+	AppendUShort(DataBlock, (ushort)code);
 }
 
-internal static void dar(byte bytes, void* pData, DrvBaseLib.b_ByteBlock* DataBlock)
+internal static void AppendLengthPrefixed(byte bytes, void* pData, DrvBaseLib.b_ByteBlock* DataBlock)
 {
-	dai(DataBlock, bytes);
+	AppendUShort(DataBlock, bytes);
 	Append(DataBlock, pData, bytes);
 }
 
-internal static void dar(DrvBaseLib.b_ByteBlock* Data, DrvBaseLib.b_ByteBlock* DataBlock)
+internal static void AppendLengthPrefixed(DrvBaseLib.b_ByteBlock* Data, DrvBaseLib.b_ByteBlock* DataBlock)
 {
-	dai(DataBlock, GetUsedLength(Data));
+	AppendUShort(DataBlock, GetUsedLength(Data));
 	if (GetUsedLength(Data) != 0)
 	{
 		AppendFrom(DataBlock, Data, 0, GetUsedLength(Data));
 	}
 	else
 	{
-		dai(DataBlock, 65535);
+		AppendUShort(DataBlock, 65535);
 	}
 }
 
 /// <summary>
-/// Resets the buffer to its defaults; day must run last because it copies physEESz into MaxLen.
+/// Resets the buffer to its defaults; ResetEABuffer must run last because it copies physEESz into MaxLen.
 /// </summary>
-internal static void dax(DrvBaseLib.cEA* b)
+internal static void InitEABuffer(DrvBaseLib.cEA* b)
 {
 	b->eTransMode = DrvBaseLib.eTransMode.airmode;
 	b->physEESz = 123;
@@ -147,21 +147,21 @@ internal static void dax(DrvBaseLib.cEA* b)
 	b->DoSize = DrvBaseLib.DeviceOperation.Writing;
 	b->transMode = DrvBaseLib.eTransMode.pagemode;
 	b->lSegmentSz = -1;
-	day(b);
+	ResetEABuffer(b);
 }
 
 /// <summary>
 /// Clears buffer content and restores MaxLen to the full physical size. In bytemode physEESz is
-/// first rounded through cdt by 8, e.g. 123 / 8 = 15.375, so the result depends on cdt's rounding.
+/// first rounded through TruncateToInt by 8, e.g. 123 / 8 = 15.375, so the result depends on TruncateToInt's rounding.
 /// </summary>
-internal static void day(DrvBaseLib.cEA* b)
+internal static void ResetEABuffer(DrvBaseLib.cEA* b)
 {
 	// In airmode any pending write is flushed before the buffer is cleared and reused.
 	if (b->transMode == DrvBaseLib.eTransMode.airmode)
 	{
-		dbx(b);
+		FlushPendingEAWrite(b);
 	}
-	byt(&b->eaData, "");
+	StoreStringInHandle(&b->eaData, "");
 	b->attachedData.Length = 0;
 	b->lastWriteLen = 0;
 	b->QrCallbackEnabled = false;
@@ -171,36 +171,36 @@ internal static void day(DrvBaseLib.cEA* b)
 	b->force_remove = false;
 	if (b->eTransMode == DrvBaseLib.eTransMode.bytemode)
 	{
-		b->physEESz = cdt((float)(((float)b->physEESz) / 8d)) * 8;
+		b->physEESz = TruncateToInt((float)(((float)b->physEESz) / 8d)) * 8;
 	}
 	b->MaxLen = b->physEESz;
 }
 
-internal static void dba(DrvBaseLib.cEA* b, DrvBaseLib.eTransMode transMode)
+internal static void SetEATransMode(DrvBaseLib.cEA* b, DrvBaseLib.eTransMode transMode)
 {
 	b->transMode = transMode;
-	day(b);
+	ResetEABuffer(b);
 }
 
-internal static void dbb(DrvBaseLib.cEA* b, int size, int devClass)
+internal static void SetEAPhysicalSize(DrvBaseLib.cEA* b, int size, int devClass)
 {
 	b->physEESz = size;
 	// File-system classes 2 and up lose 3 bytes of usable memory.
-	if (cgd("fileSystem", "DeviceClasses", "ID=" + devClass, 0, 0) >= 2)
+	if (LookupDbInt("fileSystem", "DeviceClasses", "ID=" + devClass, 0, 0) >= 2)
 	{
 		b->physEESz = b->physEESz - 3;
 	}
-	day(b);
+	ResetEABuffer(b);
 }
 
-internal static void dbc(DrvBaseLib.cEA* b, int blockSize, int cardBufAdr)
+internal static void SetEABlockLayout(DrvBaseLib.cEA* b, int blockSize, int cardBufAdr)
 {
 	b->blockSize = blockSize;
 	b->cardBufAdr = cardBufAdr;
-	day(b);
+	ResetEABuffer(b);
 }
 
-internal static void dbd(DrvBaseLib.cEA* b, int Z)
+internal static void SetEASegmentSize(DrvBaseLib.cEA* b, int Z)
 {
 	b->lSegmentSz = Z;
 }
@@ -208,7 +208,7 @@ internal static void dbd(DrvBaseLib.cEA* b, int Z)
 /// <summary>
 /// Reserves bytesToWrite from the remaining space; on false nothing is reserved.
 /// </summary>
-internal static bool dbe(DrvBaseLib.cEA* b, int bytesToWrite)
+internal static bool ReserveEASpace(DrvBaseLib.cEA* b, int bytesToWrite)
 {
 	bool result = default;
 	if (bytesToWrite > b->MaxLen)
@@ -229,7 +229,7 @@ internal static bool dbe(DrvBaseLib.cEA* b, int bytesToWrite)
 /// with space left over, that space shrinks. Otherwise the item fills the segment, a "#" goes
 /// behind and the bytes that were still free are returned.
 /// </summary>
-internal static int dbf(DrvBaseLib.cEA* b, int SizeHeader, int SizePL, ref string FrontSep, ref string BackSep)
+internal static int FitIntoSegment(DrvBaseLib.cEA* b, int SizeHeader, int SizePL, ref string FrontSep, ref string BackSep)
 {
 	int result = default;
 	int bitsLeft = default;
@@ -266,9 +266,9 @@ internal static int dbf(DrvBaseLib.cEA* b, int SizeHeader, int SizePL, ref strin
 }
 
 /// <summary>
-/// Like dbf for a header alone; after a "#" wrap the header is charged to the new segment.
+/// Like FitIntoSegment for a header alone; after a "#" wrap the header is charged to the new segment.
 /// </summary>
-internal static void dbg(DrvBaseLib.cEA* b, int SizeHeader, ref string FrontSep)
+internal static void FitHeaderIntoSegment(DrvBaseLib.cEA* b, int SizeHeader, ref string FrontSep)
 {
 	FrontSep = "";
 	if (SizeHeader > b->MaxLen)
@@ -283,54 +283,54 @@ internal static void dbg(DrvBaseLib.cEA* b, int SizeHeader, ref string FrontSep)
 /// Closes the current segment with "#" unless it already ends that way, so repeated calls add only
 /// one separator.
 /// </summary>
-internal static void dbh(DrvBaseLib.cEA* b)
+internal static void CloseEASegment(DrvBaseLib.cEA* b)
 {
 	int strLen = default;
-	strLen = cdj(GetStringFromHandle(&b->eaData));
+	strLen = GetStringLength(GetStringFromHandle(&b->eaData));
 	if (strLen > 0)
 	{
 		if (MidString(GetStringFromHandle(&b->eaData), strLen, 1) != "#")
 		{
-			byt(&b->eaData, GetStringFromHandle(&b->eaData) + "#");
+			StoreStringInHandle(&b->eaData, GetStringFromHandle(&b->eaData) + "#");
 			b->MaxLen = b->physEESz;
 		}
 	}
 }
 
-internal static void dbj(DrvBaseLib.cLog* L, string cmd, t__handle handle, int offs, int len, string addendum)
+internal static void LogFileCommand(DrvBaseLib.cLog* L, string cmd, t__handle handle, int offs, int len, string addendum)
 {
 }
 
-internal static void dbk(DrvBaseLib.cEA* b, t__handle handle, int Offs, void* data, ushort dataLen, int Z)
+internal static void WriteFileData(DrvBaseLib.cEA* b, t__handle handle, int Offs, void* data, ushort dataLen, int Z)
 {
 	string tmpStr = null;
 	tmpStr = BytesToHexString((byte*)data, dataLen);
-	dbk(b, handle, Offs, tmpStr, Z);
+	WriteFileData(b, handle, Offs, tmpStr, Z);
 }
 
-internal static void dbp(DrvBaseLib.cEA* b, string data)
+internal static void AppendEAData(DrvBaseLib.cEA* b, string data)
 {
-	byt(&b->eaData, GetStringFromHandle(&b->eaData) + data);
+	StoreStringInHandle(&b->eaData, GetStringFromHandle(&b->eaData) + data);
 }
 
-internal static void dbx(DrvBaseLib.cEA* b)
+internal static void FlushPendingEAWrite(DrvBaseLib.cEA* b)
 {
 	if (((b->DoSize != DrvBaseLib.DeviceOperation.Unknown) && (!b->fInWrDone)))
 	{
 		if (((b->DoSize == DrvBaseLib.DeviceOperation.Writing) || (b->DoSize == DrvBaseLib.DeviceOperation.SomehowWriting)))
 		{
-			dbw(b, true, false, false, false, false, false);
+			SendEADataToGateway(b, true, false, false, false, false, false);
 		}
 	}
 }
 
-internal static void dby(DrvBaseLib.cEA* b)
+internal static void TransmitEAWrite(DrvBaseLib.cEA* b)
 {
 	if ((b->DoSize != DrvBaseLib.DeviceOperation.Unknown))
 	{
 		if (((b->DoSize == DrvBaseLib.DeviceOperation.Writing) || (b->DoSize == DrvBaseLib.DeviceOperation.SomehowWriting)))
 		{
-			dbw(b, false, b->fInWrDone, false, false, b->force_remove, false);
+			SendEADataToGateway(b, false, b->fInWrDone, false, false, b->force_remove, false);
 		}
 		b->force_remove = false;
 	}
@@ -342,7 +342,7 @@ internal static void dby(DrvBaseLib.cEA* b)
 /// smaller gaps take one step. For example, from 0 to 300 is a skip of 256 and then a step to 300,
 /// so 2.
 /// </summary>
-internal static int dcc(int* pos, int start, int count)
+internal static int CountSkipSteps(int* pos, int start, int count)
 {
 	int result = default;
 	int i = default;
@@ -355,13 +355,13 @@ internal static int dcc(int* pos, int start, int count)
 		cnt = pos[idx] - i;
 		if (cnt >= 128)
 		{
-			if (cdt((float)(((float)cnt) / 128d)) >= 127)
+			if (TruncateToInt((float)(((float)cnt) / 128d)) >= 127)
 			{
 				i = i + 16256;
 			}
 			else
 			{
-				i = i + cdt((float)(((float)cnt) / 128d)) * 128;
+				i = i + TruncateToInt((float)(((float)cnt) / 128d)) * 128;
 			}
 		}
 		else
@@ -375,10 +375,10 @@ internal static int dcc(int* pos, int start, int count)
 }
 
 /// <summary>
-/// Counts entries by probing indexes from 1 until dco returns an empty string; the result is the
+/// Counts entries by probing indexes from 1 until GetEASegment returns an empty string; the result is the
 /// last non-empty index.
 /// </summary>
-internal static int dcp(DrvBaseLib.cEA* b)
+internal static int CountEASegments(DrvBaseLib.cEA* b)
 {
 	int result = default;
 	int i = default;
@@ -388,14 +388,14 @@ internal static int dcp(DrvBaseLib.cEA* b)
 	do
 	{
 		i = i + 1;
-		str = dco(b, i);
+		str = GetEASegment(b, i);
 	}
 	while (str != "");
 	result = i - 1;
 	return result;
 }
 
-internal static void dcq(Crypto.Header* pCryptoHeader)
+internal static void AddAccessEntryOverhead(Crypto.Header* pCryptoHeader)
 {
 	int i = default;
 	i = 0;
@@ -406,39 +406,39 @@ internal static void dcq(Crypto.Header* pCryptoHeader)
 	}
 }
 
-internal static void dcv(DrvBaseLib.cEA* b, string data)
+internal static void SetEAData(DrvBaseLib.cEA* b, string data)
 {
-	byt(&b->eaData, data);
+	StoreStringInHandle(&b->eaData, data);
 }
 
-internal static void dcw(DrvBaseLib.cEA* b)
+internal static void CommitEAWrite(DrvBaseLib.cEA* b)
 {
-	dby(b);
+	TransmitEAWrite(b);
 	if (b->DoSize == DrvBaseLib.DeviceOperation.SomehowWriting)
 	{
-		dcx(b);
+		DiscardWrittenEAData(b);
 	}
 }
 
-internal static int dcy(DrvBaseLib.cEA* b, int Adr)
+internal static int AddressToBlockIndex(DrvBaseLib.cEA* b, int Adr)
 {
 	int result = default;
-	result = cdt((float)(Convert.ToSingle(Adr) / Convert.ToSingle(b->blockSize)));
+	result = TruncateToInt((float)(Convert.ToSingle(Adr) / Convert.ToSingle(b->blockSize)));
 	return result;
 }
 
-internal static string dcz(DrvBaseLib.cEA* b)
+internal static string GetEAData(DrvBaseLib.cEA* b)
 {
 	string result = default(string);
 	result = GetStringFromHandle(&b->eaData);
 	return result;
 }
 
-internal static void dde(Crypto.Header* crHead, t__handle readKey, int Z)
+internal static void ReadCryptoHeader(Crypto.Header* crHead, t__handle readKey, int Z)
 {
 }
 
-internal static DrvBaseLib.tOLHeaderData* ddq(DrvBaseLib.tOLHeaderData* b)
+internal static DrvBaseLib.tOLHeaderData* InitOLHeaderData(DrvBaseLib.tOLHeaderData* b)
 {
 	AllocateHandle((GcHandleHolder*)b);
 	return b;
@@ -451,7 +451,7 @@ internal static DrvBaseLib.tOLHeaderData* ddq(DrvBaseLib.tOLHeaderData* b)
 /// returned because 14..17 straddles and becomes 16? No, 14/16 = 0 and (14+3)/16 = 1, so 16 is
 /// returned.
 /// </summary>
-internal static int ddu(int I_currPos, int I_blockSize, int I_elementSize)
+internal static int AdvanceBlockAligned(int I_currPos, int I_blockSize, int I_elementSize)
 {
 	int result = default;
 	int rs_oldBlockNumber = default;
@@ -475,13 +475,13 @@ internal static int ddu(int I_currPos, int I_blockSize, int I_elementSize)
 	return result;
 }
 
-internal static DrvBaseLib.tOLUnsortedListHeaderData* ddx(DrvBaseLib.tOLUnsortedListHeaderData* b)
+internal static DrvBaseLib.tOLUnsortedListHeaderData* InitOLUnsortedListHeaderData(DrvBaseLib.tOLUnsortedListHeaderData* b)
 {
 	AllocateHandle((GcHandleHolder*)b);
 	return b;
 }
 
-internal static void ddy(DrvBaseLib.tOLUnsortedListHeaderData* b)
+internal static void FreeOLUnsortedListHeaderData(DrvBaseLib.tOLUnsortedListHeaderData* b)
 {
 	FreeHandle((GcHandleHolder*)b);
 }
@@ -491,7 +491,7 @@ internal static void ddy(DrvBaseLib.tOLUnsortedListHeaderData* b)
 /// absolute offset) per matching allocation, then a FFFF0000 terminator. The length word written at
 /// headerObjLen counts entries (including lead and terminator) times 4.
 /// </summary>
-internal static void deb(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA, IEnumerable<DrvBaseLib.cSortedList_Allocation> sortedListAllocation)
+internal static void WriteSortedListTable(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA, IEnumerable<DrvBaseLib.cSortedList_Allocation> sortedListAllocation)
 {
 	string value = null;
 	int i = 0;
@@ -499,7 +499,7 @@ internal static void deb(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA, IEnumera
 	IEnumerator<DrvBaseLib.cSortedList_Allocation> enumerator = null;
 	a = null;
 	value = null;
-	int headerObjLen = cha(b->mnversion, GetStringFromHandle(&b->ListObjTypeNamePub), 0);
+	int headerObjLen = GetListHeaderLength(b->mnversion, GetStringFromHandle(&b->ListObjTypeNamePub), 0);
 	value = "00000000";
 	i = 1;
 	enumerator = sortedListAllocation.GetEnumerator();
@@ -527,37 +527,37 @@ internal static void deb(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA, IEnumera
 	// i starts at 1 for the leading entry; this adds the terminator.
 	i = i + 1;
 	value += "FFFF0000";
-	dbi(EA, headerObjLen + 2, value);
+	WriteEAMemory(EA, headerObjLen + 2, value);
 	value = ToPaddedHex(i * 4, 4);
-	dbi(EA, headerObjLen, value);
+	WriteEAMemory(EA, headerObjLen, value);
 }
 
-internal static void dec(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA)
+internal static void ClearSortedListTable(DrvBaseLib.cSortedList* b, DrvBaseLib.cEA* EA)
 {
-	int headerObjLen = cha(b->mnversion, GetStringFromHandle(&b->ListObjTypeNamePub), 0);
-	dbi(EA, headerObjLen, "0000");
+	int headerObjLen = GetListHeaderLength(b->mnversion, GetStringFromHandle(&b->ListObjTypeNamePub), 0);
+	WriteEAMemory(EA, headerObjLen, "0000");
 }
 
-internal static void dee(DrvBaseLib.b_ByteBlock* b, void* outData, ushort offset, ushort bytes)
+internal static void CopyFromByteBlock(DrvBaseLib.b_ByteBlock* b, void* outData, ushort offset, ushort bytes)
 {
 	memcpy(outData, b->blkAddr + b->offset + offset, bytes);
 }
 
-internal static sbyte des(int* _Meta)
+internal static sbyte CharTraitsToChar(int* _Meta)
 {
 	sbyte result = default;
 	result = unchecked((sbyte)*_Meta);
 	return result;
 }
 
-internal static int det(sbyte* _Ch)
+internal static int CharTraitsToInt(sbyte* _Ch)
 {
 	int result = default;
 	result = *_Ch & 0xFF;
 	return result;
 }
 
-internal static bool deu(int* _Left, int* _Right)
+internal static bool CharTraitsEqIntType(int* _Left, int* _Right)
 {
 	bool result = default;
 	int num = default;
@@ -577,17 +577,17 @@ internal static bool deu(int* _Left, int* _Right)
 /// Maps the end-of-file marker -1 to a value different from it (0), so callers can pass through
 /// "not EOF".
 /// </summary>
-internal static int dev(int* _Meta)
+internal static int CharTraitsNotEof(int* _Meta)
 {
 	int result = default;
-	if (*_Meta != dew())
+	if (*_Meta != CharTraitsEof())
 	{
 		result = *_Meta;
 	}
 	else
 	{
 		int num = default;
-		if (dew() == 0)
+		if (CharTraitsEof() == 0)
 		{
 			num = 1;
 		}
@@ -600,14 +600,14 @@ internal static int dev(int* _Meta)
 	return result;
 }
 
-internal static int dew()
+internal static int CharTraitsEof()
 {
 	int result = default;
 	result = -1;
 	return result;
 }
 
-internal static bool dfa(sbyte* _Byte, _iobuf* _File)
+internal static bool FileGetByte(sbyte* _Byte, _iobuf* _File)
 {
 	bool result = default;
 	int _Ans = default;
@@ -624,7 +624,7 @@ internal static bool dfa(sbyte* _Byte, _iobuf* _File)
 	return result;
 }
 
-internal static bool dfb(sbyte _Byte, _iobuf* _File)
+internal static bool FilePutByte(sbyte _Byte, _iobuf* _File)
 {
 	bool result = default;
 	int _Ans = default;
@@ -640,7 +640,7 @@ internal static bool dfb(sbyte _Byte, _iobuf* _File)
 	return result;
 }
 
-internal static bool dfc(sbyte* _Byte, _iobuf* _File)
+internal static bool FileUngetByte(sbyte* _Byte, _iobuf* _File)
 {
 	bool result = default;
 	int _Ans = default;
@@ -656,30 +656,30 @@ internal static bool dfc(sbyte* _Byte, _iobuf* _File)
 	return result;
 }
 
-internal static void dfe(std.jc* b)
+internal static void DisposeNumericFacet(std.jc* b)
 {
-	dgk((std.jc*)&b->_DecConv);
-	dnm((std.aw*)&b->_DecConv);
+	DestroyNumericFacet((std.jc*)&b->_DecConv);
+	DestroyFacetBase((std.aw*)&b->_DecConv);
 }
 
-internal static void dfg(std.jd* b)
+internal static void DisposeBoolFacet(std.jd* b)
 {
-	dgo((std.jd*)&b->_BoolConv);
-	dnm((std.aw*)&b->_BoolConv);
+	DestroyBoolFacet((std.jd*)&b->_BoolConv);
+	DestroyFacetBase((std.aw*)&b->_BoolConv);
 }
 
-internal static string dfl(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, int A_2, int A_3)
+internal static string DefaultGetDeviceData(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, int A_2, int A_3)
 {
 	string result = default;
 	result = "";
 	return result;
 }
 
-internal static void dfm(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, int A_2, int A_3, int A_4, int A_5, string A_6)
+internal static void DefaultSetDeviceData(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, int A_2, int A_3, int A_4, int A_5, string A_6)
 {
 }
 
-internal static int dfr(DrvBaseLib.DefaultDataTransfer* b, short retCode)
+internal static int MapReturnCodeToEndUserMessage(DrvBaseLib.DefaultDataTransfer* b, short retCode)
 {
 	int result = default;
 	if (((retCode < 0) && (retCode > (-10))))
@@ -690,7 +690,7 @@ internal static int dfr(DrvBaseLib.DefaultDataTransfer* b, short retCode)
 	{
 		short EndUserTxt = default;
 		// Only the high byte of retCode selects the message row; a missing row falls back to 7.
-		EndUserTxt = (short)cgd("EnduserMsgID", "FSG_MsgCodes", "msgCode=" + ToDecimalText(retCode >> 8), 0, 0);
+		EndUserTxt = (short)LookupDbInt("EnduserMsgID", "FSG_MsgCodes", "msgCode=" + ToDecimalText(retCode >> 8), 0, 0);
 		if (EndUserTxt == 0)
 		{
 			result = 7;
@@ -704,36 +704,36 @@ internal static int dfr(DrvBaseLib.DefaultDataTransfer* b, short retCode)
 	return result;
 }
 
-internal static string dga(DrvBaseLib.DefaultDataTransfer* b, int Adr, int Bytes, int Z)
+internal static string DefaultReadMemory(DrvBaseLib.DefaultDataTransfer* b, int Adr, int Bytes, int Z)
 {
 	string result = default;
-	result = deg(Adr, Bytes, Z);
+	result = ReadDeviceMemory(Adr, Bytes, Z);
 	return result;
 }
 
-internal static string dgb(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, string A_2, string A_3, SSVDIInterfaces* A_4)
+internal static string DefaultGetEas(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, string A_2, string A_3, SSVDIInterfaces* A_4)
 {
 	string result = default;
 	result = "";
 	return result;
 }
 
-internal static bool dge(DrvBaseLib.DefaultDataTransfer* b)
+internal static bool DefaultCanTransfer(DrvBaseLib.DefaultDataTransfer* b)
 {
 	bool result = default;
 	result = false;
 	return result;
 }
 
-internal static void dgq(std.je* b, std.locale* _Loc)
+internal static void FileBufferImbue(std.je* b, std.locale* _Loc)
 {
-	dhp(b, dic(_Loc));
+	FileBufferInitConverter(b, GetCharCodecvt(_Loc));
 }
 
 /// <summary>
 /// A null buffer with zero count selects unbuffered mode; otherwise mode 0 is passed to setvbuf.
 /// </summary>
-internal static std.av* dgs(std.je* b, sbyte* _Buffer, long _Count)
+internal static std.av* FileBufferSetBuffer(std.je* b, sbyte* _Buffer, long _Count)
 {
 	std.av* result = null;
 	if (b->_Myfile != 0)
@@ -749,7 +749,7 @@ internal static std.av* dgs(std.je* b, sbyte* _Buffer, long _Count)
 		}
 		if (setvbuf(b->_Myfile, _Buffer, _Type, (uint)_Count) == 0)
 		{
-			dhr(b, b->_Myfile, std.je._Initfl._Openfl);
+			InitFileBuffer(b, b->_Myfile, std.je._Initfl._Openfl);
 			result = (std.av*)b;
 		}
 		else
@@ -768,29 +768,29 @@ internal static std.av* dgs(std.je* b, sbyte* _Buffer, long _Count)
 /// Without a converter, writes fill the stream buffer first and the rest goes straight to the file;
 /// it returns the count written.
 /// </summary>
-internal static long dgv(std.je* b, sbyte* _Ptr, long _Count)
+internal static long FileBufferWriteChars(std.je* b, sbyte* _Ptr, long _Count)
 {
 	long result = default;
 	long _Num = default;
 	if (b->_Pcvt != null)
 	{
-		result = dni((std.av*)b, _Ptr, _Count);
+		result = StreamBufWriteChars((std.av*)b, _Ptr, _Count);
 	}
 	else
 	{
 		long _Original = default;
 		_Original = _Count;
-		_Num = dnr((std.av*)b);
+		_Num = StreamBufPutSpace((std.av*)b);
 		if (((0 < _Count) && (0 < _Num)))
 		{
 			if (_Count < _Num)
 			{
 				_Num = _Count;
 			}
-			CopyBytes(doa((std.av*)b), _Ptr, (uint)_Num);
+			CopyBytes(StreamBufPutNext((std.av*)b), _Ptr, (uint)_Num);
 			_Ptr = _Ptr + (int)_Num;
 			_Count = _Count - _Num;
-			dnt((std.av*)b, (int)_Num);
+			StreamBufAdvancePut((std.av*)b, (int)_Num);
 		}
 		if (((0 < _Count) && (b->_Myfile != 0)))
 		{
@@ -801,35 +801,35 @@ internal static long dgv(std.je* b, sbyte* _Ptr, long _Count)
 	return result;
 }
 
-internal static long dgw(std.je* b, sbyte* _Ptr, long _Count)
+internal static long FileBufferReadChars(std.je* b, sbyte* _Ptr, long _Count)
 {
 	long result = default;
 	long _Num = default;
 	if (b->_Pcvt != null)
 	{
-		result = dnj((std.av*)b, _Ptr, _Count);
+		result = StreamBufReadChars((std.av*)b, _Ptr, _Count);
 	}
 	else
 	{
 		long _Original = default;
 		_Original = _Count;
-		_Num = dnu((std.av*)b);
+		_Num = StreamBufGetCount((std.av*)b);
 		if (((0 < _Count) && (0 < _Num)))
 		{
 			if (_Count < _Num)
 			{
 				_Num = _Count;
 			}
-			CopyBytes(_Ptr, dob((std.av*)b), (uint)_Num);
+			CopyBytes(_Ptr, StreamBufGetNext((std.av*)b), (uint)_Num);
 			_Ptr = _Ptr + (int)_Num;
 			_Count = _Count - _Num;
-			dny((std.av*)b, (int)_Num);
+			StreamBufAdvanceGet((std.av*)b, (int)_Num);
 		}
 		if (((0 < _Count) && (b->_Myfile != 0)))
 		{
 			// Restores the saved get area before reading the file directly, so a byte pushed back
 			// through _Mysavebuf is not lost.
-			dho(b);
+			FileBufferRestoreGetArea(b);
 			_Count = _Count - fread((void*)_Ptr, 1u, (uint)_Count, b->_Myfile);
 		}
 		result = _Original - _Count;
@@ -837,7 +837,7 @@ internal static long dgw(std.je* b, sbyte* _Ptr, long _Count)
 	return result;
 }
 
-internal static void dhb(std.je* b)
+internal static void FileBufferUnlock(std.je* b)
 {
 	if (b->_Myfile != 0)
 	{
@@ -845,7 +845,7 @@ internal static void dhb(std.je* b)
 	}
 }
 
-internal static void dhc(std.je* b)
+internal static void FileBufferLock(std.je* b)
 {
 	if (b->_Myfile != 0)
 	{
@@ -853,21 +853,21 @@ internal static void dhc(std.je* b)
 	}
 }
 
-internal static long dhe(std.bb* b)
+internal static long StreamPosToOffset(std.bb* b)
 {
 	long result = default;
 	result = b->pos + b->off;
 	return result;
 }
 
-internal static uint dhi(std.ap* b)
+internal static uint GetStringSize(std.ap* b)
 {
 	uint result = default;
 	result = (uint)(*(int*)((byte*)GetStorageView((std.ax*)b) + 0x10));
 	return result;
 }
 
-internal static sbyte* dhj(std.ap* b)
+internal static sbyte* GetStringCharPointer(std.ap* b)
 {
 	sbyte* result = null;
 	result = GetBufferPointer(GetStorageView((std.ax*)b));
@@ -878,34 +878,34 @@ internal static sbyte* dhj(std.ap* b)
 /// Swaps in the one-byte save buffer and stores the current get area, only when it is not already
 /// active, so a second call doesn't overwrite the saved pointer.
 /// </summary>
-internal static void dhn(std.je* b)
+internal static void FileBufferUseSaveBuffer(std.je* b)
 {
-	if (doc((std.av*)b) != &b->_Mysavebuf)
+	if (StreamBufGetFirst((std.av*)b) != &b->_Mysavebuf)
 	{
-		b->_Mysaveptr = doc((std.av*)b);
-		b->_Mysavecnt = dnz((std.av*)b);
+		b->_Mysaveptr = StreamBufGetFirst((std.av*)b);
+		b->_Mysavecnt = StreamBufGetEnd((std.av*)b);
 	}
-	doh((std.av*)b, &b->_Mysavebuf, &b->_Mysavebuf, &b->_Mysavebuf + 1);
+	StreamBufSetGetArea((std.av*)b, &b->_Mysavebuf, &b->_Mysavebuf, &b->_Mysavebuf + 1);
 }
 
-internal static void dho(std.je* b)
+internal static void FileBufferRestoreGetArea(std.je* b)
 {
-	if (doc((std.av*)b) == &b->_Mysavebuf)
+	if (StreamBufGetFirst((std.av*)b) == &b->_Mysavebuf)
 	{
-		doh((std.av*)b, b->_Mysaveptr, b->_Mysaveptr, b->_Mysavecnt);
+		StreamBufSetGetArea((std.av*)b, b->_Mysaveptr, b->_Mysaveptr, b->_Mysavecnt);
 	}
 }
 
-internal static void dhp(std.je* b, std.ar* _Newcvt)
+internal static void FileBufferInitConverter(std.je* b, std.ar* _Newcvt)
 {
-	if (dnb((std.codecvt_base*)_Newcvt))
+	if (CodecvtAlwaysNoconv((std.codecvt_base*)_Newcvt))
 	{
 		b->_Pcvt = null;
 	}
 	else
 	{
-		b->_Pcvt = die(_Newcvt);
-		dog((std.av*)b);
+		b->_Pcvt = PassThroughCodecvt(_Newcvt);
+		StreamBufClearAreas((std.av*)b);
 	}
 }
 
@@ -913,7 +913,7 @@ internal static void dhp(std.je* b, std.ar* _Newcvt)
 /// Returns null on any failure; the stream is always reset to closed state afterward, even when
 /// fclose fails.
 /// </summary>
-internal static std.je* dhs(std.je* b)
+internal static std.je* FileBufferClose(std.je* b)
 {
 	std.je* result = null;
 	result = b;
@@ -923,7 +923,7 @@ internal static std.je* dhs(std.je* b)
 	}
 	else
 	{
-		if (!dhq(b))
+		if (!EndFileBufferWrite(b))
 		{
 			result = null;
 		}
@@ -932,139 +932,139 @@ internal static std.je* dhs(std.je* b)
 			result = null;
 		}
 	}
-	dhr(b, 0, std.je._Initfl._Closefl);
+	InitFileBuffer(b, 0, std.je._Initfl._Closefl);
 	return result;
 }
 
-internal static sbyte* dhx(std.jf* b)
+internal static sbyte* StringIteratorGetPointer(std.jf* b)
 {
 	sbyte* result = null;
-	result = dhz((std.jg*)b);
+	result = CharIteratorGetPointer((std.jg*)b);
 	return result;
 }
 
-internal static std.jf* dhy(std.ap* b, std.jf* c)
+internal static std.jf* GetStringBeginIterator(std.ap* b, std.jf* c)
 {
 	std.az* result = null;
 	result = PassThroughStorage(GetStorageRecord((std.ax*)b));
-	dia(c, dif(GetBufferData(result)), (std._Container_base0*)result);
+	InitStringIterator(c, PassThroughCharPointer(GetBufferData(result)), (std._Container_base0*)result);
 	return c;
 }
 
-internal static sbyte* dhz(std.jg* b)
+internal static sbyte* CharIteratorGetPointer(std.jg* b)
 {
 	sbyte* result = null;
 	result = b->_Current;
 	return result;
 }
 
-internal static std.jf* dia(std.jf* b, sbyte* _Parg, std._Container_base0* _Pstring)
+internal static std.jf* InitStringIterator(std.jf* b, sbyte* _Parg, std._Container_base0* _Pstring)
 {
-	dib((std.jg*)b, _Parg, _Pstring);
+	InitCharIterator((std.jg*)b, _Parg, _Pstring);
 	return b;
 }
 
-internal static std.jg* dib(std.jg* b, sbyte* _Parg, std._Container_base0* _Pstring)
+internal static std.jg* InitCharIterator(std.jg* b, sbyte* _Parg, std._Container_base0* _Pstring)
 {
 	b->_Current = _Parg;
-	cqn((std._Iterator_base0*)b, (void*)_Pstring);
+	AdoptIteratorContainer((std._Iterator_base0*)b, (void*)_Pstring);
 	return b;
 }
 
-internal static std.ar* die(std.ar* _Val)
+internal static std.ar* PassThroughCodecvt(std.ar* _Val)
 {
 	std.ar* result = null;
 	result = _Val;
 	return result;
 }
 
-internal static sbyte* dif(sbyte* _Ptr)
+internal static sbyte* PassThroughCharPointer(sbyte* _Ptr)
 {
 	sbyte* result = null;
 	result = _Ptr;
 	return result;
 }
 
-internal static std._Facet_base* dig(std.bd* b)
+internal static std._Facet_base* FacetHolderRelease(std.bd* b)
 {
 	std._Facet_base* result = null;
 	std._Facet_base* _Res = null;
-	_Res = dik(b);
-	*dii((std.be*)b) = null;
+	_Res = FacetHolderGet(b);
+	*FacetHolderPointerSlot((std.be*)b) = null;
 	result = _Res;
 	return result;
 }
 
-internal static void dih(std.bd* b)
+internal static void DestroyFacetHolder(std.bd* b)
 {
-	if (dik(b) != null)
+	if (FacetHolderGet(b) != null)
 	{
-		dil(dij((std.be*)b), dik(b));
+		DeleteFacet(FacetHolderDeleter((std.be*)b), FacetHolderGet(b));
 	}
 }
 
-internal static std._Facet_base** dii(std.be* b)
+internal static std._Facet_base** FacetHolderPointerSlot(std.be* b)
 {
 	std._Facet_base** result = null;
-	result = dim((std.bg*)b);
+	result = FacetPairPointerSlot((std.bg*)b);
 	return result;
 }
 
-internal static std.bf* dij(std.be* b)
+internal static std.bf* FacetHolderDeleter(std.be* b)
 {
 	std.bf* result = null;
-	result = din((std.bg*)b);
+	result = FacetPairDeleter((std.bg*)b);
 	return result;
 }
 
-internal static std._Facet_base* dik(std.bd* b)
+internal static std._Facet_base* FacetHolderGet(std.bd* b)
 {
 	std._Facet_base* result = null;
-	result = *dpy((std.be*)b);
+	result = *FacetHolderConstPointerSlot((std.be*)b);
 	return result;
 }
 
-internal static std._Facet_base** dim(std.bg* b)
+internal static std._Facet_base** FacetPairPointerSlot(std.bg* b)
 {
 	std._Facet_base** result = null;
 	result = (std._Facet_base**)b;
 	return result;
 }
 
-internal static std.bf* din(std.bg* b)
+internal static std.bf* FacetPairDeleter(std.bg* b)
 {
 	std.bf* result = null;
 	result = (std.bf*)b;
 	return result;
 }
 
-internal static std._Facet_base** dpy(std.be* b)
+internal static std._Facet_base** FacetHolderConstPointerSlot(std.be* b)
 {
 	std._Facet_base** result = null;
-	result = dpz((std.bg*)b);
+	result = FacetPairConstPointerSlot((std.bg*)b);
 	return result;
 }
 
-internal static std._Facet_base** dpz(std.bg* b)
+internal static std._Facet_base** FacetPairConstPointerSlot(std.bg* b)
 {
 	std._Facet_base** result = null;
 	result = (std._Facet_base**)b;
 	return result;
 }
 
-internal static std.bd* dio(std.bd* b, std._Facet_base* _Ptr)
+internal static std.bd* InitFacetHolder(std.bd* b, std._Facet_base* _Ptr)
 {
-	dip((std.be*)b, _Ptr);
+	StoreFacetPointer((std.be*)b, _Ptr);
 	return b;
 }
 
-internal static std.bg* diq(std.bg* b, std._Zero_then_variadic_args_t __unnamed000, std._Facet_base** c)
+internal static std.bg* InitFacetPair(std.bg* b, std._Zero_then_variadic_args_t __unnamed000, std._Facet_base** c)
 {
-	*(std._Facet_base**)b = *dir(c);
+	*(std._Facet_base**)b = *PassThroughFacetSlot(c);
 	return b;
 }
 
-internal static std._Facet_base** dir(std._Facet_base** _Arg)
+internal static std._Facet_base** PassThroughFacetSlot(std._Facet_base** _Arg)
 {
 	std._Facet_base** result = null;
 	result = _Arg;
@@ -1150,10 +1150,10 @@ internal static void sha_256_final(byte* buffer)
 	sha_compression(buffer);
 }
 
-internal static string diz(int deviceClass)
+internal static string GetOfflineIntegDataName(int deviceClass)
 {
 	string result = default;
-	if (cbf(deviceClass))
+	if (KeepsOfflineIntegLSData(deviceClass))
 	{
 		result = "LCK_OfflineInteg_LS_Data";
 	}
@@ -1169,7 +1169,7 @@ internal static string diz(int deviceClass)
 /// Stores value as big-endian base-256 digits at arr[adr..adr+digits-1]. It is skipped entirely
 /// unless adr+digits &lt; arrSize.
 /// </summary>
-internal static void djf(int* arr, int value, int digits, int adr, int arrSize)
+internal static void StoreBase256Digits(int* arr, int value, int digits, int adr, int arrSize)
 {
 	if ((adr + digits >= arrSize))
 	{
@@ -1178,7 +1178,7 @@ internal static void djf(int* arr, int value, int digits, int adr, int arrSize)
 	int i = digits;
 	while (i >= 1)
 	{
-		arr[adr + i - 1] = cdt((float)(value / Math.Pow(256, i - 1)));
+		arr[adr + i - 1] = TruncateToInt((float)(value / Math.Pow(256, i - 1)));
 		value = value - (int)(arr[adr + i - 1] * Math.Pow(256, i - 1));
 		i -= 1;
 	}
@@ -1188,7 +1188,7 @@ internal static void djf(int* arr, int value, int digits, int adr, int arrSize)
 /// Writes runs of non-negative entries as hex. Negative entries inside a run are padded with 00,
 /// and a run ends after more than 4 of them. Trailing pad bytes are stripped before each write.
 /// </summary>
-internal static void djh(int* arr, int size, DrvBaseLib.cEA* EA, int offset)
+internal static void WriteIntArrayRunsToEA(int* arr, int size, DrvBaseLib.cEA* EA, int offset)
 {
     string testString = null;
     testString = null;
@@ -1216,8 +1216,8 @@ internal static void djh(int* arr, int size, DrvBaseLib.cEA* EA, int offset)
                 nCounter = nCounter + 1;
                 if (nCounter > 4)
                 {
-                    testString = MidString(testString, 1, cdj(testString) - nCounter * 2);
-                    dbi(EA, pos + offset, testString);
+                    testString = MidString(testString, 1, GetStringLength(testString) - nCounter * 2);
+                    WriteEAMemory(EA, pos + offset, testString);
                     testString = "";
                     nCounter = 0;
                 }
@@ -1226,18 +1226,18 @@ internal static void djh(int* arr, int size, DrvBaseLib.cEA* EA, int offset)
     }
     if (testString != "")
     {
-        testString = MidString(testString, 1, cdj(testString) - nCounter * 2);
-        dbi(EA, pos + offset, testString);
+        testString = MidString(testString, 1, GetStringLength(testString) - nCounter * 2);
+        WriteEAMemory(EA, pos + offset, testString);
     }
 }
 
-internal static int djk(int Z)
+internal static int ReturnZeroForDevice(int Z)
 {
 	int result = 0;
 	return result;
 }
 
-internal static int djl(int phi, IEnumerable<DrvBaseLib.t_VN_OP_BASIC_STATE> lockBasicStateParts)
+internal static int GetNewestLockBatteryState(int phi, IEnumerable<DrvBaseLib.t_VN_OP_BASIC_STATE> lockBasicStateParts)
 {
 	int result = default;
 	IEnumerator<DrvBaseLib.t_VN_OP_BASIC_STATE> enumerator = default;
@@ -1268,13 +1268,13 @@ internal static int djl(int phi, IEnumerable<DrvBaseLib.t_VN_OP_BASIC_STATE> loc
 	return result;
 }
 
-internal static void djo(DrvBaseLib.SVDIObserver* b, uint range)
+internal static void ObserverTransmitStarted(DrvBaseLib.SVDIObserver* b, uint range)
 {
 	b->Range = ((int)range);
 	VNServerCallbacks.TransmitDatablockStarted(b->packetsSent, b->range, b->electionduration);
 }
 
-internal static void djp(DrvBaseLib.SVDIObserver* b, uint size)
+internal static void ObserverTransmitProgressed(DrvBaseLib.SVDIObserver* b, uint size)
 {
 	VNServerCallbacks.TransmitDatablockProgressed((int)size, b->Range, b->packetsSent, b->range, b->electionduration);
 }

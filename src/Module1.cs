@@ -65,11 +65,11 @@ partial class Module1
   }
   internal unsafe static void DisposeRuntimeError(runtime_error* _Src)
   {
-    Module1.bmg((exception*)_Src);
+    Module1.DisposeExceptionBase((exception*)_Src);
   }
   internal unsafe static void DisposeBadCast(bad_cast* _Src)
   {
-    Module1.bmg((exception*)_Src);
+    Module1.DisposeExceptionBase((exception*)_Src);
   }
   /// <summary>
   /// The log object's first word is its GC handle, so disposing it frees that handle.
@@ -201,7 +201,7 @@ partial class Module1
   }
   internal unsafe static void DeallocateBytes(ba* _This, sbyte* _Ptr, uint _Count)
   {
-    Module1.bob((void*)_Ptr, _Count);
+    Module1.DeallocateStorage((void*)_Ptr, _Count);
   }
   internal unsafe static az* AsStorage(ay* _Src)
   {
@@ -304,7 +304,7 @@ partial class Module1
   internal unsafe static ay* ConstructWithOneArg(ay* _This, _One_then_variadic_args_t tag, ba* _Val1)
   {
     Module1.PassThroughAllocator(_Val1);
-    Module1.boc((az*)_This);
+    Module1.InitEmptyStringStorage((az*)_This);
     return _This;
   }
   internal unsafe static sbyte** PassThroughPointerPointer(sbyte** _Arg)
@@ -443,7 +443,7 @@ partial class Module1
   }
   internal unsafe static ap* ConstructFromString(ap* _This, sbyte* _Ptr)
   {
-    ap* result = Module1.boz(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
+    ap* result = Module1.ConstructFromChars(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
     return result;
   }
   internal unsafe static sbyte* GetBufferData(az* _This)
@@ -464,12 +464,12 @@ partial class Module1
   }
   internal unsafe static ap* AssignFromString(ap* _This, sbyte* _Ptr)
   {
-    ap* result = Module1.bpc(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
+    ap* result = Module1.AssignFromChars(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
     return result;
   }
   /// <summary>
   /// The whole 24-byte storage record is copied, so the pointer or inline bytes and both size words
-  /// move together before _Right is passed to bpb.
+  /// move together before _Right is passed to ResetStringToEmpty.
   /// </summary>
   internal unsafe static void MoveStorage(ap* _This, ap* _Right, al tag)
   {
@@ -478,7 +478,7 @@ partial class Module1
     ptr2 = (byte*)Module1.PassThroughStorage(Module1.GetStorageRecord((ax*)_This));
     ptr = (byte*)Module1.PassThroughStorage(rightStorage);
     memcpy((void*)ptr2, (void*)ptr, 24U);
-    Module1.bpb(_Right);
+    Module1.ResetStringToEmpty(_Right);
   }
   internal unsafe static ba* PassThroughAllocatorArg(ba* _Arg)
   {
@@ -493,7 +493,7 @@ partial class Module1
   internal unsafe static ay* ConstructZeroArgStorage(ay* _This, _Zero_then_variadic_args_t tag)
   {
     Module1.GetAllocatorSelf((ba*)_This);
-    Module1.boc((az*)_This);
+    Module1.InitEmptyStringStorage((az*)_This);
     return _This;
   }
   internal unsafe static az* PassThroughStorage(az* _Val)
@@ -507,20 +507,20 @@ partial class Module1
   }
   /// <summary>
   /// The partition is truncated to a signed byte and written at offset 8 of the address before the
-  /// address is passed by value to czh. The byte at offset 18 of czj(Z) selects 0 here and 1 for
+  /// address is passed by value to GetDeviceNumber. The byte at offset 18 of GetSessionState(Z) selects 0 here and 1 for
   /// the dry variants.
   /// </summary>
   internal unsafe static void tmpSetDebugSetPartition(int partition, svdidata.SDevAddr* devAddr, int Z)
   {
     *(sbyte*)((byte*)devAddr + 8) = (sbyte)partition;
-    Module1.czi(Module1.czh(*devAddr, Z), Z);
-    *(sbyte*)((byte*)Module1.czj(Z) + 18) = 0;
+    Module1.SetCurrentDevice(Module1.GetDeviceNumber(*devAddr, Z), Z);
+    *(sbyte*)((byte*)Module1.GetSessionState(Z) + 18) = 0;
   }
   internal unsafe static void tmpSetDebugDryStore(int partition, svdidata.SDevAddr* devAddr, int Z)
   {
     *(sbyte*)((byte*)devAddr + 8) = (sbyte)partition;
-    Module1.czi(Module1.czh(*devAddr, Z), Z);
-    *(sbyte*)((byte*)Module1.czj(Z) + 18) = 1;
+    Module1.SetCurrentDevice(Module1.GetDeviceNumber(*devAddr, Z), Z);
+    *(sbyte*)((byte*)Module1.GetSessionState(Z) + 18) = 1;
   }
   /// <summary>
   /// Same as the partition switch, but always with partition 0 and the flag byte set to 1.
@@ -528,8 +528,8 @@ partial class Module1
   internal unsafe static void tmpSetDebugDrySend(svdidata.SDevAddr* devAddr, int Z)
   {
     *(sbyte*)((byte*)devAddr + 8) = 0;
-    Module1.czi(Module1.czh(*devAddr, Z), Z);
-    *(sbyte*)((byte*)Module1.czj(Z) + 18) = 1;
+    Module1.SetCurrentDevice(Module1.GetDeviceNumber(*devAddr, Z), Z);
+    *(sbyte*)((byte*)Module1.GetSessionState(Z) + 18) = 1;
   }
   internal unsafe static byte* GetBlockPointerAt(Block* _This, int i)
   {

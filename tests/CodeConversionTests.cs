@@ -7,7 +7,7 @@ public unsafe class CodeConversionTests
     [Fact]
     public void ExpandedCodesGrowWithoutAGapBetweenBands()
     {
-        Assert.Equal(new[] { 50, 52, 100, 104 }, new[] { Module1.cqk(35), Module1.cqk(36), Module1.cqk(48), Module1.cqk(49) });
+        Assert.Equal(new[] { 50, 52, 100, 104 }, new[] { Module1.DecodeRangeCode(35), Module1.DecodeRangeCode(36), Module1.DecodeRangeCode(48), Module1.DecodeRangeCode(49) });
     }
 
     [Fact]
@@ -35,6 +35,6 @@ public unsafe class CodeConversionTests
     [Fact]
     public void ValuesAreFormattedWithTheGivenDecimals()
     {
-        Assert.StartsWith(1.25.ToString("N2"), Module1.con(36, 1.25, 2, 2, "V").TrimStart());
+        Assert.StartsWith(1.25.ToString("N2"), Module1.FormatValueWithUnitColumn(36, 1.25, 2, 2, "V").TrimStart());
     }
 }

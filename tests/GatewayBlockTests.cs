@@ -140,21 +140,21 @@ public class GatewayBlockTests : HostTests
     public unsafe void AnAirmodeResetSendsThePendingDataFirst()
     {
         DrvBaseLib.cEA ea = default(DrvBaseLib.cEA);
-        Module1.dax(&ea);
+        Module1.InitEABuffer(&ea);
         ea.transMode = DrvBaseLib.eTransMode.airmode;
-        Module1.dcv(&ea, "0102#0304");
-        Module1.day(&ea);
+        Module1.SetEAData(&ea, "0102#0304");
+        Module1.ResetEABuffer(&ea);
         Assert.Equal(new[] { "0102", "0304" }, Host.Received[0]);
-        Assert.Equal("", Module1.dcz(&ea));
+        Assert.Equal("", Module1.GetEAData(&ea));
     }
 
     [Fact]
     public unsafe void ABytemodeResetLimitsToTheRoundedSize()
     {
         DrvBaseLib.cEA ea = default(DrvBaseLib.cEA);
-        Module1.dax(&ea);
+        Module1.InitEABuffer(&ea);
         ea.eTransMode = DrvBaseLib.eTransMode.bytemode;
-        Module1.day(&ea);
+        Module1.ResetEABuffer(&ea);
         Assert.Equal(new[] { 120, 120 }, new[] { ea.physEESz, ea.MaxLen });
     }
 }

@@ -12,7 +12,7 @@ namespace BraraTo.DeviceStack
         protected void ReleaseResources()
         {
             // The handle is released first, then set to -1 to mark it as released.
-            Module1.bwi(Z);
+            Module1.ReleaseGatewayBlock(Z);
             Z = -1;
         }
 
@@ -25,7 +25,7 @@ namespace BraraTo.DeviceStack
         {
             get
             {
-                bool hasBug = Module1.cay(Z);
+                bool hasBug = Module1.HasGatewayEapSizeBug(Z);
                 return hasBug;
             }
         }

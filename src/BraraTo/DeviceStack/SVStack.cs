@@ -74,7 +74,7 @@ namespace BraraTo.DeviceStack
         public static string GetDeviceDatabaseVersion()
         {
             // Reads PVal from the Admin table where PName is 'DBVersion'.
-            return Module1.cgc("PVal", "Admin", "PName='DBVersion'", 0, "");
+            return Module1.LookupDbString("PVal", "Admin", "PName='DBVersion'", 0, "");
         }
 
         /// <summary>
@@ -86,11 +86,11 @@ namespace BraraTo.DeviceStack
 
             if (deviceTypeAsInt == 2)
             {
-                encodedPacket = Module1.dji(1, Payload);
+                encodedPacket = Module1.EncodeParityCredentialMessage(1, Payload);
             }
             else if (deviceTypeAsInt == 3)
             {
-                encodedPacket = Module1.djj(1, Payload);
+                encodedPacket = Module1.EncodeChecksumCredentialMessage(1, Payload);
             }
             else
             {
@@ -111,7 +111,7 @@ namespace BraraTo.DeviceStack
 
         public static int DetermineLockBatteryState(int phi, IEnumerable<LockBasicStatePart> lockBasicStateParts)
         {
-            return Module1.djl(phi, ConvertToInternalType(lockBasicStateParts));
+            return Module1.GetNewestLockBatteryState(phi, ConvertToInternalType(lockBasicStateParts));
         }
 
         /// <summary>

@@ -36,16 +36,16 @@ namespace BraraTo.DeviceStack
             List<cSortedList_Allocation> internalCredentialDataListAllocation = ConvertToInternalAllocation(currentCredentialDataListAllocation);
 
             int size;
-            // When bvs reports true the size is fixed at 1. Otherwise it is the number of 30-byte
-            // units plus one: a 130-character hex string is 65 bytes, 65 / 30 = 2.17, and cdt
+            // When HasGatewayEapSizeBug reports true the size is fixed at 1. Otherwise it is the number of 30-byte
+            // units plus one: a 130-character hex string is 65 bytes, 65 / 30 = 2.17, and TruncateToInt
             // gives size + 1.
-            if (Module1.bvs(Z))
+            if (Module1.HasGatewayEapSizeBug(Z))
             {
                 size = 1;
             }
             else
             {
-                size = Module1.cdt((float)(Module1.cdj(messageString) / 2.0 / 30.0)) + 1;
+                size = Module1.TruncateToInt((float)(Module1.GetStringLength(messageString) / 2.0 / 30.0)) + 1;
             }
 
             // The stored entry is a two-digit size, a two-digit message id and then the message.
@@ -63,7 +63,7 @@ namespace BraraTo.DeviceStack
             credentialDataListItemMemoryInfo.CredentialId = credentialId;
             // Bytes counts the two prefix fields as well as the message, halved because the hex
             // string uses two characters per byte.
-            credentialDataListItemMemoryInfo.Bytes = (Module1.cdj(messageStringWithExtendedSize) / 2);
+            credentialDataListItemMemoryInfo.Bytes = (Module1.GetStringLength(messageStringWithExtendedSize) / 2);
             credentialDataListItemMemoryInfo.Offset = newOffset;
 
             return credentialDataListItemMemoryInfo;
@@ -83,13 +83,13 @@ namespace BraraTo.DeviceStack
 
         public void LoadData(String updateData)
         {
-            Module1.bya(updateData, Z);
+            Module1.LoadGatewayUpdateData(updateData, Z);
         }
 
 
         public int EstimateDataAmount()
         {
-            int dataAmount = Module1.bwf(Z);
+            int dataAmount = Module1.GetGatewayDataByteCount(Z);
 
             return dataAmount;
         }
