@@ -85,7 +85,7 @@ internal unsafe partial class Module1
     internal static extern long _mktime64(tm* time);
 
     // Forms for the callers that hold a buffer or FILE address in an integer field (the svdidata
-    // *Items buffers and std.je._Myfile) or expect 32-bit counts.
+    // *Items buffers and std.basic_filebuf._Myfile) or expect 32-bit counts.
 
     internal static void* memcpy(nint dest, nint src, uint count)
     {
@@ -220,7 +220,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Sets the 24-byte string record to the empty inline state: first byte 0, size 0, capacity 15.
     /// </summary>
-    internal static void InitEmptyStringStorage(az* _This)
+    internal static void InitEmptyStringStorage(_String_val* _This)
     {
         *(sbyte*)_This = 0;
         *(uint*)((byte*)_This + 16) = 0U;
@@ -230,7 +230,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Constructs the string from _Count chars at _Ptr: empty state first, then AssignFromChars.
     /// </summary>
-    internal static ap* ConstructFromChars(ap* _This, sbyte* _Ptr, uint _Count)
+    internal static basic_string* ConstructFromChars(basic_string* _This, sbyte* _Ptr, uint _Count)
     {
         ResetStringToEmpty(_This);
         return AssignFromChars(_This, _Ptr, _Count);
@@ -241,9 +241,9 @@ internal unsafe partial class Module1
     /// at +20 suffices; otherwise a heap buffer of (_Count | 15) + 1 bytes, or 1.5 times the old
     /// capacity if that is larger, replaces the old one.
     /// </summary>
-    internal static ap* AssignFromChars(ap* _This, sbyte* _Ptr, uint _Count)
+    internal static basic_string* AssignFromChars(basic_string* _This, sbyte* _Ptr, uint _Count)
     {
-        az* s = GetStorageRecord((ax*)_This);
+        _String_val* s = GetStorageRecord((_String_alloc*)_This);
         uint res = *(uint*)((byte*)s + 20);
         if (_Count <= res)
         {
@@ -258,7 +258,7 @@ internal unsafe partial class Module1
         {
             newRes = res + res / 2U;
         }
-        ba* al = GetAllocatorRecord((ax*)_This);
+        allocator_char* al = GetAllocatorRecord((_String_alloc*)_This);
         sbyte* p = AllocateFor(al, newRes + 1U);
         CopyBytes(p, _Ptr, _Count);
         p[_Count] = 0;
@@ -275,13 +275,13 @@ internal unsafe partial class Module1
     /// <summary>
     /// Leaves a moved-from string empty without freeing: its buffer now belongs to the target.
     /// </summary>
-    internal static void ResetStringToEmpty(ap* _This)
+    internal static void ResetStringToEmpty(basic_string* _This)
     {
-        InitEmptyStringStorage(GetStorageRecord((ax*)_This));
+        InitEmptyStringStorage(GetStorageRecord((_String_alloc*)_This));
     }
 
 
-    internal static void ConstructExceptionCopy(hr* allocator, tExceptionList* _Ptr, tExceptionList* _Val)
+    internal static void ConstructExceptionCopy(allocator_tExceptionList* allocator, tExceptionList* _Ptr, tExceptionList* _Val)
     {
         memcpy(_Ptr, _Val, 13U);
     }
@@ -290,11 +290,11 @@ internal unsafe partial class Module1
     /// push_back into a full vector: builds the new element in a larger block first (so _Val may
     /// point into the old one), moves the old elements around it, then installs the block.
     /// </summary>
-    internal static void GrowAndInsertException(hm* b, tExceptionList* _Whereptr, tExceptionList* _Val)
+    internal static void GrowAndInsertException(vector_tExceptionList* b, tExceptionList* _Whereptr, tExceptionList* _Val)
     {
-        hr* allocator = GetExceptionAllocator((hp*)b);
-        tExceptionList* first = *GetExceptionFirst((hp*)b);
-        tExceptionList* last = *GetExceptionLast((hp*)b);
+        allocator_tExceptionList* allocator = GetExceptionAllocator((_Vector_alloc_tExceptionList*)b);
+        tExceptionList* first = *GetExceptionFirst((_Vector_alloc_tExceptionList*)b);
+        tExceptionList* last = *GetExceptionLast((_Vector_alloc_tExceptionList*)b);
         uint oldSize = GetExceptionCount(b);
         if (oldSize == GetExceptionVectorMaxSize(b))
         {
@@ -317,23 +317,23 @@ internal unsafe partial class Module1
         ChangeExceptionArray(b, newvec, newSize, newCapacity);
     }
 
-    internal static void DestroyExceptionsWithAllocator(tExceptionList* _First, tExceptionList* _Last, hr* allocator)
+    internal static void DestroyExceptionsWithAllocator(tExceptionList* _First, tExceptionList* _Last, allocator_tExceptionList* allocator)
     {
-        DestroyExceptionRangeTrivial(_First, _Last, allocator, default(al));
+        DestroyExceptionRangeTrivial(_First, _Last, allocator, default(true_type));
     }
 
-    internal static uint GetExceptionVectorMaxSize(hm* b)
+    internal static uint GetExceptionVectorMaxSize(vector_tExceptionList* b)
     {
-        return GetExceptionMaxSize(GetExceptionAllocatorConst((hp*)b));
+        return GetExceptionMaxSize(GetExceptionAllocatorConst((_Vector_alloc_tExceptionList*)b));
     }
 
-    internal static tExceptionList* MoveExceptionsUninitialized(tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest, hr* allocator)
+    internal static tExceptionList* MoveExceptionsUninitialized(tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest, allocator_tExceptionList* allocator)
     {
-        return UninitializedMoveExceptions(_First, _Last, _Dest, allocator, default(_Really_trivial_ptr_iterator_tag), default(al));
+        return UninitializedMoveExceptions(_First, _Last, _Dest, allocator, default(_Really_trivial_ptr_iterator_tag), default(true_type));
     }
 
 
-    internal static void ConstructDayScheduleCopy(hu* allocator, tDaySchedules* _Ptr, tDaySchedules* _Val)
+    internal static void ConstructDayScheduleCopy(allocator_tDaySchedules* allocator, tDaySchedules* _Ptr, tDaySchedules* _Val)
     {
         memcpy(_Ptr, _Val, 24U);
     }
@@ -341,11 +341,11 @@ internal unsafe partial class Module1
     /// <summary>
     /// As GrowAndInsertException, for day schedules.
     /// </summary>
-    internal static void GrowAndInsertDaySchedule(hl* b, tDaySchedules* _Whereptr, tDaySchedules* _Val)
+    internal static void GrowAndInsertDaySchedule(vector_tDaySchedules* b, tDaySchedules* _Whereptr, tDaySchedules* _Val)
     {
-        hu* allocator = GetDayScheduleAllocator((hs*)b);
-        tDaySchedules* first = *GetDayScheduleFirst((hs*)b);
-        tDaySchedules* last = *GetDayScheduleLast((hs*)b);
+        allocator_tDaySchedules* allocator = GetDayScheduleAllocator((_Vector_alloc_tDaySchedules*)b);
+        tDaySchedules* first = *GetDayScheduleFirst((_Vector_alloc_tDaySchedules*)b);
+        tDaySchedules* last = *GetDayScheduleLast((_Vector_alloc_tDaySchedules*)b);
         uint oldSize = GetDayScheduleCount(b);
         if (oldSize == GetDayScheduleVectorMaxSize(b))
         {
@@ -368,44 +368,44 @@ internal unsafe partial class Module1
         ChangeDayScheduleArray(b, newvec, newSize, newCapacity);
     }
 
-    internal static void DestroyDaySchedulesWithAllocator(tDaySchedules* _First, tDaySchedules* _Last, hu* allocator)
+    internal static void DestroyDaySchedulesWithAllocator(tDaySchedules* _First, tDaySchedules* _Last, allocator_tDaySchedules* allocator)
     {
-        DestroyDayScheduleRangeTrivial(_First, _Last, allocator, default(al));
+        DestroyDayScheduleRangeTrivial(_First, _Last, allocator, default(true_type));
     }
 
-    internal static uint GetDayScheduleVectorMaxSize(hl* b)
+    internal static uint GetDayScheduleVectorMaxSize(vector_tDaySchedules* b)
     {
-        return GetDayScheduleMaxSize(GetDayScheduleAllocatorConst((hs*)b));
+        return GetDayScheduleMaxSize(GetDayScheduleAllocatorConst((_Vector_alloc_tDaySchedules*)b));
     }
 
-    internal static tDaySchedules* MoveDaySchedulesUninitialized(tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest, hu* allocator)
+    internal static tDaySchedules* MoveDaySchedulesUninitialized(tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest, allocator_tDaySchedules* allocator)
     {
-        return UninitializedMoveDaySchedules(_First, _Last, _Dest, allocator, default(_Really_trivial_ptr_iterator_tag), default(al));
+        return UninitializedMoveDaySchedules(_First, _Last, _Dest, allocator, default(_Really_trivial_ptr_iterator_tag), default(true_type));
     }
 
 
     /// <summary>
     /// The char-to-char codecvt facet that GetCharCodecvt hands out for every locale.
     /// </summary>
-    private static readonly ar* charCodecvt = (ar*)Marshal.AllocHGlobal(sizeof(ar));
+    private static readonly codecvt* charCodecvt = (codecvt*)Marshal.AllocHGlobal(sizeof(codecvt));
 
     /// <summary>
     /// Destructor bodies of the numeric and bool conversion facets and of their facet base; these
     /// opaque records own nothing, so there is nothing to release.
     /// </summary>
-    internal static void DestroyNumericFacet(jc* _This)
+    internal static void DestroyNumericFacet(numeric_conversion_facet* _This)
     {
     }
 
-    internal static void DestroyBoolFacet(jd* _This)
+    internal static void DestroyBoolFacet(boolean_conversion_facet* _This)
     {
     }
 
-    internal static void DestroyFacetBase(aw* _This)
+    internal static void DestroyFacetBase(locale_facet* _This)
     {
     }
 
-    internal static ar* GetCharCodecvt(locale* _Loc)
+    internal static codecvt* GetCharCodecvt(locale* _Loc)
     {
         return charCodecvt;
     }
@@ -421,7 +421,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// The deleter of a facet holder: frees a facet allocated with @new.
     /// </summary>
-    internal static void DeleteFacet(bf* _This, _Facet_base* _Ptr)
+    internal static void DeleteFacet(default_delete_facet* _This, _Facet_base* _Ptr)
     {
         free(_Ptr);
     }
@@ -429,18 +429,18 @@ internal unsafe partial class Module1
     /// <summary>
     /// Stores the facet pointer in the holder's single pointer slot.
     /// </summary>
-    internal static void StoreFacetPointer(be* _This, _Facet_base* _Ptr)
+    internal static void StoreFacetPointer(_Unique_ptr_base_facet* _This, _Facet_base* _Ptr)
     {
         *(_Facet_base**)_This = _Ptr;
     }
 
-    // ---- stream buffer (av = the filebuf seen as a streambuf: get area _Gfirst/_Gnext/_Gend,
-    // put area _Pfirst/_Pnext/_Pend) and filebuf (je) ----
+    // ---- stream buffer (basic_streambuf = the filebuf seen as a streambuf: get area _Gfirst/_Gnext/_Gend,
+    // put area _Pfirst/_Pnext/_Pend) and filebuf (basic_filebuf) ----
 
     /// <summary>
     /// Empties the get and put areas.
     /// </summary>
-    internal static void StreamBufClearAreas(av* _This)
+    internal static void StreamBufClearAreas(basic_streambuf* _This)
     {
         _This->_Gfirst = null;
         _This->_Gnext = null;
@@ -450,47 +450,47 @@ internal unsafe partial class Module1
         _This->_Pend = null;
     }
 
-    internal static sbyte* StreamBufPutNext(av* _This)
+    internal static sbyte* StreamBufPutNext(basic_streambuf* _This)
     {
         return _This->_Pnext;
     }
 
-    internal static sbyte* StreamBufGetNext(av* _This)
+    internal static sbyte* StreamBufGetNext(basic_streambuf* _This)
     {
         return _This->_Gnext;
     }
 
-    internal static sbyte* StreamBufGetFirst(av* _This)
+    internal static sbyte* StreamBufGetFirst(basic_streambuf* _This)
     {
         return _This->_Gfirst;
     }
 
-    internal static sbyte* StreamBufGetEnd(av* _This)
+    internal static sbyte* StreamBufGetEnd(basic_streambuf* _This)
     {
         return _This->_Gend;
     }
 
-    internal static long StreamBufPutSpace(av* _This)
+    internal static long StreamBufPutSpace(basic_streambuf* _This)
     {
         return _This->_Pend - _This->_Pnext;
     }
 
-    internal static long StreamBufGetCount(av* _This)
+    internal static long StreamBufGetCount(basic_streambuf* _This)
     {
         return _This->_Gend - _This->_Gnext;
     }
 
-    internal static void StreamBufAdvancePut(av* _This, int _Off)
+    internal static void StreamBufAdvancePut(basic_streambuf* _This, int _Off)
     {
         _This->_Pnext += _Off;
     }
 
-    internal static void StreamBufAdvanceGet(av* _This, int _Off)
+    internal static void StreamBufAdvanceGet(basic_streambuf* _This, int _Off)
     {
         _This->_Gnext += _Off;
     }
 
-    internal static void StreamBufSetGetArea(av* _This, sbyte* _First, sbyte* _Next, sbyte* _Last)
+    internal static void StreamBufSetGetArea(basic_streambuf* _This, sbyte* _First, sbyte* _Next, sbyte* _Last)
     {
         _This->_Gfirst = _First;
         _This->_Gnext = _Next;
@@ -501,7 +501,7 @@ internal unsafe partial class Module1
     /// streambuf::xsputn: copies what fits into the put area and returns that count; the plain
     /// streambuf has no further place to put characters.
     /// </summary>
-    internal static long StreamBufWriteChars(av* _This, sbyte* _Ptr, long _Count)
+    internal static long StreamBufWriteChars(basic_streambuf* _This, sbyte* _Ptr, long _Count)
     {
         long n = StreamBufPutSpace(_This);
         if (_Count < n)
@@ -520,7 +520,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// streambuf::xsgetn: copies what the get area holds, up to _Count, and returns that count.
     /// </summary>
-    internal static long StreamBufReadChars(av* _This, sbyte* _Ptr, long _Count)
+    internal static long StreamBufReadChars(basic_streambuf* _This, sbyte* _Ptr, long _Count)
     {
         long n = StreamBufGetCount(_This);
         if (_Count < n)
@@ -540,9 +540,9 @@ internal unsafe partial class Module1
     /// Resets the filebuf to use _File (0 when closing): empty buffer areas, no converter and no
     /// saved get area.
     /// </summary>
-    internal static void InitFileBuffer(je* _This, nint _File, je._Initfl _Which)
+    internal static void InitFileBuffer(basic_filebuf* _This, nint _File, basic_filebuf._Initfl _Which)
     {
-        StreamBufClearAreas((av*)_This);
+        StreamBufClearAreas((basic_streambuf*)_This);
         _This->_Myfile = _File;
         _This->_Pcvt = null;
         _This->_Mysaveptr = null;
@@ -553,9 +553,9 @@ internal unsafe partial class Module1
     /// Ends writing before close: characters still in the put area are written to the file. False
     /// if not all of them could be written.
     /// </summary>
-    internal static bool EndFileBufferWrite(je* _This)
+    internal static bool EndFileBufferWrite(basic_filebuf* _This)
     {
-        av* sb = (av*)_This;
+        basic_streambuf* sb = (basic_streambuf*)_This;
         long pending = sb->_Pnext - sb->_Pfirst;
         if (pending <= 0 || _This->_Myfile == 0)
         {

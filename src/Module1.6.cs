@@ -974,36 +974,36 @@ internal partial class Module1
     /// Elements in this container are 13 bytes wide, so counts and positions divide and multiply by
     /// 13.
     /// </summary>
-    internal unsafe static DrvBaseLib.tExceptionList* GetExceptionAt(std.hm* b, uint _Pos)
+    internal unsafe static DrvBaseLib.tExceptionList* GetExceptionAt(std.vector_tExceptionList* b, uint _Pos)
 {
     DrvBaseLib.tExceptionList* result = default(DrvBaseLib.tExceptionList*);
-    result = (DrvBaseLib.tExceptionList*)((sbyte*)*GetExceptionFirst((std.hp*)b) + (int)(_Pos * 13U));
+    result = (DrvBaseLib.tExceptionList*)((sbyte*)*GetExceptionFirst((std._Vector_alloc_tExceptionList*)b) + (int)(_Pos * 13U));
     return result;
 }
 
-    internal unsafe static uint GetExceptionCapacity(std.hm* b)
+    internal unsafe static uint GetExceptionCapacity(std.vector_tExceptionList* b)
 {
     uint result = default(uint);
-    result = (uint)(((sbyte*)*GetExceptionEndConst((std.hp*)b) - (sbyte*)*GetExceptionFirstConst((std.hp*)b)) / 13);
+    result = (uint)(((sbyte*)*GetExceptionEndConst((std._Vector_alloc_tExceptionList*)b) - (sbyte*)*GetExceptionFirstConst((std._Vector_alloc_tExceptionList*)b)) / 13);
     return result;
 }
 
-    internal unsafe static uint GetExceptionCount(std.hm* b)
+    internal unsafe static uint GetExceptionCount(std.vector_tExceptionList* b)
 {
     uint result = default(uint);
-    result = (uint)(((sbyte*)*GetExceptionLastConst((std.hp*)b) - (sbyte*)*GetExceptionFirstConst((std.hp*)b)) / 13);
+    result = (uint)(((sbyte*)*GetExceptionLastConst((std._Vector_alloc_tExceptionList*)b) - (sbyte*)*GetExceptionFirstConst((std._Vector_alloc_tExceptionList*)b)) / 13);
     return result;
 }
 
-    internal unsafe static std.hn* GetExceptionBegin(std.hm* b, std.hn* c)
+    internal unsafe static std._Vector_iterator_tExceptionList* GetExceptionBegin(std.vector_tExceptionList* b, std._Vector_iterator_tExceptionList* c)
 {
-    InitExceptionMutableIterator(c, *GetExceptionFirst((std.hp*)b), (std._Container_base0*)ExceptionDataAddress(GetExceptionData((std.hp*)b)));
-    std.hn* result = default(std.hn*);
+    InitExceptionMutableIterator(c, *GetExceptionFirst((std._Vector_alloc_tExceptionList*)b), (std._Container_base0*)ExceptionDataAddress(GetExceptionData((std._Vector_alloc_tExceptionList*)b)));
+    std._Vector_iterator_tExceptionList* result = default(std._Vector_iterator_tExceptionList*);
     result = c;
     return result;
 }
 
-    internal unsafe static void PushBackException(std.hm* b, DrvBaseLib.tExceptionList* _Val)
+    internal unsafe static void PushBackException(std.vector_tExceptionList* b, DrvBaseLib.tExceptionList* _Val)
 {
     EmplaceBackException(b, _Val);
 }
@@ -1011,7 +1011,7 @@ internal partial class Module1
     /// <summary>
     /// Appends directly when HasUnusedExceptionCapacity allows it, otherwise goes through GrowAndInsertException at the end position.
     /// </summary>
-    internal unsafe static void EmplaceBackException(std.hm* b, DrvBaseLib.tExceptionList* c)
+    internal unsafe static void EmplaceBackException(std.vector_tExceptionList* b, DrvBaseLib.tExceptionList* c)
 {
     if (HasUnusedExceptionCapacity(b))
     {
@@ -1019,30 +1019,30 @@ internal partial class Module1
     }
     else 
     {
-        GrowAndInsertException(b, *GetExceptionLast((std.hp*)b), ExceptionAddress(c));
+        GrowAndInsertException(b, *GetExceptionLast((std._Vector_alloc_tExceptionList*)b), ExceptionAddress(c));
     }
 }
 
     /// <summary>
     /// Constructs the element at the end, then advances the end pointer by one 13-byte element.
     /// </summary>
-    internal unsafe static void EmplaceExceptionInCapacity(std.hm* b, DrvBaseLib.tExceptionList* c)
+    internal unsafe static void EmplaceExceptionInCapacity(std.vector_tExceptionList* b, DrvBaseLib.tExceptionList* c)
 {
-    ConstructExceptionCopy(GetExceptionAllocator((std.hp*)b), UnfancyException(*GetExceptionLast((std.hp*)b)), ExceptionAddress(c));
-    OrphanExceptionRange(b, *GetExceptionLast((std.hp*)b), *GetExceptionLast((std.hp*)b));
-    DrvBaseLib.tExceptionList** last = GetExceptionLast((std.hp*)b);
+    ConstructExceptionCopy(GetExceptionAllocator((std._Vector_alloc_tExceptionList*)b), UnfancyException(*GetExceptionLast((std._Vector_alloc_tExceptionList*)b)), ExceptionAddress(c));
+    OrphanExceptionRange(b, *GetExceptionLast((std._Vector_alloc_tExceptionList*)b), *GetExceptionLast((std._Vector_alloc_tExceptionList*)b));
+    DrvBaseLib.tExceptionList** last = GetExceptionLast((std._Vector_alloc_tExceptionList*)b);
     *last = (DrvBaseLib.tExceptionList*)((sbyte*)*last + 13);
 }
 
-    internal unsafe static void DestroyExceptionVector(std.hm* b)
+    internal unsafe static void DestroyExceptionVector(std.vector_tExceptionList* b)
 {
     TidyExceptionVector(b);
 }
 
-    internal unsafe static std.hm* InitExceptionVector(std.hm* b)
+    internal unsafe static std.vector_tExceptionList* InitExceptionVector(std.vector_tExceptionList* b)
 {
-    InitExceptionVectorAlloc((std.hp*)b);
-    std.hm* result = default(std.hm*);
+    InitExceptionVectorAlloc((std._Vector_alloc_tExceptionList*)b);
+    std.vector_tExceptionList* result = default(std.vector_tExceptionList*);
     result = b;
     return result;
 }
@@ -1050,41 +1050,41 @@ internal partial class Module1
     /// <summary>
     /// Elements in this container are 24 bytes wide.
     /// </summary>
-    internal unsafe static DrvBaseLib.tDaySchedules* GetDayScheduleAt(std.hl* b, uint _Pos)
+    internal unsafe static DrvBaseLib.tDaySchedules* GetDayScheduleAt(std.vector_tDaySchedules* b, uint _Pos)
 {
     DrvBaseLib.tDaySchedules* result = default(DrvBaseLib.tDaySchedules*);
-    result = (DrvBaseLib.tDaySchedules*)((sbyte*)*GetDayScheduleFirst((std.hs*)b) + (int)(_Pos * 24U));
+    result = (DrvBaseLib.tDaySchedules*)((sbyte*)*GetDayScheduleFirst((std._Vector_alloc_tDaySchedules*)b) + (int)(_Pos * 24U));
     return result;
 }
 
-    internal unsafe static uint GetDayScheduleCapacity(std.hl* b)
+    internal unsafe static uint GetDayScheduleCapacity(std.vector_tDaySchedules* b)
 {
     uint result = default(uint);
-    result = (uint)(((sbyte*)*GetDayScheduleEndConst((std.hs*)b) - (sbyte*)*GetDayScheduleFirstConst((std.hs*)b)) / 24);
+    result = (uint)(((sbyte*)*GetDayScheduleEndConst((std._Vector_alloc_tDaySchedules*)b) - (sbyte*)*GetDayScheduleFirstConst((std._Vector_alloc_tDaySchedules*)b)) / 24);
     return result;
 }
 
-    internal unsafe static uint GetDayScheduleCount(std.hl* b)
+    internal unsafe static uint GetDayScheduleCount(std.vector_tDaySchedules* b)
 {
     uint result = default(uint);
-    result = (uint)(((sbyte*)*GetDayScheduleLastConst((std.hs*)b) - (sbyte*)*GetDayScheduleFirstConst((std.hs*)b)) / 24);
+    result = (uint)(((sbyte*)*GetDayScheduleLastConst((std._Vector_alloc_tDaySchedules*)b) - (sbyte*)*GetDayScheduleFirstConst((std._Vector_alloc_tDaySchedules*)b)) / 24);
     return result;
 }
 
-    internal unsafe static std.ho* GetDayScheduleBegin(std.hl* b, std.ho* c)
+    internal unsafe static std._Vector_iterator_tDaySchedules* GetDayScheduleBegin(std.vector_tDaySchedules* b, std._Vector_iterator_tDaySchedules* c)
 {
-    InitDayScheduleIterator(c, *GetDayScheduleFirst((std.hs*)b), (std._Container_base0*)DayScheduleDataAddress(GetDayScheduleData((std.hs*)b)));
-    std.ho* result = default(std.ho*);
+    InitDayScheduleIterator(c, *GetDayScheduleFirst((std._Vector_alloc_tDaySchedules*)b), (std._Container_base0*)DayScheduleDataAddress(GetDayScheduleData((std._Vector_alloc_tDaySchedules*)b)));
+    std._Vector_iterator_tDaySchedules* result = default(std._Vector_iterator_tDaySchedules*);
     result = c;
     return result;
 }
 
-    internal unsafe static void PushBackDaySchedule(std.hl* b, DrvBaseLib.tDaySchedules* _Val)
+    internal unsafe static void PushBackDaySchedule(std.vector_tDaySchedules* b, DrvBaseLib.tDaySchedules* _Val)
 {
     EmplaceBackDaySchedule(b, _Val);
 }
 
-    internal unsafe static void EmplaceBackDaySchedule(std.hl* b, DrvBaseLib.tDaySchedules* c)
+    internal unsafe static void EmplaceBackDaySchedule(std.vector_tDaySchedules* b, DrvBaseLib.tDaySchedules* c)
 {
     if (HasUnusedDayScheduleCapacity(b))
     {
@@ -1092,51 +1092,51 @@ internal partial class Module1
     }
     else 
     {
-        GrowAndInsertDaySchedule(b, *GetDayScheduleLast((std.hs*)b), DayScheduleAddress(c));
+        GrowAndInsertDaySchedule(b, *GetDayScheduleLast((std._Vector_alloc_tDaySchedules*)b), DayScheduleAddress(c));
     }
 }
 
     /// <summary>
     /// Constructs the element at the end, then advances the end pointer by one 24-byte element.
     /// </summary>
-    internal unsafe static void EmplaceDayScheduleInCapacity(std.hl* b, DrvBaseLib.tDaySchedules* c)
+    internal unsafe static void EmplaceDayScheduleInCapacity(std.vector_tDaySchedules* b, DrvBaseLib.tDaySchedules* c)
 {
-    ConstructDayScheduleCopy(GetDayScheduleAllocator((std.hs*)b), UnfancyDaySchedule(*GetDayScheduleLast((std.hs*)b)), DayScheduleAddress(c));
-    OrphanDayScheduleRange(b, *GetDayScheduleLast((std.hs*)b), *GetDayScheduleLast((std.hs*)b));
-    DrvBaseLib.tDaySchedules** last = GetDayScheduleLast((std.hs*)b);
+    ConstructDayScheduleCopy(GetDayScheduleAllocator((std._Vector_alloc_tDaySchedules*)b), UnfancyDaySchedule(*GetDayScheduleLast((std._Vector_alloc_tDaySchedules*)b)), DayScheduleAddress(c));
+    OrphanDayScheduleRange(b, *GetDayScheduleLast((std._Vector_alloc_tDaySchedules*)b), *GetDayScheduleLast((std._Vector_alloc_tDaySchedules*)b));
+    DrvBaseLib.tDaySchedules** last = GetDayScheduleLast((std._Vector_alloc_tDaySchedules*)b);
     *last = (DrvBaseLib.tDaySchedules*)((sbyte*)*last + 24);
 }
 
-internal unsafe static void DestroyDayScheduleVector(std.hl* b)
+internal unsafe static void DestroyDayScheduleVector(std.vector_tDaySchedules* b)
 {
     TidyDayScheduleVector(b);
 }
 
-internal unsafe static std.hl* InitDayScheduleVector(std.hl* b)
+internal unsafe static std.vector_tDaySchedules* InitDayScheduleVector(std.vector_tDaySchedules* b)
 {
-    InitDayScheduleVectorAlloc((std.hs*)b);
-    std.hl* result = default(std.hl*);
+    InitDayScheduleVectorAlloc((std._Vector_alloc_tDaySchedules*)b);
+    std.vector_tDaySchedules* result = default(std.vector_tDaySchedules*);
     result = b;
     return result;
 }
 
-    internal unsafe static std.hn* AdvanceExceptionMutableIterator(std.hn* b, int _Off)
+    internal unsafe static std._Vector_iterator_tExceptionList* AdvanceExceptionMutableIterator(std._Vector_iterator_tExceptionList* b, int _Off)
 {
-    AdvanceExceptionIterator((std.hk*)b, _Off);
-    std.hn* result = default(std.hn*);
+    AdvanceExceptionIterator((std._Vector_const_iterator_tExceptionList*)b, _Off);
+    std._Vector_iterator_tExceptionList* result = default(std._Vector_iterator_tExceptionList*);
     result = b;
     return result;
 }
 
-    internal unsafe static std.hn* InitExceptionMutableIterator(std.hn* b, DrvBaseLib.tExceptionList* _Parg, std._Container_base0* _Pvector)
+    internal unsafe static std._Vector_iterator_tExceptionList* InitExceptionMutableIterator(std._Vector_iterator_tExceptionList* b, DrvBaseLib.tExceptionList* _Parg, std._Container_base0* _Pvector)
 {
-    InitExceptionIterator((std.hk*)b, _Parg, _Pvector);
-    std.hn* result = default(std.hn*);
+    InitExceptionIterator((std._Vector_const_iterator_tExceptionList*)b, _Parg, _Pvector);
+    std._Vector_iterator_tExceptionList* result = default(std._Vector_iterator_tExceptionList*);
     result = b;
     return result;
 }
 
-    internal unsafe static DrvBaseLib.tExceptionList** GetExceptionEndConst(std.hp* b)
+    internal unsafe static DrvBaseLib.tExceptionList** GetExceptionEndConst(std._Vector_alloc_tExceptionList* b)
 {
     DrvBaseLib.tExceptionList** result = default(DrvBaseLib.tExceptionList**);
     result = (DrvBaseLib.tExceptionList**)((sbyte*)GetExceptionDataConst(b) + 8);

@@ -5,68 +5,68 @@ using DrvBaseLib;
 using svdidata;
 internal partial class Module1
 {
-    internal static unsafe tExceptionList** GetExceptionLastConst(hp* vector)
+    internal static unsafe tExceptionList** GetExceptionLastConst(_Vector_alloc_tExceptionList* vector)
     {
         // The vector holds three pointers in a row, first, last and end, at 0, 4 and 8. This
         // layout assumes 32-bit pointers.
         tExceptionList** last = (tExceptionList**)((nint)GetExceptionDataConst(vector) + 4);
         return last;
     }
-    internal static unsafe tExceptionList** GetExceptionLast(hp* vector)
+    internal static unsafe tExceptionList** GetExceptionLast(_Vector_alloc_tExceptionList* vector)
     {
         tExceptionList** last = (tExceptionList**)((nint)GetExceptionData(vector) + 4);
         return last;
     }
-    internal static unsafe tExceptionList** GetExceptionFirstConst(hp* vector)
+    internal static unsafe tExceptionList** GetExceptionFirstConst(_Vector_alloc_tExceptionList* vector)
     {
         tExceptionList** first = (tExceptionList**)GetExceptionDataConst(vector);
         return first;
     }
-    internal static unsafe tExceptionList** GetExceptionFirst(hp* vector)
+    internal static unsafe tExceptionList** GetExceptionFirst(_Vector_alloc_tExceptionList* vector)
     {
         tExceptionList** first = (tExceptionList**)GetExceptionData(vector);
         return first;
     }
-    internal static unsafe hq* GetExceptionData(hp* vector)
+    internal static unsafe _Vector_val_tExceptionList* GetExceptionData(_Vector_alloc_tExceptionList* vector)
     {
-        hq* data = GetExceptionPairValue((hv*)vector);
+        _Vector_val_tExceptionList* data = GetExceptionPairValue((_Compressed_pair_tExceptionList*)vector);
         return data;
     }
-    internal static unsafe hr* GetExceptionAllocator(hp* vector)
+    internal static unsafe allocator_tExceptionList* GetExceptionAllocator(_Vector_alloc_tExceptionList* vector)
     {
-        hr* allocator = GetExceptionPairAllocator((hv*)vector);
+        allocator_tExceptionList* allocator = GetExceptionPairAllocator((_Compressed_pair_tExceptionList*)vector);
         return allocator;
     }
-    internal static unsafe hp* InitExceptionVectorAlloc(hp* vector)
+    internal static unsafe _Vector_alloc_tExceptionList* InitExceptionVectorAlloc(_Vector_alloc_tExceptionList* vector)
     {
         _Zero_then_variadic_args_t tag = default(_Zero_then_variadic_args_t);
-        InitExceptionPair((hv*)vector, tag);
+        InitExceptionPair((_Compressed_pair_tExceptionList*)vector, tag);
         return vector;
     }
-    internal static unsafe void OrphanExceptionRange(hm* vector, tExceptionList* first, tExceptionList* last)
+    internal static unsafe void OrphanExceptionRange(vector_tExceptionList* vector, tExceptionList* first, tExceptionList* last)
     {
     }
-    internal static unsafe void TidyExceptionVector(hm* vector)
+    internal static unsafe void TidyExceptionVector(vector_tExceptionList* vector)
     {
-        OrphanAllExceptions((hp*)vector);
+        OrphanAllExceptions((_Vector_alloc_tExceptionList*)vector);
         // A zero first pointer means nothing was ever allocated. In that case there is nothing to
         // free and the three pointers are already zero.
-        if (*(int*)GetExceptionFirst((hp*)vector) != 0)
+        if (*(int*)GetExceptionFirst((_Vector_alloc_tExceptionList*)vector) != 0)
         {
-            DestroyExceptionRange(vector, *GetExceptionFirst((hp*)vector), *GetExceptionLast((hp*)vector));
-            DeallocateExceptions(GetExceptionAllocator((hp*)vector), *GetExceptionFirst((hp*)vector), GetExceptionCapacity(vector));
-            *(int*)GetExceptionFirst((hp*)vector) = 0;
-            *(int*)GetExceptionLast((hp*)vector) = 0;
-            *(int*)GetExceptionEnd((hp*)vector) = 0;
+            DestroyExceptionRange(vector, *GetExceptionFirst((_Vector_alloc_tExceptionList*)vector), *GetExceptionLast((_Vector_alloc_tExceptionList*)vector));
+            DeallocateExceptions(GetExceptionAllocator((_Vector_alloc_tExceptionList*)vector), *GetExceptionFirst((_Vector_alloc_tExceptionList*)vector), GetExceptionCapacity(vector));
+            *(int*)GetExceptionFirst((_Vector_alloc_tExceptionList*)vector) = 0;
+            *(int*)GetExceptionLast((_Vector_alloc_tExceptionList*)vector) = 0;
+            *(int*)GetExceptionEnd((_Vector_alloc_tExceptionList*)vector) = 0;
         }
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HasUnusedExceptionCapacity(hm* vector)
+    internal static unsafe bool HasUnusedExceptionCapacity(vector_tExceptionList* vector)
     {
         int differs;
         // Compares the end pointer with the last pointer. They differ when space is allocated but
         // not yet used.
-        if (*(int*)GetExceptionEndConst((hp*)vector) != *(int*)GetExceptionLastConst((hp*)vector))
+        if (*(int*)GetExceptionEndConst((_Vector_alloc_tExceptionList*)vector) != *(int*)GetExceptionLastConst((_Vector_alloc_tExceptionList*)vector))
         {
             differs = 1;
         }
@@ -77,80 +77,80 @@ internal partial class Module1
         bool result = differs != 0;
         return result;
     }
-    internal static unsafe ho* AdvanceDayScheduleIterator(ho* iterator, int _Off)
+    internal static unsafe _Vector_iterator_tDaySchedules* AdvanceDayScheduleIterator(_Vector_iterator_tDaySchedules* iterator, int _Off)
     {
-        AdvanceDayScheduleConstIterator((hj*)iterator, _Off);
-        ho* result = iterator;
+        AdvanceDayScheduleConstIterator((_Vector_const_iterator_tDaySchedules*)iterator, _Off);
+        _Vector_iterator_tDaySchedules* result = iterator;
         return result;
     }
-    internal static unsafe ho* InitDayScheduleIterator(ho* iterator, tDaySchedules* _Parg, _Container_base0* _Pvector)
+    internal static unsafe _Vector_iterator_tDaySchedules* InitDayScheduleIterator(_Vector_iterator_tDaySchedules* iterator, tDaySchedules* _Parg, _Container_base0* _Pvector)
     {
-        InitDayScheduleConstIterator((hj*)iterator, _Parg, _Pvector);
+        InitDayScheduleConstIterator((_Vector_const_iterator_tDaySchedules*)iterator, _Parg, _Pvector);
         return iterator;
     }
-    internal static unsafe tDaySchedules** GetDayScheduleEndConst(hs* vector)
+    internal static unsafe tDaySchedules** GetDayScheduleEndConst(_Vector_alloc_tDaySchedules* vector)
     {
         tDaySchedules** end = (tDaySchedules**)((nint)GetDayScheduleDataConst(vector) + 8);
         return end;
     }
-    internal static unsafe tDaySchedules** GetDayScheduleLastConst(hs* vector)
+    internal static unsafe tDaySchedules** GetDayScheduleLastConst(_Vector_alloc_tDaySchedules* vector)
     {
         tDaySchedules** last = (tDaySchedules**)((nint)GetDayScheduleDataConst(vector) + 4);
         return last;
     }
-    internal static unsafe tDaySchedules** GetDayScheduleLast(hs* vector)
+    internal static unsafe tDaySchedules** GetDayScheduleLast(_Vector_alloc_tDaySchedules* vector)
     {
         tDaySchedules** last = (tDaySchedules**)((nint)GetDayScheduleData(vector) + 4);
         return last;
     }
-    internal static unsafe tDaySchedules** GetDayScheduleFirstConst(hs* vector)
+    internal static unsafe tDaySchedules** GetDayScheduleFirstConst(_Vector_alloc_tDaySchedules* vector)
     {
         tDaySchedules** first = (tDaySchedules**)GetDayScheduleDataConst(vector);
         return first;
     }
-    internal static unsafe tDaySchedules** GetDayScheduleFirst(hs* vector)
+    internal static unsafe tDaySchedules** GetDayScheduleFirst(_Vector_alloc_tDaySchedules* vector)
     {
         tDaySchedules** first = (tDaySchedules**)GetDayScheduleData(vector);
         return first;
     }
-    internal static unsafe ht* GetDayScheduleData(hs* vector)
+    internal static unsafe _Vector_val_tDaySchedules* GetDayScheduleData(_Vector_alloc_tDaySchedules* vector)
     {
-        ht* data = GetDaySchedulePairValue((hw*)vector);
+        _Vector_val_tDaySchedules* data = GetDaySchedulePairValue((_Compressed_pair_tDaySchedules*)vector);
         return data;
     }
-    internal static unsafe hu* GetDayScheduleAllocator(hs* vector)
+    internal static unsafe allocator_tDaySchedules* GetDayScheduleAllocator(_Vector_alloc_tDaySchedules* vector)
     {
-        hu* allocator = GetDaySchedulePairAllocator((hw*)vector);
+        allocator_tDaySchedules* allocator = GetDaySchedulePairAllocator((_Compressed_pair_tDaySchedules*)vector);
         return allocator;
     }
-    internal static unsafe hs* InitDayScheduleVectorAlloc(hs* vector)
+    internal static unsafe _Vector_alloc_tDaySchedules* InitDayScheduleVectorAlloc(_Vector_alloc_tDaySchedules* vector)
     {
         _Zero_then_variadic_args_t tag = default(_Zero_then_variadic_args_t);
-        InitDaySchedulePair((hw*)vector, tag);
+        InitDaySchedulePair((_Compressed_pair_tDaySchedules*)vector, tag);
         return vector;
     }
-    internal static unsafe void OrphanDayScheduleRange(hl* vector, tDaySchedules* first, tDaySchedules* last)
+    internal static unsafe void OrphanDayScheduleRange(vector_tDaySchedules* vector, tDaySchedules* first, tDaySchedules* last)
     {
     }
-    internal static unsafe void TidyDayScheduleVector(hl* vector)
+    internal static unsafe void TidyDayScheduleVector(vector_tDaySchedules* vector)
     {
-        OrphanAllDaySchedules((hs*)vector);
-        if (*(int*)GetDayScheduleFirst((hs*)vector) != 0)
+        OrphanAllDaySchedules((_Vector_alloc_tDaySchedules*)vector);
+        if (*(int*)GetDayScheduleFirst((_Vector_alloc_tDaySchedules*)vector) != 0)
         {
-            DestroyDayScheduleRange(vector, *GetDayScheduleFirst((hs*)vector), *GetDayScheduleLast((hs*)vector));
+            DestroyDayScheduleRange(vector, *GetDayScheduleFirst((_Vector_alloc_tDaySchedules*)vector), *GetDayScheduleLast((_Vector_alloc_tDaySchedules*)vector));
             // The size freed is the capacity, not the element count, to match the original
             // allocation.
-            DeallocateDaySchedules(GetDayScheduleAllocator((hs*)vector), *GetDayScheduleFirst((hs*)vector), GetDayScheduleCapacity(vector));
-            *(int*)GetDayScheduleFirst((hs*)vector) = 0;
-            *(int*)GetDayScheduleLast((hs*)vector) = 0;
-            *(int*)GetDayScheduleEnd((hs*)vector) = 0;
+            DeallocateDaySchedules(GetDayScheduleAllocator((_Vector_alloc_tDaySchedules*)vector), *GetDayScheduleFirst((_Vector_alloc_tDaySchedules*)vector), GetDayScheduleCapacity(vector));
+            *(int*)GetDayScheduleFirst((_Vector_alloc_tDaySchedules*)vector) = 0;
+            *(int*)GetDayScheduleLast((_Vector_alloc_tDaySchedules*)vector) = 0;
+            *(int*)GetDayScheduleEnd((_Vector_alloc_tDaySchedules*)vector) = 0;
         }
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HasUnusedDayScheduleCapacity(hl* vector)
+    internal static unsafe bool HasUnusedDayScheduleCapacity(vector_tDaySchedules* vector)
     {
         int differs;
-        if (*(int*)GetDayScheduleEndConst((hs*)vector) != *(int*)GetDayScheduleLastConst((hs*)vector))
+        if (*(int*)GetDayScheduleEndConst((_Vector_alloc_tDaySchedules*)vector) != *(int*)GetDayScheduleLastConst((_Vector_alloc_tDaySchedules*)vector))
         {
             differs = 1;
         }
@@ -161,116 +161,116 @@ internal partial class Module1
         bool result = differs != 0;
         return result;
     }
-    internal static unsafe hq* GetExceptionPairValue(hv* pair)
+    internal static unsafe _Vector_val_tExceptionList* GetExceptionPairValue(_Compressed_pair_tExceptionList* pair)
     {
-        hq* value = (hq*)pair;
+        _Vector_val_tExceptionList* value = (_Vector_val_tExceptionList*)pair;
         return value;
     }
-    internal static unsafe hr* GetExceptionPairAllocator(hv* pair)
+    internal static unsafe allocator_tExceptionList* GetExceptionPairAllocator(_Compressed_pair_tExceptionList* pair)
     {
-        hr* allocator = (hr*)pair;
+        allocator_tExceptionList* allocator = (allocator_tExceptionList*)pair;
         return allocator;
     }
-    internal static unsafe hk* AdvanceExceptionIterator(hk* iterator, int _Off)
+    internal static unsafe _Vector_const_iterator_tExceptionList* AdvanceExceptionIterator(_Vector_const_iterator_tExceptionList* iterator, int _Off)
     {
         // Iterators advance in bytes, 13 per exception record.
         VerifyExceptionOffset(iterator, _Off);
         *(int*)iterator = *(int*)iterator + _Off * 13;
-        hk* result = iterator;
+        _Vector_const_iterator_tExceptionList* result = iterator;
         return result;
     }
-    internal static unsafe hk* InitExceptionIterator(hk* iterator, tExceptionList* _Parg, _Container_base0* _Pvector)
+    internal static unsafe _Vector_const_iterator_tExceptionList* InitExceptionIterator(_Vector_const_iterator_tExceptionList* iterator, tExceptionList* _Parg, _Container_base0* _Pvector)
     {
         *(int*)iterator = (int)_Parg;
         AdoptIteratorContainer((_Iterator_base0*)iterator, (void*)_Pvector);
         return iterator;
     }
-    internal static unsafe tExceptionList** GetExceptionEnd(hp* vector)
+    internal static unsafe tExceptionList** GetExceptionEnd(_Vector_alloc_tExceptionList* vector)
     {
         tExceptionList** end = (tExceptionList**)((nint)GetExceptionData(vector) + 8);
         return end;
     }
-    internal static unsafe hq* GetExceptionDataConst(hp* vector)
+    internal static unsafe _Vector_val_tExceptionList* GetExceptionDataConst(_Vector_alloc_tExceptionList* vector)
     {
-        hq* data = GetExceptionPairValueConst((hv*)vector);
+        _Vector_val_tExceptionList* data = GetExceptionPairValueConst((_Compressed_pair_tExceptionList*)vector);
         return data;
     }
-    internal static unsafe void OrphanAllExceptions(hp* vector)
+    internal static unsafe void OrphanAllExceptions(_Vector_alloc_tExceptionList* vector)
     {
         ResetContainerBase((_Container_base0*)GetExceptionData(vector));
     }
-    internal static unsafe void DestroyExceptionRange(hm* vector, tExceptionList* _First, tExceptionList* _Last)
+    internal static unsafe void DestroyExceptionRange(vector_tExceptionList* vector, tExceptionList* _First, tExceptionList* _Last)
     {
-        DestroyExceptionsWithAllocator(_First, _Last, GetExceptionAllocator((hp*)vector));
+        DestroyExceptionsWithAllocator(_First, _Last, GetExceptionAllocator((_Vector_alloc_tExceptionList*)vector));
     }
-    internal static unsafe void DeallocateExceptions(hr* allocator, tExceptionList* _Ptr, uint _Count)
+    internal static unsafe void DeallocateExceptions(allocator_tExceptionList* allocator, tExceptionList* _Ptr, uint _Count)
     {
         DeallocateStorage((void*)_Ptr, _Count * 13u);
     }
-    internal static unsafe ht* GetDaySchedulePairValue(hw* pair)
+    internal static unsafe _Vector_val_tDaySchedules* GetDaySchedulePairValue(_Compressed_pair_tDaySchedules* pair)
     {
-        ht* value = (ht*)pair;
+        _Vector_val_tDaySchedules* value = (_Vector_val_tDaySchedules*)pair;
         return value;
     }
-    internal static unsafe hu* GetDaySchedulePairAllocator(hw* pair)
+    internal static unsafe allocator_tDaySchedules* GetDaySchedulePairAllocator(_Compressed_pair_tDaySchedules* pair)
     {
-        hu* allocator = (hu*)pair;
+        allocator_tDaySchedules* allocator = (allocator_tDaySchedules*)pair;
         return allocator;
     }
-    internal static unsafe hj* AdvanceDayScheduleConstIterator(hj* iterator, int _Off)
+    internal static unsafe _Vector_const_iterator_tDaySchedules* AdvanceDayScheduleConstIterator(_Vector_const_iterator_tDaySchedules* iterator, int _Off)
     {
         VerifyDayScheduleOffset(iterator, _Off);
         *(int*)iterator = *(int*)iterator + _Off * 24;
-        hj* result = iterator;
+        _Vector_const_iterator_tDaySchedules* result = iterator;
         return result;
     }
-    internal static unsafe hj* InitDayScheduleConstIterator(hj* iterator, tDaySchedules* _Parg, _Container_base0* _Pvector)
+    internal static unsafe _Vector_const_iterator_tDaySchedules* InitDayScheduleConstIterator(_Vector_const_iterator_tDaySchedules* iterator, tDaySchedules* _Parg, _Container_base0* _Pvector)
     {
         *(int*)iterator = (int)_Parg;
         AdoptIteratorContainer((_Iterator_base0*)iterator, (void*)_Pvector);
         return iterator;
     }
-    internal static unsafe tDaySchedules** GetDayScheduleEnd(hs* vector)
+    internal static unsafe tDaySchedules** GetDayScheduleEnd(_Vector_alloc_tDaySchedules* vector)
     {
         tDaySchedules** end = (tDaySchedules**)((nint)GetDayScheduleData(vector) + 8);
         return end;
     }
-    internal static unsafe ht* GetDayScheduleDataConst(hs* vector)
+    internal static unsafe _Vector_val_tDaySchedules* GetDayScheduleDataConst(_Vector_alloc_tDaySchedules* vector)
     {
-        ht* data = GetDaySchedulePairValueConst((hw*)vector);
+        _Vector_val_tDaySchedules* data = GetDaySchedulePairValueConst((_Compressed_pair_tDaySchedules*)vector);
         return data;
     }
-    internal static unsafe void OrphanAllDaySchedules(hs* vector)
+    internal static unsafe void OrphanAllDaySchedules(_Vector_alloc_tDaySchedules* vector)
     {
         ResetContainerBase((_Container_base0*)GetDayScheduleData(vector));
     }
-    internal static unsafe void DestroyDayScheduleRange(hl* vector, tDaySchedules* _First, tDaySchedules* _Last)
+    internal static unsafe void DestroyDayScheduleRange(vector_tDaySchedules* vector, tDaySchedules* _First, tDaySchedules* _Last)
     {
-        DestroyDaySchedulesWithAllocator(_First, _Last, GetDayScheduleAllocator((hs*)vector));
+        DestroyDaySchedulesWithAllocator(_First, _Last, GetDayScheduleAllocator((_Vector_alloc_tDaySchedules*)vector));
     }
-    internal static unsafe void DeallocateDaySchedules(hu* allocator, tDaySchedules* _Ptr, uint _Count)
+    internal static unsafe void DeallocateDaySchedules(allocator_tDaySchedules* allocator, tDaySchedules* _Ptr, uint _Count)
     {
         DeallocateStorage((void*)_Ptr, _Count * 24u);
     }
-    internal static unsafe hq* GetExceptionPairValueConst(hv* pair)
+    internal static unsafe _Vector_val_tExceptionList* GetExceptionPairValueConst(_Compressed_pair_tExceptionList* pair)
     {
-        hq* value = (hq*)pair;
+        _Vector_val_tExceptionList* value = (_Vector_val_tExceptionList*)pair;
         return value;
     }
-    internal static unsafe void VerifyExceptionOffset(hk* iterator, int _Off)
+    internal static unsafe void VerifyExceptionOffset(_Vector_const_iterator_tExceptionList* iterator, int _Off)
     {
     }
-    internal static unsafe ht* GetDaySchedulePairValueConst(hw* pair)
+    internal static unsafe _Vector_val_tDaySchedules* GetDaySchedulePairValueConst(_Compressed_pair_tDaySchedules* pair)
     {
-        ht* value = (ht*)pair;
+        _Vector_val_tDaySchedules* value = (_Vector_val_tDaySchedules*)pair;
         return value;
     }
-    internal static unsafe void VerifyDayScheduleOffset(hj* iterator, int _Off)
+    internal static unsafe void VerifyDayScheduleOffset(_Vector_const_iterator_tDaySchedules* iterator, int _Off)
     {
     }
-    internal static unsafe hq* ExceptionDataAddress(hq* _Val)
+    internal static unsafe _Vector_val_tExceptionList* ExceptionDataAddress(_Vector_val_tExceptionList* _Val)
     {
-        hq* result = _Val;
+        _Vector_val_tExceptionList* result = _Val;
         return result;
     }
     internal static unsafe tExceptionList* UnfancyException(tExceptionList* _Ptr)
@@ -278,7 +278,7 @@ internal partial class Module1
         tExceptionList* result = _Ptr;
         return result;
     }
-    internal static unsafe void DestroyException(hr* allocator, tExceptionList* _Ptr)
+    internal static unsafe void DestroyException(allocator_tExceptionList* allocator, tExceptionList* _Ptr)
     {
     }
     internal static unsafe tExceptionList* ExceptionAddress(tExceptionList* _Arg)
@@ -286,9 +286,9 @@ internal partial class Module1
         tExceptionList* result = _Arg;
         return result;
     }
-    internal static unsafe ht* DayScheduleDataAddress(ht* _Val)
+    internal static unsafe _Vector_val_tDaySchedules* DayScheduleDataAddress(_Vector_val_tDaySchedules* _Val)
     {
-        ht* result = _Val;
+        _Vector_val_tDaySchedules* result = _Val;
         return result;
     }
     internal static unsafe tDaySchedules* UnfancyDaySchedule(tDaySchedules* _Ptr)
@@ -296,7 +296,7 @@ internal partial class Module1
         tDaySchedules* result = _Ptr;
         return result;
     }
-    internal static unsafe void DestroyDaySchedule(hu* allocator, tDaySchedules* _Ptr)
+    internal static unsafe void DestroyDaySchedule(allocator_tDaySchedules* allocator, tDaySchedules* _Ptr)
     {
     }
     internal static unsafe tDaySchedules* DayScheduleAddress(tDaySchedules* _Arg)
@@ -304,19 +304,19 @@ internal partial class Module1
         tDaySchedules* result = _Arg;
         return result;
     }
-    internal static unsafe hv* InitExceptionPair(hv* pair, _Zero_then_variadic_args_t tag)
+    internal static unsafe _Compressed_pair_tExceptionList* InitExceptionPair(_Compressed_pair_tExceptionList* pair, _Zero_then_variadic_args_t tag)
     {
-        InitExceptionAllocator((hr*)pair);
-        InitExceptionData((hq*)pair);
+        InitExceptionAllocator((allocator_tExceptionList*)pair);
+        InitExceptionData((_Vector_val_tExceptionList*)pair);
         return pair;
     }
-    internal static unsafe hw* InitDaySchedulePair(hw* pair, _Zero_then_variadic_args_t tag)
+    internal static unsafe _Compressed_pair_tDaySchedules* InitDaySchedulePair(_Compressed_pair_tDaySchedules* pair, _Zero_then_variadic_args_t tag)
     {
-        InitDayScheduleAllocator((hu*)pair);
-        InitDayScheduleData((ht*)pair);
+        InitDayScheduleAllocator((allocator_tDaySchedules*)pair);
+        InitDayScheduleData((_Vector_val_tDaySchedules*)pair);
         return pair;
     }
-    internal static unsafe hq* InitExceptionData(hq* data)
+    internal static unsafe _Vector_val_tExceptionList* InitExceptionData(_Vector_val_tExceptionList* data)
     {
         *(int*)data = 0;
         *(int*)((nint)data + 4) = 0;
@@ -328,19 +328,19 @@ internal partial class Module1
     /// moved the elements into the new block. Last and end are placed 13 bytes per element past the
     /// start.
     /// </summary>
-    internal static unsafe void ChangeExceptionArray(hm* vector, tExceptionList* _Newvec, uint _Newsize, uint _Newcapacity)
+    internal static unsafe void ChangeExceptionArray(vector_tExceptionList* vector, tExceptionList* _Newvec, uint _Newsize, uint _Newcapacity)
     {
-        OrphanAllExceptions((hp*)vector);
-        if (*(int*)GetExceptionFirst((hp*)vector) != 0)
+        OrphanAllExceptions((_Vector_alloc_tExceptionList*)vector);
+        if (*(int*)GetExceptionFirst((_Vector_alloc_tExceptionList*)vector) != 0)
         {
-            DestroyExceptionRange(vector, *GetExceptionFirst((hp*)vector), *GetExceptionLast((hp*)vector));
-            DeallocateExceptions(GetExceptionAllocator((hp*)vector), *GetExceptionFirst((hp*)vector), GetExceptionCapacity(vector));
+            DestroyExceptionRange(vector, *GetExceptionFirst((_Vector_alloc_tExceptionList*)vector), *GetExceptionLast((_Vector_alloc_tExceptionList*)vector));
+            DeallocateExceptions(GetExceptionAllocator((_Vector_alloc_tExceptionList*)vector), *GetExceptionFirst((_Vector_alloc_tExceptionList*)vector), GetExceptionCapacity(vector));
         }
-        *(int*)GetExceptionFirst((hp*)vector) = (int)_Newvec;
-        *(int*)GetExceptionLast((hp*)vector) = (int)((nint)_Newvec + (int)_Newsize * 13);
-        *(int*)GetExceptionEnd((hp*)vector) = (int)((nint)_Newvec + (int)_Newcapacity * 13);
+        *(int*)GetExceptionFirst((_Vector_alloc_tExceptionList*)vector) = (int)_Newvec;
+        *(int*)GetExceptionLast((_Vector_alloc_tExceptionList*)vector) = (int)((nint)_Newvec + (int)_Newsize * 13);
+        *(int*)GetExceptionEnd((_Vector_alloc_tExceptionList*)vector) = (int)((nint)_Newvec + (int)_Newcapacity * 13);
     }
-    internal static unsafe uint CalculateExceptionGrowth(hm* vector, uint _Newsize)
+    internal static unsafe uint CalculateExceptionGrowth(vector_tExceptionList* vector, uint _Newsize)
     {
         uint result;
         uint capacity = GetExceptionCapacity(vector);
@@ -366,21 +366,21 @@ internal partial class Module1
         }
         return result;
     }
-    internal static unsafe tExceptionList* MoveExceptions(hm* vector, tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest)
+    internal static unsafe tExceptionList* MoveExceptions(vector_tExceptionList* vector, tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest)
     {
-        tExceptionList* result = MoveExceptionsUninitialized(_First, _Last, _Dest, GetExceptionAllocator((hp*)vector));
+        tExceptionList* result = MoveExceptionsUninitialized(_First, _Last, _Dest, GetExceptionAllocator((_Vector_alloc_tExceptionList*)vector));
         return result;
     }
-    internal static unsafe tExceptionList* AllocateExceptions(hr* allocator, uint _Count)
+    internal static unsafe tExceptionList* AllocateExceptions(allocator_tExceptionList* allocator, uint _Count)
     {
         tExceptionList* result = (tExceptionList*)AllocateStorage(GetExceptionAllocationSize(_Count));
         return result;
     }
-    internal static unsafe hr* InitExceptionAllocator(hr* allocator)
+    internal static unsafe allocator_tExceptionList* InitExceptionAllocator(allocator_tExceptionList* allocator)
     {
         return allocator;
     }
-    internal static unsafe ht* InitDayScheduleData(ht* data)
+    internal static unsafe _Vector_val_tDaySchedules* InitDayScheduleData(_Vector_val_tDaySchedules* data)
     {
         *(int*)data = 0;
         *(int*)((nint)data + 4) = 0;
@@ -391,19 +391,19 @@ internal partial class Module1
     /// Same order as for exceptions, with 24-byte elements. The old block must not be used after
     /// this call.
     /// </summary>
-    internal static unsafe void ChangeDayScheduleArray(hl* vector, tDaySchedules* _Newvec, uint _Newsize, uint _Newcapacity)
+    internal static unsafe void ChangeDayScheduleArray(vector_tDaySchedules* vector, tDaySchedules* _Newvec, uint _Newsize, uint _Newcapacity)
     {
-        OrphanAllDaySchedules((hs*)vector);
-        if (*(int*)GetDayScheduleFirst((hs*)vector) != 0)
+        OrphanAllDaySchedules((_Vector_alloc_tDaySchedules*)vector);
+        if (*(int*)GetDayScheduleFirst((_Vector_alloc_tDaySchedules*)vector) != 0)
         {
-            DestroyDayScheduleRange(vector, *GetDayScheduleFirst((hs*)vector), *GetDayScheduleLast((hs*)vector));
-            DeallocateDaySchedules(GetDayScheduleAllocator((hs*)vector), *GetDayScheduleFirst((hs*)vector), GetDayScheduleCapacity(vector));
+            DestroyDayScheduleRange(vector, *GetDayScheduleFirst((_Vector_alloc_tDaySchedules*)vector), *GetDayScheduleLast((_Vector_alloc_tDaySchedules*)vector));
+            DeallocateDaySchedules(GetDayScheduleAllocator((_Vector_alloc_tDaySchedules*)vector), *GetDayScheduleFirst((_Vector_alloc_tDaySchedules*)vector), GetDayScheduleCapacity(vector));
         }
-        *(int*)GetDayScheduleFirst((hs*)vector) = (int)_Newvec;
-        *(int*)GetDayScheduleLast((hs*)vector) = (int)((nint)_Newvec + (int)_Newsize * 24);
-        *(int*)GetDayScheduleEnd((hs*)vector) = (int)((nint)_Newvec + (int)_Newcapacity * 24);
+        *(int*)GetDayScheduleFirst((_Vector_alloc_tDaySchedules*)vector) = (int)_Newvec;
+        *(int*)GetDayScheduleLast((_Vector_alloc_tDaySchedules*)vector) = (int)((nint)_Newvec + (int)_Newsize * 24);
+        *(int*)GetDayScheduleEnd((_Vector_alloc_tDaySchedules*)vector) = (int)((nint)_Newvec + (int)_Newcapacity * 24);
     }
-    internal static unsafe uint CalculateDayScheduleGrowth(hl* vector, uint _Newsize)
+    internal static unsafe uint CalculateDayScheduleGrowth(vector_tDaySchedules* vector, uint _Newsize)
     {
         uint result;
         uint capacity = GetDayScheduleCapacity(vector);
@@ -427,58 +427,58 @@ internal partial class Module1
         }
         return result;
     }
-    internal static unsafe tDaySchedules* MoveDaySchedules(hl* vector, tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest)
+    internal static unsafe tDaySchedules* MoveDaySchedules(vector_tDaySchedules* vector, tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest)
     {
-        tDaySchedules* result = MoveDaySchedulesUninitialized(_First, _Last, _Dest, GetDayScheduleAllocator((hs*)vector));
+        tDaySchedules* result = MoveDaySchedulesUninitialized(_First, _Last, _Dest, GetDayScheduleAllocator((_Vector_alloc_tDaySchedules*)vector));
         return result;
     }
-    internal static unsafe tDaySchedules* AllocateDaySchedules(hu* allocator, uint _Count)
+    internal static unsafe tDaySchedules* AllocateDaySchedules(allocator_tDaySchedules* allocator, uint _Count)
     {
         tDaySchedules* result = (tDaySchedules*)AllocateStorage(GetDayScheduleAllocationSize(_Count));
         return result;
     }
-    internal static unsafe hu* InitDayScheduleAllocator(hu* allocator)
+    internal static unsafe allocator_tDaySchedules* InitDayScheduleAllocator(allocator_tDaySchedules* allocator)
     {
         return allocator;
     }
-    internal static unsafe uint GetExceptionMaxSize(hr* allocator)
+    internal static unsafe uint GetExceptionMaxSize(allocator_tExceptionList* allocator)
     {
         // 13-byte elements: this is the largest count whose byte size still fits the allocator
         // limit.
         uint maxSize = 330382099u;
         return maxSize;
     }
-    internal static unsafe hr* GetExceptionAllocatorConst(hp* vector)
+    internal static unsafe allocator_tExceptionList* GetExceptionAllocatorConst(_Vector_alloc_tExceptionList* vector)
     {
-        hr* allocator = GetExceptionPairAllocatorConst((hv*)vector);
+        allocator_tExceptionList* allocator = GetExceptionPairAllocatorConst((_Compressed_pair_tExceptionList*)vector);
         return allocator;
     }
-    internal static unsafe void MoveExceptionsIfNoexcept(hm* vector, tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest, al tag)
+    internal static unsafe void MoveExceptionsIfNoexcept(vector_tExceptionList* vector, tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest, true_type tag)
     {
-        MoveExceptionsUninitialized(_First, _Last, _Dest, GetExceptionAllocator((hp*)vector));
+        MoveExceptionsUninitialized(_First, _Last, _Dest, GetExceptionAllocator((_Vector_alloc_tExceptionList*)vector));
     }
-    internal static unsafe uint GetDayScheduleMaxSize(hu* allocator)
+    internal static unsafe uint GetDayScheduleMaxSize(allocator_tDaySchedules* allocator)
     {
         uint maxSize = 178956970u;
         return maxSize;
     }
-    internal static unsafe hu* GetDayScheduleAllocatorConst(hs* vector)
+    internal static unsafe allocator_tDaySchedules* GetDayScheduleAllocatorConst(_Vector_alloc_tDaySchedules* vector)
     {
-        hu* allocator = GetDaySchedulePairAllocatorConst((hw*)vector);
+        allocator_tDaySchedules* allocator = GetDaySchedulePairAllocatorConst((_Compressed_pair_tDaySchedules*)vector);
         return allocator;
     }
-    internal static unsafe void MoveDaySchedulesIfNoexcept(hl* vector, tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest, al tag)
+    internal static unsafe void MoveDaySchedulesIfNoexcept(vector_tDaySchedules* vector, tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest, true_type tag)
     {
-        MoveDaySchedulesUninitialized(_First, _Last, _Dest, GetDayScheduleAllocator((hs*)vector));
+        MoveDaySchedulesUninitialized(_First, _Last, _Dest, GetDayScheduleAllocator((_Vector_alloc_tDaySchedules*)vector));
     }
-    internal static unsafe hr* GetExceptionPairAllocatorConst(hv* pair)
+    internal static unsafe allocator_tExceptionList* GetExceptionPairAllocatorConst(_Compressed_pair_tExceptionList* pair)
     {
-        hr* allocator = (hr*)pair;
+        allocator_tExceptionList* allocator = (allocator_tExceptionList*)pair;
         return allocator;
     }
-    internal static unsafe hu* GetDaySchedulePairAllocatorConst(hw* pair)
+    internal static unsafe allocator_tDaySchedules* GetDaySchedulePairAllocatorConst(_Compressed_pair_tDaySchedules* pair)
     {
-        hu* allocator = (hu*)pair;
+        allocator_tDaySchedules* allocator = (allocator_tDaySchedules*)pair;
         return allocator;
     }
     internal static unsafe _Really_trivial_ptr_iterator_tag* GetExceptionPointerCategory(_Really_trivial_ptr_iterator_tag* category, tExceptionList** first, tExceptionList** last)
@@ -501,10 +501,10 @@ internal partial class Module1
         tDaySchedules* result = MemmoveDaySchedules(_First, _Last, _Dest);
         return result;
     }
-    internal static unsafe void DestroyExceptionRangeTrivial(tExceptionList* first, tExceptionList* last, hr* allocator, al tag)
+    internal static unsafe void DestroyExceptionRangeTrivial(tExceptionList* first, tExceptionList* last, allocator_tExceptionList* allocator, true_type tag)
     {
     }
-    internal static unsafe void DestroyDayScheduleRangeTrivial(tDaySchedules* first, tDaySchedules* last, hu* allocator, al tag)
+    internal static unsafe void DestroyDayScheduleRangeTrivial(tDaySchedules* first, tDaySchedules* last, allocator_tDaySchedules* allocator, true_type tag)
     {
     }
     internal static unsafe int ExceptionDistance(tExceptionList** _First, tExceptionList** _Last)
@@ -591,7 +591,7 @@ internal partial class Module1
         tExceptionList* result = _Src;
         return result;
     }
-    internal static unsafe tExceptionList* UninitializedMoveExceptions(tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest, hr* allocator, _Really_trivial_ptr_iterator_tag category, al tag)
+    internal static unsafe tExceptionList* UninitializedMoveExceptions(tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest, allocator_tExceptionList* allocator, _Really_trivial_ptr_iterator_tag category, true_type tag)
     {
         tExceptionList* result = MemmoveExceptions(_First, _Last, _Dest);
         return result;
@@ -615,7 +615,7 @@ internal partial class Module1
         tDaySchedules* result = _Src;
         return result;
     }
-    internal static unsafe tDaySchedules* UninitializedMoveDaySchedules(tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest, hu* allocator, _Really_trivial_ptr_iterator_tag category, al tag)
+    internal static unsafe tDaySchedules* UninitializedMoveDaySchedules(tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest, allocator_tDaySchedules* allocator, _Really_trivial_ptr_iterator_tag category, true_type tag)
     {
         tDaySchedules* result = MemmoveDaySchedules(_First, _Last, _Dest);
         return result;

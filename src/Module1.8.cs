@@ -656,16 +656,16 @@ internal static bool FileUngetByte(sbyte* _Byte, _iobuf* _File)
 	return result;
 }
 
-internal static void DisposeNumericFacet(std.jc* b)
+internal static void DisposeNumericFacet(std.numeric_conversion_facet* b)
 {
-	DestroyNumericFacet((std.jc*)&b->_DecConv);
-	DestroyFacetBase((std.aw*)&b->_DecConv);
+	DestroyNumericFacet((std.numeric_conversion_facet*)&b->_DecConv);
+	DestroyFacetBase((std.locale_facet*)&b->_DecConv);
 }
 
-internal static void DisposeBoolFacet(std.jd* b)
+internal static void DisposeBoolFacet(std.boolean_conversion_facet* b)
 {
-	DestroyBoolFacet((std.jd*)&b->_BoolConv);
-	DestroyFacetBase((std.aw*)&b->_BoolConv);
+	DestroyBoolFacet((std.boolean_conversion_facet*)&b->_BoolConv);
+	DestroyFacetBase((std.locale_facet*)&b->_BoolConv);
 }
 
 internal static string DefaultGetDeviceData(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, int A_2, int A_3)
@@ -725,7 +725,7 @@ internal static bool DefaultCanTransfer(DrvBaseLib.DefaultDataTransfer* b)
 	return result;
 }
 
-internal static void FileBufferImbue(std.je* b, std.locale* _Loc)
+internal static void FileBufferImbue(std.basic_filebuf* b, std.locale* _Loc)
 {
 	FileBufferInitConverter(b, GetCharCodecvt(_Loc));
 }
@@ -733,9 +733,9 @@ internal static void FileBufferImbue(std.je* b, std.locale* _Loc)
 /// <summary>
 /// A null buffer with zero count selects unbuffered mode; otherwise mode 0 is passed to setvbuf.
 /// </summary>
-internal static std.av* FileBufferSetBuffer(std.je* b, sbyte* _Buffer, long _Count)
+internal static std.basic_streambuf* FileBufferSetBuffer(std.basic_filebuf* b, sbyte* _Buffer, long _Count)
 {
-	std.av* result = null;
+	std.basic_streambuf* result = null;
 	if (b->_Myfile != 0)
 	{
 		int _Type = default;
@@ -749,8 +749,8 @@ internal static std.av* FileBufferSetBuffer(std.je* b, sbyte* _Buffer, long _Cou
 		}
 		if (setvbuf(b->_Myfile, _Buffer, _Type, (uint)_Count) == 0)
 		{
-			InitFileBuffer(b, b->_Myfile, std.je._Initfl._Openfl);
-			result = (std.av*)b;
+			InitFileBuffer(b, b->_Myfile, std.basic_filebuf._Initfl._Openfl);
+			result = (std.basic_streambuf*)b;
 		}
 		else
 		{
@@ -768,29 +768,29 @@ internal static std.av* FileBufferSetBuffer(std.je* b, sbyte* _Buffer, long _Cou
 /// Without a converter, writes fill the stream buffer first and the rest goes straight to the file;
 /// it returns the count written.
 /// </summary>
-internal static long FileBufferWriteChars(std.je* b, sbyte* _Ptr, long _Count)
+internal static long FileBufferWriteChars(std.basic_filebuf* b, sbyte* _Ptr, long _Count)
 {
 	long result = default;
 	long _Num = default;
 	if (b->_Pcvt != null)
 	{
-		result = StreamBufWriteChars((std.av*)b, _Ptr, _Count);
+		result = StreamBufWriteChars((std.basic_streambuf*)b, _Ptr, _Count);
 	}
 	else
 	{
 		long _Original = default;
 		_Original = _Count;
-		_Num = StreamBufPutSpace((std.av*)b);
+		_Num = StreamBufPutSpace((std.basic_streambuf*)b);
 		if (((0 < _Count) && (0 < _Num)))
 		{
 			if (_Count < _Num)
 			{
 				_Num = _Count;
 			}
-			CopyBytes(StreamBufPutNext((std.av*)b), _Ptr, (uint)_Num);
+			CopyBytes(StreamBufPutNext((std.basic_streambuf*)b), _Ptr, (uint)_Num);
 			_Ptr = _Ptr + (int)_Num;
 			_Count = _Count - _Num;
-			StreamBufAdvancePut((std.av*)b, (int)_Num);
+			StreamBufAdvancePut((std.basic_streambuf*)b, (int)_Num);
 		}
 		if (((0 < _Count) && (b->_Myfile != 0)))
 		{
@@ -801,29 +801,29 @@ internal static long FileBufferWriteChars(std.je* b, sbyte* _Ptr, long _Count)
 	return result;
 }
 
-internal static long FileBufferReadChars(std.je* b, sbyte* _Ptr, long _Count)
+internal static long FileBufferReadChars(std.basic_filebuf* b, sbyte* _Ptr, long _Count)
 {
 	long result = default;
 	long _Num = default;
 	if (b->_Pcvt != null)
 	{
-		result = StreamBufReadChars((std.av*)b, _Ptr, _Count);
+		result = StreamBufReadChars((std.basic_streambuf*)b, _Ptr, _Count);
 	}
 	else
 	{
 		long _Original = default;
 		_Original = _Count;
-		_Num = StreamBufGetCount((std.av*)b);
+		_Num = StreamBufGetCount((std.basic_streambuf*)b);
 		if (((0 < _Count) && (0 < _Num)))
 		{
 			if (_Count < _Num)
 			{
 				_Num = _Count;
 			}
-			CopyBytes(_Ptr, StreamBufGetNext((std.av*)b), (uint)_Num);
+			CopyBytes(_Ptr, StreamBufGetNext((std.basic_streambuf*)b), (uint)_Num);
 			_Ptr = _Ptr + (int)_Num;
 			_Count = _Count - _Num;
-			StreamBufAdvanceGet((std.av*)b, (int)_Num);
+			StreamBufAdvanceGet((std.basic_streambuf*)b, (int)_Num);
 		}
 		if (((0 < _Count) && (b->_Myfile != 0)))
 		{
@@ -837,7 +837,7 @@ internal static long FileBufferReadChars(std.je* b, sbyte* _Ptr, long _Count)
 	return result;
 }
 
-internal static void FileBufferUnlock(std.je* b)
+internal static void FileBufferUnlock(std.basic_filebuf* b)
 {
 	if (b->_Myfile != 0)
 	{
@@ -845,7 +845,7 @@ internal static void FileBufferUnlock(std.je* b)
 	}
 }
 
-internal static void FileBufferLock(std.je* b)
+internal static void FileBufferLock(std.basic_filebuf* b)
 {
 	if (b->_Myfile != 0)
 	{
@@ -853,24 +853,24 @@ internal static void FileBufferLock(std.je* b)
 	}
 }
 
-internal static long StreamPosToOffset(std.bb* b)
+internal static long StreamPosToOffset(std.fpos* b)
 {
 	long result = default;
 	result = b->pos + b->off;
 	return result;
 }
 
-internal static uint GetStringSize(std.ap* b)
+internal static uint GetStringSize(std.basic_string* b)
 {
 	uint result = default;
-	result = (uint)(*(int*)((byte*)GetStorageView((std.ax*)b) + 0x10));
+	result = (uint)(*(int*)((byte*)GetStorageView((std._String_alloc*)b) + 0x10));
 	return result;
 }
 
-internal static sbyte* GetStringCharPointer(std.ap* b)
+internal static sbyte* GetStringCharPointer(std.basic_string* b)
 {
 	sbyte* result = null;
-	result = GetBufferPointer(GetStorageView((std.ax*)b));
+	result = GetBufferPointer(GetStorageView((std._String_alloc*)b));
 	return result;
 }
 
@@ -878,25 +878,25 @@ internal static sbyte* GetStringCharPointer(std.ap* b)
 /// Swaps in the one-byte save buffer and stores the current get area, only when it is not already
 /// active, so a second call doesn't overwrite the saved pointer.
 /// </summary>
-internal static void FileBufferUseSaveBuffer(std.je* b)
+internal static void FileBufferUseSaveBuffer(std.basic_filebuf* b)
 {
-	if (StreamBufGetFirst((std.av*)b) != &b->_Mysavebuf)
+	if (StreamBufGetFirst((std.basic_streambuf*)b) != &b->_Mysavebuf)
 	{
-		b->_Mysaveptr = StreamBufGetFirst((std.av*)b);
-		b->_Mysavecnt = StreamBufGetEnd((std.av*)b);
+		b->_Mysaveptr = StreamBufGetFirst((std.basic_streambuf*)b);
+		b->_Mysavecnt = StreamBufGetEnd((std.basic_streambuf*)b);
 	}
-	StreamBufSetGetArea((std.av*)b, &b->_Mysavebuf, &b->_Mysavebuf, &b->_Mysavebuf + 1);
+	StreamBufSetGetArea((std.basic_streambuf*)b, &b->_Mysavebuf, &b->_Mysavebuf, &b->_Mysavebuf + 1);
 }
 
-internal static void FileBufferRestoreGetArea(std.je* b)
+internal static void FileBufferRestoreGetArea(std.basic_filebuf* b)
 {
-	if (StreamBufGetFirst((std.av*)b) == &b->_Mysavebuf)
+	if (StreamBufGetFirst((std.basic_streambuf*)b) == &b->_Mysavebuf)
 	{
-		StreamBufSetGetArea((std.av*)b, b->_Mysaveptr, b->_Mysaveptr, b->_Mysavecnt);
+		StreamBufSetGetArea((std.basic_streambuf*)b, b->_Mysaveptr, b->_Mysaveptr, b->_Mysavecnt);
 	}
 }
 
-internal static void FileBufferInitConverter(std.je* b, std.ar* _Newcvt)
+internal static void FileBufferInitConverter(std.basic_filebuf* b, std.codecvt* _Newcvt)
 {
 	if (CodecvtAlwaysNoconv((std.codecvt_base*)_Newcvt))
 	{
@@ -905,7 +905,7 @@ internal static void FileBufferInitConverter(std.je* b, std.ar* _Newcvt)
 	else
 	{
 		b->_Pcvt = PassThroughCodecvt(_Newcvt);
-		StreamBufClearAreas((std.av*)b);
+		StreamBufClearAreas((std.basic_streambuf*)b);
 	}
 }
 
@@ -913,9 +913,9 @@ internal static void FileBufferInitConverter(std.je* b, std.ar* _Newcvt)
 /// Returns null on any failure; the stream is always reset to closed state afterward, even when
 /// fclose fails.
 /// </summary>
-internal static std.je* FileBufferClose(std.je* b)
+internal static std.basic_filebuf* FileBufferClose(std.basic_filebuf* b)
 {
-	std.je* result = null;
+	std.basic_filebuf* result = null;
 	result = b;
 	if (b->_Myfile == 0)
 	{
@@ -932,48 +932,48 @@ internal static std.je* FileBufferClose(std.je* b)
 			result = null;
 		}
 	}
-	InitFileBuffer(b, 0, std.je._Initfl._Closefl);
+	InitFileBuffer(b, 0, std.basic_filebuf._Initfl._Closefl);
 	return result;
 }
 
-internal static sbyte* StringIteratorGetPointer(std.jf* b)
+internal static sbyte* StringIteratorGetPointer(std._String_iterator* b)
 {
 	sbyte* result = null;
-	result = CharIteratorGetPointer((std.jg*)b);
+	result = CharIteratorGetPointer((std._String_const_iterator*)b);
 	return result;
 }
 
-internal static std.jf* GetStringBeginIterator(std.ap* b, std.jf* c)
+internal static std._String_iterator* GetStringBeginIterator(std.basic_string* b, std._String_iterator* c)
 {
-	std.az* result = null;
-	result = PassThroughStorage(GetStorageRecord((std.ax*)b));
+	std._String_val* result = null;
+	result = PassThroughStorage(GetStorageRecord((std._String_alloc*)b));
 	InitStringIterator(c, PassThroughCharPointer(GetBufferData(result)), (std._Container_base0*)result);
 	return c;
 }
 
-internal static sbyte* CharIteratorGetPointer(std.jg* b)
+internal static sbyte* CharIteratorGetPointer(std._String_const_iterator* b)
 {
 	sbyte* result = null;
 	result = b->_Current;
 	return result;
 }
 
-internal static std.jf* InitStringIterator(std.jf* b, sbyte* _Parg, std._Container_base0* _Pstring)
+internal static std._String_iterator* InitStringIterator(std._String_iterator* b, sbyte* _Parg, std._Container_base0* _Pstring)
 {
-	InitCharIterator((std.jg*)b, _Parg, _Pstring);
+	InitCharIterator((std._String_const_iterator*)b, _Parg, _Pstring);
 	return b;
 }
 
-internal static std.jg* InitCharIterator(std.jg* b, sbyte* _Parg, std._Container_base0* _Pstring)
+internal static std._String_const_iterator* InitCharIterator(std._String_const_iterator* b, sbyte* _Parg, std._Container_base0* _Pstring)
 {
 	b->_Current = _Parg;
 	AdoptIteratorContainer((std._Iterator_base0*)b, (void*)_Pstring);
 	return b;
 }
 
-internal static std.ar* PassThroughCodecvt(std.ar* _Val)
+internal static std.codecvt* PassThroughCodecvt(std.codecvt* _Val)
 {
-	std.ar* result = null;
+	std.codecvt* result = null;
 	result = _Val;
 	return result;
 }
@@ -985,80 +985,80 @@ internal static sbyte* PassThroughCharPointer(sbyte* _Ptr)
 	return result;
 }
 
-internal static std._Facet_base* FacetHolderRelease(std.bd* b)
+internal static std._Facet_base* FacetHolderRelease(std.unique_ptr_facet* b)
 {
 	std._Facet_base* result = null;
 	std._Facet_base* _Res = null;
 	_Res = FacetHolderGet(b);
-	*FacetHolderPointerSlot((std.be*)b) = null;
+	*FacetHolderPointerSlot((std._Unique_ptr_base_facet*)b) = null;
 	result = _Res;
 	return result;
 }
 
-internal static void DestroyFacetHolder(std.bd* b)
+internal static void DestroyFacetHolder(std.unique_ptr_facet* b)
 {
 	if (FacetHolderGet(b) != null)
 	{
-		DeleteFacet(FacetHolderDeleter((std.be*)b), FacetHolderGet(b));
+		DeleteFacet(FacetHolderDeleter((std._Unique_ptr_base_facet*)b), FacetHolderGet(b));
 	}
 }
 
-internal static std._Facet_base** FacetHolderPointerSlot(std.be* b)
+internal static std._Facet_base** FacetHolderPointerSlot(std._Unique_ptr_base_facet* b)
 {
 	std._Facet_base** result = null;
-	result = FacetPairPointerSlot((std.bg*)b);
+	result = FacetPairPointerSlot((std._Compressed_pair_facet_ptr*)b);
 	return result;
 }
 
-internal static std.bf* FacetHolderDeleter(std.be* b)
+internal static std.default_delete_facet* FacetHolderDeleter(std._Unique_ptr_base_facet* b)
 {
-	std.bf* result = null;
-	result = FacetPairDeleter((std.bg*)b);
+	std.default_delete_facet* result = null;
+	result = FacetPairDeleter((std._Compressed_pair_facet_ptr*)b);
 	return result;
 }
 
-internal static std._Facet_base* FacetHolderGet(std.bd* b)
+internal static std._Facet_base* FacetHolderGet(std.unique_ptr_facet* b)
 {
 	std._Facet_base* result = null;
-	result = *FacetHolderConstPointerSlot((std.be*)b);
+	result = *FacetHolderConstPointerSlot((std._Unique_ptr_base_facet*)b);
 	return result;
 }
 
-internal static std._Facet_base** FacetPairPointerSlot(std.bg* b)
+internal static std._Facet_base** FacetPairPointerSlot(std._Compressed_pair_facet_ptr* b)
 {
 	std._Facet_base** result = null;
 	result = (std._Facet_base**)b;
 	return result;
 }
 
-internal static std.bf* FacetPairDeleter(std.bg* b)
+internal static std.default_delete_facet* FacetPairDeleter(std._Compressed_pair_facet_ptr* b)
 {
-	std.bf* result = null;
-	result = (std.bf*)b;
+	std.default_delete_facet* result = null;
+	result = (std.default_delete_facet*)b;
 	return result;
 }
 
-internal static std._Facet_base** FacetHolderConstPointerSlot(std.be* b)
+internal static std._Facet_base** FacetHolderConstPointerSlot(std._Unique_ptr_base_facet* b)
 {
 	std._Facet_base** result = null;
-	result = FacetPairConstPointerSlot((std.bg*)b);
+	result = FacetPairConstPointerSlot((std._Compressed_pair_facet_ptr*)b);
 	return result;
 }
 
-internal static std._Facet_base** FacetPairConstPointerSlot(std.bg* b)
+internal static std._Facet_base** FacetPairConstPointerSlot(std._Compressed_pair_facet_ptr* b)
 {
 	std._Facet_base** result = null;
 	result = (std._Facet_base**)b;
 	return result;
 }
 
-internal static std.bd* InitFacetHolder(std.bd* b, std._Facet_base* _Ptr)
+internal static std.unique_ptr_facet* InitFacetHolder(std.unique_ptr_facet* b, std._Facet_base* _Ptr)
 {
-	StoreFacetPointer((std.be*)b, _Ptr);
+	StoreFacetPointer((std._Unique_ptr_base_facet*)b, _Ptr);
 	return b;
 }
 
-internal static std.bg* InitFacetPair(std.bg* b, std._Zero_then_variadic_args_t __unnamed000, std._Facet_base** c)
+internal static std._Compressed_pair_facet_ptr* InitFacetPair(std._Compressed_pair_facet_ptr* b, std._Zero_then_variadic_args_t __unnamed000, std._Facet_base** c)
 {
 	*(std._Facet_base**)b = *PassThroughFacetSlot(c);
 	return b;

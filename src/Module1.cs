@@ -104,19 +104,19 @@ partial class Module1
     GcHandleHolder* result = _Ptr;
     return result;
   }
-  internal unsafe static void ReleaseAxProxy(ax* _Src)
+  internal unsafe static void ReleaseAxProxy(_String_alloc* _Src)
   {
-    Module1.ReleaseAyProxy((ay*)_Src);
+    Module1.ReleaseAyProxy((_Compressed_pair_string*)_Src);
   }
-  internal unsafe static void ReleaseAyProxy(ay* _Src)
+  internal unsafe static void ReleaseAyProxy(_Compressed_pair_string* _Src)
   {
-    Module1.ReleaseAzProxy((az*)_Src);
+    Module1.ReleaseAzProxy((_String_val*)_Src);
   }
-  internal unsafe static void ReleaseAzProxy(az* _Src)
+  internal unsafe static void ReleaseAzProxy(_String_val* _Src)
   {
-    Module1.ReleaseBxty((az._Bxty*)_Src);
+    Module1.ReleaseBxty((_String_val._Bxty*)_Src);
   }
-  internal unsafe static void ReleaseBxty(az._Bxty* _Src)
+  internal unsafe static void ReleaseBxty(_String_val._Bxty* _Src)
   {
   }
   /// <summary>
@@ -124,7 +124,7 @@ partial class Module1
   /// in the first word. Otherwise they are stored inline at the start of the record.
   /// </summary>
   [return: MarshalAs(UnmanagedType.U1)]
-  internal unsafe static bool IsLargeBuffer(az* _This)
+  internal unsafe static bool IsLargeBuffer(_String_val* _This)
   {
     int num;
     if (16U <= (uint)(*(int*)((byte*)_This + 20)))
@@ -138,7 +138,7 @@ partial class Module1
     bool result = num != 0;
     return result;
   }
-  internal unsafe static sbyte* GetBufferPointer(az* _This)
+  internal unsafe static sbyte* GetBufferPointer(_String_val* _This)
   {
     sbyte* ptr = (sbyte*)_This;
     if (Module1.IsLargeBuffer(_This))
@@ -148,32 +148,32 @@ partial class Module1
     sbyte* result = ptr;
     return result;
   }
-  internal unsafe static ba* SelectAllocator(ba* _Src, ba* _Al)
+  internal unsafe static allocator_char* SelectAllocator(allocator_char* _Src, allocator_char* _Al)
   {
-    ba* result = _Src;
+    allocator_char* result = _Src;
     return result;
   }
-  internal unsafe static az* GetStorageView(ax* _This)
+  internal unsafe static _String_val* GetStorageView(_String_alloc* _This)
   {
-    az* result = Module1.AsStorage((ay*)_This);
+    _String_val* result = Module1.AsStorage((_Compressed_pair_string*)_This);
     return result;
   }
-  internal unsafe static az* GetStorageRecord(ax* _This)
+  internal unsafe static _String_val* GetStorageRecord(_String_alloc* _This)
   {
-    az* result = Module1.AsStorageRecord((ay*)_This);
+    _String_val* result = Module1.AsStorageRecord((_Compressed_pair_string*)_This);
     return result;
   }
-  internal unsafe static ba* GetAllocatorView(ax* _This)
+  internal unsafe static allocator_char* GetAllocatorView(_String_alloc* _This)
   {
-    ba* result = Module1.AsAllocator((ay*)_This);
+    allocator_char* result = Module1.AsAllocator((_Compressed_pair_string*)_This);
     return result;
   }
-  internal unsafe static ba* GetAllocatorRecord(ax* _This)
+  internal unsafe static allocator_char* GetAllocatorRecord(_String_alloc* _This)
   {
-    ba* result = Module1.AsAllocatorRecord((ay*)_This);
+    allocator_char* result = Module1.AsAllocatorRecord((_Compressed_pair_string*)_This);
     return result;
   }
-  internal unsafe static void ResetStorageBase(ax* _This)
+  internal unsafe static void ResetStorageBase(_String_alloc* _This)
   {
     Module1.ResetContainerBase((_Container_base0*)Module1.GetStorageRecord(_This));
   }
@@ -194,36 +194,36 @@ partial class Module1
     uint* result2 = result;
     return result2;
   }
-  internal unsafe static sbyte* AllocateFor(ba* _This, uint _Count)
+  internal unsafe static sbyte* AllocateFor(allocator_char* _This, uint _Count)
   {
     sbyte* result = (sbyte*)Module1.AllocateStorage(Module1.PassCount(_Count));
     return result;
   }
-  internal unsafe static void DeallocateBytes(ba* _This, sbyte* _Ptr, uint _Count)
+  internal unsafe static void DeallocateBytes(allocator_char* _This, sbyte* _Ptr, uint _Count)
   {
     Module1.DeallocateStorage((void*)_Ptr, _Count);
   }
-  internal unsafe static az* AsStorage(ay* _Src)
+  internal unsafe static _String_val* AsStorage(_Compressed_pair_string* _Src)
   {
-    az* result = (az*)_Src;
+    _String_val* result = (_String_val*)_Src;
     return result;
   }
-  internal unsafe static az* AsStorageRecord(ay* _Src)
+  internal unsafe static _String_val* AsStorageRecord(_Compressed_pair_string* _Src)
   {
-    az* result = (az*)_Src;
+    _String_val* result = (_String_val*)_Src;
     return result;
   }
-  internal unsafe static ba* AsAllocator(ay* _Src)
+  internal unsafe static allocator_char* AsAllocator(_Compressed_pair_string* _Src)
   {
-    ba* result = (ba*)_Src;
+    allocator_char* result = (allocator_char*)_Src;
     return result;
   }
-  internal unsafe static ba* AsAllocatorRecord(ay* _Src)
+  internal unsafe static allocator_char* AsAllocatorRecord(_Compressed_pair_string* _Src)
   {
-    ba* result = (ba*)_Src;
+    allocator_char* result = (allocator_char*)_Src;
     return result;
   }
-  internal unsafe static uint MaxAllocationSize(ba* allocator)
+  internal unsafe static uint MaxAllocationSize(allocator_char* allocator)
   {
     uint num = uint.MaxValue;
     return num;
@@ -250,10 +250,10 @@ partial class Module1
     sbyte* ptr = _Ptr;
     return ptr;
   }
-  internal unsafe static ax* ConstructStorage(ax* _This, ba* _Al)
+  internal unsafe static _String_alloc* ConstructStorage(_String_alloc* _This, allocator_char* _Al)
   {
     _One_then_variadic_args_t tag = default(_One_then_variadic_args_t);
-    Module1.ConstructWithOneArg((ay*)_This, tag, Module1.PassThroughAllocator(_Al));
+    Module1.ConstructWithOneArg((_Compressed_pair_string*)_This, tag, Module1.PassThroughAllocator(_Al));
     return _This;
   }
   internal unsafe static sbyte** PassThroughPointerRef(sbyte** _Val)
@@ -261,13 +261,13 @@ partial class Module1
     sbyte** ptr = _Val;
     return ptr;
   }
-  internal unsafe static void ResetPointerSlot(ba* allocator, sbyte** _Ptr)
+  internal unsafe static void ResetPointerSlot(allocator_char* allocator, sbyte** _Ptr)
   {
   }
   /// <summary>
   /// Writes the 4-byte pointer value from _Other into the slot _Ptr points to.
   /// </summary>
-  internal unsafe static void StorePointerValue(ba* allocator, sbyte** _Ptr, sbyte** _Other)
+  internal unsafe static void StorePointerValue(allocator_char* allocator, sbyte** _Ptr, sbyte** _Other)
   {
     *(int*)Module1.PlacementNew(4U, (void*)_Ptr) = *(int*)Module1.PassThroughPointerPointer(_Other);
   }
@@ -292,19 +292,19 @@ partial class Module1
     }
     return result;
   }
-  internal unsafe static az._Bxty* PassThroughBxty(az._Bxty* _This)
+  internal unsafe static _String_val._Bxty* PassThroughBxty(_String_val._Bxty* _This)
   {
     return _This;
   }
-  internal unsafe static ba* PassThroughAllocator(ba* _Arg)
+  internal unsafe static allocator_char* PassThroughAllocator(allocator_char* _Arg)
   {
-    ba* result = _Arg;
+    allocator_char* result = _Arg;
     return result;
   }
-  internal unsafe static ay* ConstructWithOneArg(ay* _This, _One_then_variadic_args_t tag, ba* _Val1)
+  internal unsafe static _Compressed_pair_string* ConstructWithOneArg(_Compressed_pair_string* _This, _One_then_variadic_args_t tag, allocator_char* _Val1)
   {
     Module1.PassThroughAllocator(_Val1);
-    Module1.InitEmptyStringStorage((az*)_This);
+    Module1.InitEmptyStringStorage((_String_val*)_This);
     return _This;
   }
   internal unsafe static sbyte** PassThroughPointerPointer(sbyte** _Arg)
@@ -441,12 +441,12 @@ partial class Module1
     result = handleClass * 256;
     return result;
   }
-  internal unsafe static ap* ConstructFromString(ap* _This, sbyte* _Ptr)
+  internal unsafe static basic_string* ConstructFromString(basic_string* _This, sbyte* _Ptr)
   {
-    ap* result = Module1.ConstructFromChars(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
+    basic_string* result = Module1.ConstructFromChars(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
     return result;
   }
-  internal unsafe static sbyte* GetBufferData(az* _This)
+  internal unsafe static sbyte* GetBufferData(_String_val* _This)
   {
     sbyte* ptr = (sbyte*)_This;
     if (Module1.IsLargeBuffer(_This))
@@ -456,52 +456,52 @@ partial class Module1
     sbyte* result = ptr;
     return result;
   }
-  internal unsafe static ax* ConstructEmptyStorage(ax* _This)
+  internal unsafe static _String_alloc* ConstructEmptyStorage(_String_alloc* _This)
   {
     _Zero_then_variadic_args_t tag = default(_Zero_then_variadic_args_t);
-    Module1.ConstructZeroArgStorage((ay*)_This, tag);
+    Module1.ConstructZeroArgStorage((_Compressed_pair_string*)_This, tag);
     return _This;
   }
-  internal unsafe static ap* AssignFromString(ap* _This, sbyte* _Ptr)
+  internal unsafe static basic_string* AssignFromString(basic_string* _This, sbyte* _Ptr)
   {
-    ap* result = Module1.AssignFromChars(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
+    basic_string* result = Module1.AssignFromChars(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
     return result;
   }
   /// <summary>
   /// The whole 24-byte storage record is copied, so the pointer or inline bytes and both size words
   /// move together before _Right is passed to ResetStringToEmpty.
   /// </summary>
-  internal unsafe static void MoveStorage(ap* _This, ap* _Right, al tag)
+  internal unsafe static void MoveStorage(basic_string* _This, basic_string* _Right, true_type tag)
   {
     byte* ptr, ptr2;
-    az* rightStorage = Module1.GetStorageRecord((ax*)_Right);
-    ptr2 = (byte*)Module1.PassThroughStorage(Module1.GetStorageRecord((ax*)_This));
+    _String_val* rightStorage = Module1.GetStorageRecord((_String_alloc*)_Right);
+    ptr2 = (byte*)Module1.PassThroughStorage(Module1.GetStorageRecord((_String_alloc*)_This));
     ptr = (byte*)Module1.PassThroughStorage(rightStorage);
     memcpy((void*)ptr2, (void*)ptr, 24U);
     Module1.ResetStringToEmpty(_Right);
   }
-  internal unsafe static ba* PassThroughAllocatorArg(ba* _Arg)
+  internal unsafe static allocator_char* PassThroughAllocatorArg(allocator_char* _Arg)
   {
-    ba* result = _Arg;
+    allocator_char* result = _Arg;
     return result;
   }
-  internal unsafe static ap* PassThroughStringArg(ap* _Arg)
+  internal unsafe static basic_string* PassThroughStringArg(basic_string* _Arg)
   {
-    ap* result = _Arg;
+    basic_string* result = _Arg;
     return result;
   }
-  internal unsafe static ay* ConstructZeroArgStorage(ay* _This, _Zero_then_variadic_args_t tag)
+  internal unsafe static _Compressed_pair_string* ConstructZeroArgStorage(_Compressed_pair_string* _This, _Zero_then_variadic_args_t tag)
   {
-    Module1.GetAllocatorSelf((ba*)_This);
-    Module1.InitEmptyStringStorage((az*)_This);
+    Module1.GetAllocatorSelf((allocator_char*)_This);
+    Module1.InitEmptyStringStorage((_String_val*)_This);
     return _This;
   }
-  internal unsafe static az* PassThroughStorage(az* _Val)
+  internal unsafe static _String_val* PassThroughStorage(_String_val* _Val)
   {
-    az* result = _Val;
+    _String_val* result = _Val;
     return result;
   }
-  internal unsafe static ba* GetAllocatorSelf(ba* _This)
+  internal unsafe static allocator_char* GetAllocatorSelf(allocator_char* _This)
   {
     return _This;
   }

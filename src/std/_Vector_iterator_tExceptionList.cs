@@ -1,0 +1,12 @@
+using System.Runtime.InteropServices;
+
+namespace std
+{
+    /// <summary>
+    /// Opaque vector iterator.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    internal struct _Vector_iterator_tExceptionList
+    {
+    }
+}
