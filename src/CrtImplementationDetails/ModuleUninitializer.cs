@@ -8,7 +8,7 @@ using System.Runtime.ConstrainedExecution;
 using System.Security;
 using System.Threading;
 
-namespace g {
+namespace CrtImplementationDetails {
     /// <summary>
     /// Represents a class that contains a collection of methods used to close resources before a module is unloaded.
     /// </summary>
