@@ -335,14 +335,12 @@ internal partial class Module1
 
 	internal unsafe static tm* ToLocalTime(long* _Time)
 	{
-		tm* result = _localtime64(_Time);
-		return result;
+		return _localtime64(_Time);
 	}
 
 	internal unsafe static long ToUnixTime(tm* _Tm)
 	{
-		long result = _mktime64(_Tm);
-		return result;
+		return _mktime64(_Tm);
 	}
 
 	/// <summary>
@@ -467,8 +465,7 @@ internal partial class Module1
 	/// </summary>
 	internal static uint MergeByMask(uint l, uint r, uint mask)
 	{
-		uint result = (l & ~mask) | (r & mask);
-		return result;
+		return (l & ~mask) | (r & mask);
 	}
 
 	/// <summary>
@@ -530,8 +527,7 @@ internal partial class Module1
 	/// </summary>
 	internal static ushort ConvertG2Sid(ushort sidG2)
 	{
-		ushort result = (ushort)MakeShiftedWord(LowByte(sidG2), HighByte(sidG2));
-		return result;
+		return (ushort)MakeShiftedWord(LowByte(sidG2), HighByte(sidG2));
 	}
 
 	internal unsafe static CAtlReleaseManagedClassFactories* PassThroughFactories(CAtlReleaseManagedClassFactories* b)
@@ -541,8 +537,7 @@ internal partial class Module1
 
 	internal unsafe static byte* GetBlockData2(Block* b)
 	{
-		byte* result = (byte*)(*(int*)b);
-		return result;
+		return (byte*)(*(int*)b);
 	}
 
 	internal unsafe static void FreePropertiesStates(cPropertiesStates* b)
@@ -589,8 +584,7 @@ internal partial class Module1
 
 	internal static string GetVersionString()
 	{
-		string result = "8.94.10";
-		return result;
+		return "8.94.10";
 	}
 
 	internal static void SetPendingCode(int Z)
@@ -964,14 +958,12 @@ internal partial class Module1
 
 	internal unsafe static int GetReleaseValue(cObserver* b)
 	{
-		int result = b->relOk;
-		return result;
+		return b->relOk;
 	}
 
 	internal unsafe static int GetReleaseOldValue(cObserver* b)
 	{
-		int result = b->relNot;
-		return result;
+		return b->relNot;
 	}
 
 	[SecurityCritical]

@@ -70,9 +70,7 @@ internal static int HasBlockAddress(ldbmisc.Block* b)
 
 internal static int GetVariantEESize(DrvBaseLib.cDevData* devD)
 {
-	int result = default;
-	result = LookupDbInt("EE_Size", "DevClassVariants", "ID=" + ToDecimalText(devD->devClassTag.variant), 0, 0);
-	return result;
+	return LookupDbInt("EE_Size", "DevClassVariants", "ID=" + ToDecimalText(devD->devClassTag.variant), 0, 0);
 }
 
 internal static void SetSerialHexBytes(DrvBaseLib.cDevData* b, string str)
@@ -422,16 +420,12 @@ internal static void CommitEAWrite(DrvBaseLib.cEA* b)
 
 internal static int AddressToBlockIndex(DrvBaseLib.cEA* b, int Adr)
 {
-	int result = default;
-	result = TruncateToInt((float)(Convert.ToSingle(Adr) / Convert.ToSingle(b->blockSize)));
-	return result;
+	return TruncateToInt((float)(Convert.ToSingle(Adr) / Convert.ToSingle(b->blockSize)));
 }
 
 internal static string GetEAData(DrvBaseLib.cEA* b)
 {
-	string result = default(string);
-	result = GetStringFromHandle(&b->eaData);
-	return result;
+	return GetStringFromHandle(&b->eaData);
 }
 
 internal static void ReadCryptoHeader(Crypto.Header* crHead, t__handle readKey, int Z)
@@ -545,16 +539,12 @@ internal static void CopyFromByteBlock(DrvBaseLib.b_ByteBlock* b, void* outData,
 
 internal static sbyte CharTraitsToChar(int* _Meta)
 {
-	sbyte result = default;
-	result = unchecked((sbyte)*_Meta);
-	return result;
+	return unchecked((sbyte)*_Meta);
 }
 
 internal static int CharTraitsToInt(sbyte* _Ch)
 {
-	int result = default;
-	result = *_Ch & 0xFF;
-	return result;
+	return *_Ch & 0xFF;
 }
 
 internal static bool CharTraitsEqIntType(int* _Left, int* _Right)
@@ -602,9 +592,7 @@ internal static int CharTraitsNotEof(int* _Meta)
 
 internal static int CharTraitsEof()
 {
-	int result = default;
-	result = -1;
-	return result;
+	return -1;
 }
 
 internal static bool FileGetByte(sbyte* _Byte, _iobuf* _File)
@@ -670,9 +658,7 @@ internal static void DisposeBoolFacet(std.boolean_conversion_facet* b)
 
 internal static string DefaultGetDeviceData(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, int A_2, int A_3)
 {
-	string result = default;
-	result = "";
-	return result;
+	return "";
 }
 
 internal static void DefaultSetDeviceData(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, int A_2, int A_3, int A_4, int A_5, string A_6)
@@ -706,23 +692,17 @@ internal static int MapReturnCodeToEndUserMessage(DrvBaseLib.DefaultDataTransfer
 
 internal static string DefaultReadMemory(DrvBaseLib.DefaultDataTransfer* b, int Adr, int Bytes, int Z)
 {
-	string result = default;
-	result = ReadDeviceMemory(Adr, Bytes, Z);
-	return result;
+	return ReadDeviceMemory(Adr, Bytes, Z);
 }
 
 internal static string DefaultGetEas(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, string A_2, string A_3, SSVDIInterfaces* A_4)
 {
-	string result = default;
-	result = "";
-	return result;
+	return "";
 }
 
 internal static bool DefaultCanTransfer(DrvBaseLib.DefaultDataTransfer* b)
 {
-	bool result = default;
-	result = false;
-	return result;
+	return false;
 }
 
 internal static void FileBufferImbue(std.basic_filebuf* b, std.locale* _Loc)
@@ -855,23 +835,17 @@ internal static void FileBufferLock(std.basic_filebuf* b)
 
 internal static long StreamPosToOffset(std.fpos* b)
 {
-	long result = default;
-	result = b->pos + b->off;
-	return result;
+	return b->pos + b->off;
 }
 
 internal static uint GetStringSize(std.basic_string* b)
 {
-	uint result = default;
-	result = (uint)(*(int*)((byte*)GetStorageView((std._String_alloc*)b) + 0x10));
-	return result;
+	return (uint)(*(int*)((byte*)GetStorageView((std._String_alloc*)b) + 0x10));
 }
 
 internal static sbyte* GetStringCharPointer(std.basic_string* b)
 {
-	sbyte* result = null;
-	result = GetBufferPointer(GetStorageView((std._String_alloc*)b));
-	return result;
+	return GetBufferPointer(GetStorageView((std._String_alloc*)b));
 }
 
 /// <summary>
@@ -938,9 +912,7 @@ internal static std.basic_filebuf* FileBufferClose(std.basic_filebuf* b)
 
 internal static sbyte* StringIteratorGetPointer(std._String_iterator* b)
 {
-	sbyte* result = null;
-	result = CharIteratorGetPointer((std._String_const_iterator*)b);
-	return result;
+	return CharIteratorGetPointer((std._String_const_iterator*)b);
 }
 
 internal static std._String_iterator* GetStringBeginIterator(std.basic_string* b, std._String_iterator* c)
@@ -953,9 +925,7 @@ internal static std._String_iterator* GetStringBeginIterator(std.basic_string* b
 
 internal static sbyte* CharIteratorGetPointer(std._String_const_iterator* b)
 {
-	sbyte* result = null;
-	result = b->_Current;
-	return result;
+	return b->_Current;
 }
 
 internal static std._String_iterator* InitStringIterator(std._String_iterator* b, sbyte* _Parg, std._Container_base0* _Pstring)
@@ -973,16 +943,12 @@ internal static std._String_const_iterator* InitCharIterator(std._String_const_i
 
 internal static std.codecvt* PassThroughCodecvt(std.codecvt* _Val)
 {
-	std.codecvt* result = null;
-	result = _Val;
-	return result;
+	return _Val;
 }
 
 internal static sbyte* PassThroughCharPointer(sbyte* _Ptr)
 {
-	sbyte* result = null;
-	result = _Ptr;
-	return result;
+	return _Ptr;
 }
 
 internal static std._Facet_base* FacetHolderRelease(std.unique_ptr_facet* b)
@@ -1005,51 +971,37 @@ internal static void DestroyFacetHolder(std.unique_ptr_facet* b)
 
 internal static std._Facet_base** FacetHolderPointerSlot(std._Unique_ptr_base_facet* b)
 {
-	std._Facet_base** result = null;
-	result = FacetPairPointerSlot((std._Compressed_pair_facet_ptr*)b);
-	return result;
+	return FacetPairPointerSlot((std._Compressed_pair_facet_ptr*)b);
 }
 
 internal static std.default_delete_facet* FacetHolderDeleter(std._Unique_ptr_base_facet* b)
 {
-	std.default_delete_facet* result = null;
-	result = FacetPairDeleter((std._Compressed_pair_facet_ptr*)b);
-	return result;
+	return FacetPairDeleter((std._Compressed_pair_facet_ptr*)b);
 }
 
 internal static std._Facet_base* FacetHolderGet(std.unique_ptr_facet* b)
 {
-	std._Facet_base* result = null;
-	result = *FacetHolderConstPointerSlot((std._Unique_ptr_base_facet*)b);
-	return result;
+	return *FacetHolderConstPointerSlot((std._Unique_ptr_base_facet*)b);
 }
 
 internal static std._Facet_base** FacetPairPointerSlot(std._Compressed_pair_facet_ptr* b)
 {
-	std._Facet_base** result = null;
-	result = (std._Facet_base**)b;
-	return result;
+	return (std._Facet_base**)b;
 }
 
 internal static std.default_delete_facet* FacetPairDeleter(std._Compressed_pair_facet_ptr* b)
 {
-	std.default_delete_facet* result = null;
-	result = (std.default_delete_facet*)b;
-	return result;
+	return (std.default_delete_facet*)b;
 }
 
 internal static std._Facet_base** FacetHolderConstPointerSlot(std._Unique_ptr_base_facet* b)
 {
-	std._Facet_base** result = null;
-	result = FacetPairConstPointerSlot((std._Compressed_pair_facet_ptr*)b);
-	return result;
+	return FacetPairConstPointerSlot((std._Compressed_pair_facet_ptr*)b);
 }
 
 internal static std._Facet_base** FacetPairConstPointerSlot(std._Compressed_pair_facet_ptr* b)
 {
-	std._Facet_base** result = null;
-	result = (std._Facet_base**)b;
-	return result;
+	return (std._Facet_base**)b;
 }
 
 internal static std.unique_ptr_facet* InitFacetHolder(std.unique_ptr_facet* b, std._Facet_base* _Ptr)
@@ -1066,9 +1018,7 @@ internal static std._Compressed_pair_facet_ptr* InitFacetPair(std._Compressed_pa
 
 internal static std._Facet_base** PassThroughFacetSlot(std._Facet_base** _Arg)
 {
-	std._Facet_base** result = null;
-	result = _Arg;
-	return result;
+	return _Arg;
 }
 
 /// <summary>
@@ -1233,8 +1183,7 @@ internal static void WriteIntArrayRunsToEA(int* arr, int size, DrvBaseLib.cEA* E
 
 internal static int ReturnZeroForDevice(int Z)
 {
-	int result = 0;
-	return result;
+	return 0;
 }
 
 internal static int GetNewestLockBatteryState(int phi, IEnumerable<DrvBaseLib.t_VN_OP_BASIC_STATE> lockBasicStateParts)

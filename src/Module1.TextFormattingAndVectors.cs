@@ -54,16 +54,12 @@ internal partial class Module1
 
     internal unsafe static ushort GetCursorOffset(DrvBaseLib.b_ByteBlock* b)
 {
-    ushort result = default(ushort);
-    result = *(ushort*)((sbyte*)b + 16);
-    return result;
+    return *(ushort*)((sbyte*)b + 16);
 }
 
     internal unsafe static uint GetOfflineBlacklistCount(svdidata.SIOfflineBlacklistItems* b)
 {
-    uint result = default(uint);
-    result = (uint)(*(int*)((sbyte*)b + 4));
-    return result;
+    return (uint)(*(int*)((sbyte*)b + 4));
 }
 
     /// <summary>
@@ -172,8 +168,7 @@ internal partial class Module1
     ResultStr = ResultStr + TabRight(ResultStr.Length, RTimer, 172);
     ResultStr = ResultStr + TabRight(ResultStr.Length, STimer, 182);
 
-    string result = ResultStr + " \r\n";
-    return result;
+    return ResultStr + " \r\n";
 }
 
     internal static string FormatScaledNumber(long value, double factor, int decimalPlace)
@@ -329,8 +324,7 @@ internal partial class Module1
     errNum = GetMsgCodeName(errorCode);
     ResizeBlock(errMsg, errNum.Length);
     CopyStringToBuffer(errNum,GetBlockData(errMsg), errNum.Length);
-    bool result = true;
-    return result;
+    return true;
 }
 
     /// <summary>
@@ -509,9 +503,7 @@ internal partial class Module1
 
     internal static string FormatByteVersion(ushort FWVer)
 {
-    string result = default(string);
-    result = (FWVer >> 8) + "." + (byte)FWVer;
-    return result;
+    return (FWVer >> 8) + "." + (byte)FWVer;
 }
 
     internal unsafe static string FormatByteVersion(ushort* FWVer, byte count)
@@ -785,16 +777,12 @@ internal partial class Module1
 
     internal unsafe static svdidata.SAccessItem* GetAccessItemsBuffer(svdidata.SAccessItems* b)
 {
-    svdidata.SAccessItem* result = default(svdidata.SAccessItem*);
-    result = *(svdidata.SAccessItem**)((sbyte*)b + 12);
-    return result;
+    return *(svdidata.SAccessItem**)((sbyte*)b + 12);
 }
 
     internal unsafe static uint GetAccessItemCount(svdidata.SAccessItems* b)
 {
-    uint result = default(uint);
-    result = (uint)(*(int*)((sbyte*)b + 4));
-    return result;
+    return (uint)(*(int*)((sbyte*)b + 4));
 }
 
     /// <summary>
@@ -976,31 +964,23 @@ internal partial class Module1
     /// </summary>
     internal unsafe static DrvBaseLib.tExceptionList* GetExceptionAt(std.vector_tExceptionList* b, uint _Pos)
 {
-    DrvBaseLib.tExceptionList* result = default(DrvBaseLib.tExceptionList*);
-    result = (DrvBaseLib.tExceptionList*)((sbyte*)*GetExceptionFirst((std._Vector_alloc_tExceptionList*)b) + (int)(_Pos * 13U));
-    return result;
+    return (DrvBaseLib.tExceptionList*)((sbyte*)*GetExceptionFirst((std._Vector_alloc_tExceptionList*)b) + (int)(_Pos * 13U));
 }
 
     internal unsafe static uint GetExceptionCapacity(std.vector_tExceptionList* b)
 {
-    uint result = default(uint);
-    result = (uint)(((sbyte*)*GetExceptionEndConst((std._Vector_alloc_tExceptionList*)b) - (sbyte*)*GetExceptionFirstConst((std._Vector_alloc_tExceptionList*)b)) / 13);
-    return result;
+    return (uint)(((sbyte*)*GetExceptionEndConst((std._Vector_alloc_tExceptionList*)b) - (sbyte*)*GetExceptionFirstConst((std._Vector_alloc_tExceptionList*)b)) / 13);
 }
 
     internal unsafe static uint GetExceptionCount(std.vector_tExceptionList* b)
 {
-    uint result = default(uint);
-    result = (uint)(((sbyte*)*GetExceptionLastConst((std._Vector_alloc_tExceptionList*)b) - (sbyte*)*GetExceptionFirstConst((std._Vector_alloc_tExceptionList*)b)) / 13);
-    return result;
+    return (uint)(((sbyte*)*GetExceptionLastConst((std._Vector_alloc_tExceptionList*)b) - (sbyte*)*GetExceptionFirstConst((std._Vector_alloc_tExceptionList*)b)) / 13);
 }
 
     internal unsafe static std._Vector_iterator_tExceptionList* GetExceptionBegin(std.vector_tExceptionList* b, std._Vector_iterator_tExceptionList* c)
 {
     InitExceptionMutableIterator(c, *GetExceptionFirst((std._Vector_alloc_tExceptionList*)b), (std._Container_base0*)ExceptionDataAddress(GetExceptionData((std._Vector_alloc_tExceptionList*)b)));
-    std._Vector_iterator_tExceptionList* result = default(std._Vector_iterator_tExceptionList*);
-    result = c;
-    return result;
+    return c;
 }
 
     internal unsafe static void PushBackException(std.vector_tExceptionList* b, DrvBaseLib.tExceptionList* _Val)
@@ -1042,9 +1022,7 @@ internal partial class Module1
     internal unsafe static std.vector_tExceptionList* InitExceptionVector(std.vector_tExceptionList* b)
 {
     InitExceptionVectorAlloc((std._Vector_alloc_tExceptionList*)b);
-    std.vector_tExceptionList* result = default(std.vector_tExceptionList*);
-    result = b;
-    return result;
+    return b;
 }
 
     /// <summary>
@@ -1052,31 +1030,23 @@ internal partial class Module1
     /// </summary>
     internal unsafe static DrvBaseLib.tDaySchedules* GetDayScheduleAt(std.vector_tDaySchedules* b, uint _Pos)
 {
-    DrvBaseLib.tDaySchedules* result = default(DrvBaseLib.tDaySchedules*);
-    result = (DrvBaseLib.tDaySchedules*)((sbyte*)*GetDayScheduleFirst((std._Vector_alloc_tDaySchedules*)b) + (int)(_Pos * 24U));
-    return result;
+    return (DrvBaseLib.tDaySchedules*)((sbyte*)*GetDayScheduleFirst((std._Vector_alloc_tDaySchedules*)b) + (int)(_Pos * 24U));
 }
 
     internal unsafe static uint GetDayScheduleCapacity(std.vector_tDaySchedules* b)
 {
-    uint result = default(uint);
-    result = (uint)(((sbyte*)*GetDayScheduleEndConst((std._Vector_alloc_tDaySchedules*)b) - (sbyte*)*GetDayScheduleFirstConst((std._Vector_alloc_tDaySchedules*)b)) / 24);
-    return result;
+    return (uint)(((sbyte*)*GetDayScheduleEndConst((std._Vector_alloc_tDaySchedules*)b) - (sbyte*)*GetDayScheduleFirstConst((std._Vector_alloc_tDaySchedules*)b)) / 24);
 }
 
     internal unsafe static uint GetDayScheduleCount(std.vector_tDaySchedules* b)
 {
-    uint result = default(uint);
-    result = (uint)(((sbyte*)*GetDayScheduleLastConst((std._Vector_alloc_tDaySchedules*)b) - (sbyte*)*GetDayScheduleFirstConst((std._Vector_alloc_tDaySchedules*)b)) / 24);
-    return result;
+    return (uint)(((sbyte*)*GetDayScheduleLastConst((std._Vector_alloc_tDaySchedules*)b) - (sbyte*)*GetDayScheduleFirstConst((std._Vector_alloc_tDaySchedules*)b)) / 24);
 }
 
     internal unsafe static std._Vector_iterator_tDaySchedules* GetDayScheduleBegin(std.vector_tDaySchedules* b, std._Vector_iterator_tDaySchedules* c)
 {
     InitDayScheduleIterator(c, *GetDayScheduleFirst((std._Vector_alloc_tDaySchedules*)b), (std._Container_base0*)DayScheduleDataAddress(GetDayScheduleData((std._Vector_alloc_tDaySchedules*)b)));
-    std._Vector_iterator_tDaySchedules* result = default(std._Vector_iterator_tDaySchedules*);
-    result = c;
-    return result;
+    return c;
 }
 
     internal unsafe static void PushBackDaySchedule(std.vector_tDaySchedules* b, DrvBaseLib.tDaySchedules* _Val)
@@ -1115,31 +1085,23 @@ internal unsafe static void DestroyDayScheduleVector(std.vector_tDaySchedules* b
 internal unsafe static std.vector_tDaySchedules* InitDayScheduleVector(std.vector_tDaySchedules* b)
 {
     InitDayScheduleVectorAlloc((std._Vector_alloc_tDaySchedules*)b);
-    std.vector_tDaySchedules* result = default(std.vector_tDaySchedules*);
-    result = b;
-    return result;
+    return b;
 }
 
     internal unsafe static std._Vector_iterator_tExceptionList* AdvanceExceptionMutableIterator(std._Vector_iterator_tExceptionList* b, int _Off)
 {
     AdvanceExceptionIterator((std._Vector_const_iterator_tExceptionList*)b, _Off);
-    std._Vector_iterator_tExceptionList* result = default(std._Vector_iterator_tExceptionList*);
-    result = b;
-    return result;
+    return b;
 }
 
     internal unsafe static std._Vector_iterator_tExceptionList* InitExceptionMutableIterator(std._Vector_iterator_tExceptionList* b, DrvBaseLib.tExceptionList* _Parg, std._Container_base0* _Pvector)
 {
     InitExceptionIterator((std._Vector_const_iterator_tExceptionList*)b, _Parg, _Pvector);
-    std._Vector_iterator_tExceptionList* result = default(std._Vector_iterator_tExceptionList*);
-    result = b;
-    return result;
+    return b;
 }
 
     internal unsafe static DrvBaseLib.tExceptionList** GetExceptionEndConst(std._Vector_alloc_tExceptionList* b)
 {
-    DrvBaseLib.tExceptionList** result = default(DrvBaseLib.tExceptionList**);
-    result = (DrvBaseLib.tExceptionList**)((sbyte*)GetExceptionDataConst(b) + 8);
-    return result;
+    return (DrvBaseLib.tExceptionList**)((sbyte*)GetExceptionDataConst(b) + 8);
 }
 }

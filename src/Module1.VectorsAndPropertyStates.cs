@@ -74,14 +74,12 @@ internal partial class Module1
         {
             differs = 0;
         }
-        bool result = differs != 0;
-        return result;
+        return differs != 0;
     }
     internal static unsafe _Vector_iterator_tDaySchedules* AdvanceDayScheduleIterator(_Vector_iterator_tDaySchedules* iterator, int _Off)
     {
         AdvanceDayScheduleConstIterator((_Vector_const_iterator_tDaySchedules*)iterator, _Off);
-        _Vector_iterator_tDaySchedules* result = iterator;
-        return result;
+        return iterator;
     }
     internal static unsafe _Vector_iterator_tDaySchedules* InitDayScheduleIterator(_Vector_iterator_tDaySchedules* iterator, tDaySchedules* _Parg, _Container_base0* _Pvector)
     {
@@ -158,8 +156,7 @@ internal partial class Module1
         {
             differs = 0;
         }
-        bool result = differs != 0;
-        return result;
+        return differs != 0;
     }
     internal static unsafe _Vector_val_tExceptionList* GetExceptionPairValue(_Compressed_pair_tExceptionList* pair)
     {
@@ -176,8 +173,7 @@ internal partial class Module1
         // Iterators advance in bytes, 13 per exception record.
         VerifyExceptionOffset(iterator, _Off);
         *(int*)iterator = *(int*)iterator + _Off * 13;
-        _Vector_const_iterator_tExceptionList* result = iterator;
-        return result;
+        return iterator;
     }
     internal static unsafe _Vector_const_iterator_tExceptionList* InitExceptionIterator(_Vector_const_iterator_tExceptionList* iterator, tExceptionList* _Parg, _Container_base0* _Pvector)
     {
@@ -221,8 +217,7 @@ internal partial class Module1
     {
         VerifyDayScheduleOffset(iterator, _Off);
         *(int*)iterator = *(int*)iterator + _Off * 24;
-        _Vector_const_iterator_tDaySchedules* result = iterator;
-        return result;
+        return iterator;
     }
     internal static unsafe _Vector_const_iterator_tDaySchedules* InitDayScheduleConstIterator(_Vector_const_iterator_tDaySchedules* iterator, tDaySchedules* _Parg, _Container_base0* _Pvector)
     {
@@ -270,39 +265,33 @@ internal partial class Module1
     }
     internal static unsafe _Vector_val_tExceptionList* ExceptionDataAddress(_Vector_val_tExceptionList* _Val)
     {
-        _Vector_val_tExceptionList* result = _Val;
-        return result;
+        return _Val;
     }
     internal static unsafe tExceptionList* UnfancyException(tExceptionList* _Ptr)
     {
-        tExceptionList* result = _Ptr;
-        return result;
+        return _Ptr;
     }
     internal static unsafe void DestroyException(allocator_tExceptionList* allocator, tExceptionList* _Ptr)
     {
     }
     internal static unsafe tExceptionList* ExceptionAddress(tExceptionList* _Arg)
     {
-        tExceptionList* result = _Arg;
-        return result;
+        return _Arg;
     }
     internal static unsafe _Vector_val_tDaySchedules* DayScheduleDataAddress(_Vector_val_tDaySchedules* _Val)
     {
-        _Vector_val_tDaySchedules* result = _Val;
-        return result;
+        return _Val;
     }
     internal static unsafe tDaySchedules* UnfancyDaySchedule(tDaySchedules* _Ptr)
     {
-        tDaySchedules* result = _Ptr;
-        return result;
+        return _Ptr;
     }
     internal static unsafe void DestroyDaySchedule(allocator_tDaySchedules* allocator, tDaySchedules* _Ptr)
     {
     }
     internal static unsafe tDaySchedules* DayScheduleAddress(tDaySchedules* _Arg)
     {
-        tDaySchedules* result = _Arg;
-        return result;
+        return _Arg;
     }
     internal static unsafe _Compressed_pair_tExceptionList* InitExceptionPair(_Compressed_pair_tExceptionList* pair, _Zero_then_variadic_args_t tag)
     {
@@ -368,13 +357,11 @@ internal partial class Module1
     }
     internal static unsafe tExceptionList* MoveExceptions(vector_tExceptionList* vector, tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest)
     {
-        tExceptionList* result = MoveExceptionsUninitialized(_First, _Last, _Dest, GetExceptionAllocator((_Vector_alloc_tExceptionList*)vector));
-        return result;
+        return MoveExceptionsUninitialized(_First, _Last, _Dest, GetExceptionAllocator((_Vector_alloc_tExceptionList*)vector));
     }
     internal static unsafe tExceptionList* AllocateExceptions(allocator_tExceptionList* allocator, uint _Count)
     {
-        tExceptionList* result = (tExceptionList*)AllocateStorage(GetExceptionAllocationSize(_Count));
-        return result;
+        return (tExceptionList*)AllocateStorage(GetExceptionAllocationSize(_Count));
     }
     internal static unsafe allocator_tExceptionList* InitExceptionAllocator(allocator_tExceptionList* allocator)
     {
@@ -429,13 +416,11 @@ internal partial class Module1
     }
     internal static unsafe tDaySchedules* MoveDaySchedules(vector_tDaySchedules* vector, tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest)
     {
-        tDaySchedules* result = MoveDaySchedulesUninitialized(_First, _Last, _Dest, GetDayScheduleAllocator((_Vector_alloc_tDaySchedules*)vector));
-        return result;
+        return MoveDaySchedulesUninitialized(_First, _Last, _Dest, GetDayScheduleAllocator((_Vector_alloc_tDaySchedules*)vector));
     }
     internal static unsafe tDaySchedules* AllocateDaySchedules(allocator_tDaySchedules* allocator, uint _Count)
     {
-        tDaySchedules* result = (tDaySchedules*)AllocateStorage(GetDayScheduleAllocationSize(_Count));
-        return result;
+        return (tDaySchedules*)AllocateStorage(GetDayScheduleAllocationSize(_Count));
     }
     internal static unsafe allocator_tDaySchedules* InitDayScheduleAllocator(allocator_tDaySchedules* allocator)
     {
@@ -483,23 +468,19 @@ internal partial class Module1
     }
     internal static unsafe _Really_trivial_ptr_iterator_tag* GetExceptionPointerCategory(_Really_trivial_ptr_iterator_tag* category, tExceptionList** first, tExceptionList** last)
     {
-        _Really_trivial_ptr_iterator_tag* result = category;
-        return result;
+        return category;
     }
     internal static unsafe tExceptionList* CopyExceptionsMemmove(tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest, _Trivially_copyable_ptr_iterator_tag tag)
     {
-        tExceptionList* result = MemmoveExceptions(_First, _Last, _Dest);
-        return result;
+        return MemmoveExceptions(_First, _Last, _Dest);
     }
     internal static unsafe _Really_trivial_ptr_iterator_tag* GetDaySchedulePointerCategory(_Really_trivial_ptr_iterator_tag* category, tDaySchedules** first, tDaySchedules** last)
     {
-        _Really_trivial_ptr_iterator_tag* result = category;
-        return result;
+        return category;
     }
     internal static unsafe tDaySchedules* CopyDaySchedulesMemmove(tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest, _Trivially_copyable_ptr_iterator_tag tag)
     {
-        tDaySchedules* result = MemmoveDaySchedules(_First, _Last, _Dest);
-        return result;
+        return MemmoveDaySchedules(_First, _Last, _Dest);
     }
     internal static unsafe void DestroyExceptionRangeTrivial(tExceptionList* first, tExceptionList* last, allocator_tExceptionList* allocator, true_type tag)
     {
@@ -577,8 +558,7 @@ internal partial class Module1
     }
     internal static unsafe tExceptionList* UnwrapException(tExceptionList* _Ptr)
     {
-        tExceptionList* result = _Ptr;
-        return result;
+        return _Ptr;
     }
     internal static unsafe int ExceptionDistanceRandomAccess(tExceptionList** _First, tExceptionList** _Last, random_access_iterator_tag tag)
     {
@@ -588,13 +568,11 @@ internal partial class Module1
     }
     internal static unsafe tExceptionList* UnwrapExceptionCount(tExceptionList* _Src, int count)
     {
-        tExceptionList* result = _Src;
-        return result;
+        return _Src;
     }
     internal static unsafe tExceptionList* UninitializedMoveExceptions(tExceptionList* _First, tExceptionList* _Last, tExceptionList* _Dest, allocator_tExceptionList* allocator, _Really_trivial_ptr_iterator_tag category, true_type tag)
     {
-        tExceptionList* result = MemmoveExceptions(_First, _Last, _Dest);
-        return result;
+        return MemmoveExceptions(_First, _Last, _Dest);
     }
     internal static unsafe void SeekException(tExceptionList** _It, tExceptionList* _UIt)
     {
@@ -602,8 +580,7 @@ internal partial class Module1
     }
     internal static unsafe tDaySchedules* UnwrapDaySchedule(tDaySchedules* _Ptr)
     {
-        tDaySchedules* result = _Ptr;
-        return result;
+        return _Ptr;
     }
     internal static unsafe int DayScheduleDistanceRandomAccess(tDaySchedules** _First, tDaySchedules** _Last, random_access_iterator_tag tag)
     {
@@ -612,13 +589,11 @@ internal partial class Module1
     }
     internal static unsafe tDaySchedules* UnwrapDayScheduleCount(tDaySchedules* _Src, int count)
     {
-        tDaySchedules* result = _Src;
-        return result;
+        return _Src;
     }
     internal static unsafe tDaySchedules* UninitializedMoveDaySchedules(tDaySchedules* _First, tDaySchedules* _Last, tDaySchedules* _Dest, allocator_tDaySchedules* allocator, _Really_trivial_ptr_iterator_tag category, true_type tag)
     {
-        tDaySchedules* result = MemmoveDaySchedules(_First, _Last, _Dest);
-        return result;
+        return MemmoveDaySchedules(_First, _Last, _Dest);
     }
     internal static unsafe void SeekDaySchedule(tDaySchedules** _It, tDaySchedules* _UIt)
     {
@@ -712,13 +687,11 @@ internal partial class Module1
     }
     internal static uint OADateToAXTime(double OADate)
     {
-        uint result = DateTimeToAXTimeLegacy(DateTime.FromOADate(OADate));
-        return result;
+        return DateTimeToAXTimeLegacy(DateTime.FromOADate(OADate));
     }
     internal static uint OADateToAXTimeAlternate(double OADate)
     {
-        uint result = DateTimeToAXTime(DateTime.FromOADate(OADate));
-        return result;
+        return DateTimeToAXTime(DateTime.FromOADate(OADate));
     }
     internal static double AXTimeToOADate(uint AX_timeSec)
     {
@@ -743,8 +716,7 @@ internal partial class Module1
         *(int*)((nint)states + 5012) = maxCount;
         *(int*)((nint)states + 5016) = 0;
         *(int*)states = Z;
-        cPropertiesStates* result = states;
-        return result;
+        return states;
     }
     internal static unsafe void AddPropertyState(cPropertiesStates* states, uint PSToken, byte instanceIndex, void* buf, byte len)
     {

@@ -16,13 +16,11 @@ partial class Module1
   }
   internal static int MaxIntValue()
   {
-    int result = int.MaxValue;
-    return result;
+    return int.MaxValue;
   }
   internal unsafe static sbyte* CopyBytes(sbyte* _First1, sbyte* _First2, uint _Count)
   {
-    sbyte* result = (sbyte*)memcpy((void*)_First1, (void*)_First2, _Count);
-    return result;
+    return (sbyte*)memcpy((void*)_First1, (void*)_First2, _Count);
   }
   internal unsafe static void CopyByte(sbyte* _Left, sbyte* _Right)
   {
@@ -33,13 +31,11 @@ partial class Module1
   }
   internal static uint PassCount(uint _Count)
   {
-    uint result = _Count;
-    return result;
+    return _Count;
   }
   internal unsafe static void* AllocateBytes(uint _Bytes)
   {
-    void* result = Module1.@new(_Bytes);
-    return result;
+    return Module1.@new(_Bytes);
   }
   /// <summary>
   /// Reverses AllocateAligned. The byte count gains the same 35-byte padding, and the pointer is
@@ -80,8 +76,7 @@ partial class Module1
   }
   internal static int ZeroValue(int Z)
   {
-    int result = 0;
-    return result;
+    return 0;
   }
   [DebuggerStepThrough]
   [SecurityCritical]
@@ -101,8 +96,7 @@ partial class Module1
     // OverflowException otherwise.
     IntPtr value = (IntPtr)GCHandle.Alloc(null);
     *(int*)_Ptr = value.ToInt32();
-    GcHandleHolder* result = _Ptr;
-    return result;
+    return _Ptr;
   }
   internal unsafe static void ReleaseAxProxy(_String_alloc* _Src)
   {
@@ -135,8 +129,7 @@ partial class Module1
     {
       num = 0;
     }
-    bool result = num != 0;
-    return result;
+    return num != 0;
   }
   internal unsafe static sbyte* GetBufferPointer(_String_val* _This)
   {
@@ -145,33 +138,27 @@ partial class Module1
     {
       ptr = Module1.PassThroughPointer(*(sbyte**)_This);
     }
-    sbyte* result = ptr;
-    return result;
+    return ptr;
   }
   internal unsafe static allocator_char* SelectAllocator(allocator_char* _Src, allocator_char* _Al)
   {
-    allocator_char* result = _Src;
-    return result;
+    return _Src;
   }
   internal unsafe static _String_val* GetStorageView(_String_alloc* _This)
   {
-    _String_val* result = Module1.AsStorage((_Compressed_pair_string*)_This);
-    return result;
+    return Module1.AsStorage((_Compressed_pair_string*)_This);
   }
   internal unsafe static _String_val* GetStorageRecord(_String_alloc* _This)
   {
-    _String_val* result = Module1.AsStorageRecord((_Compressed_pair_string*)_This);
-    return result;
+    return Module1.AsStorageRecord((_Compressed_pair_string*)_This);
   }
   internal unsafe static allocator_char* GetAllocatorView(_String_alloc* _This)
   {
-    allocator_char* result = Module1.AsAllocator((_Compressed_pair_string*)_This);
-    return result;
+    return Module1.AsAllocator((_Compressed_pair_string*)_This);
   }
   internal unsafe static allocator_char* GetAllocatorRecord(_String_alloc* _This)
   {
-    allocator_char* result = Module1.AsAllocatorRecord((_Compressed_pair_string*)_This);
-    return result;
+    return Module1.AsAllocatorRecord((_Compressed_pair_string*)_This);
   }
   internal unsafe static void ResetStorageBase(_String_alloc* _This)
   {
@@ -196,8 +183,7 @@ partial class Module1
   }
   internal unsafe static sbyte* AllocateFor(allocator_char* _This, uint _Count)
   {
-    sbyte* result = (sbyte*)Module1.AllocateStorage(Module1.PassCount(_Count));
-    return result;
+    return (sbyte*)Module1.AllocateStorage(Module1.PassCount(_Count));
   }
   internal unsafe static void DeallocateBytes(allocator_char* _This, sbyte* _Ptr, uint _Count)
   {
@@ -205,23 +191,19 @@ partial class Module1
   }
   internal unsafe static _String_val* AsStorage(_Compressed_pair_string* _Src)
   {
-    _String_val* result = (_String_val*)_Src;
-    return result;
+    return (_String_val*)_Src;
   }
   internal unsafe static _String_val* AsStorageRecord(_Compressed_pair_string* _Src)
   {
-    _String_val* result = (_String_val*)_Src;
-    return result;
+    return (_String_val*)_Src;
   }
   internal unsafe static allocator_char* AsAllocator(_Compressed_pair_string* _Src)
   {
-    allocator_char* result = (allocator_char*)_Src;
-    return result;
+    return (allocator_char*)_Src;
   }
   internal unsafe static allocator_char* AsAllocatorRecord(_Compressed_pair_string* _Src)
   {
-    allocator_char* result = (allocator_char*)_Src;
-    return result;
+    return (allocator_char*)_Src;
   }
   internal unsafe static uint MaxAllocationSize(allocator_char* allocator)
   {
@@ -298,8 +280,7 @@ partial class Module1
   }
   internal unsafe static allocator_char* PassThroughAllocator(allocator_char* _Arg)
   {
-    allocator_char* result = _Arg;
-    return result;
+    return _Arg;
   }
   internal unsafe static _Compressed_pair_string* ConstructWithOneArg(_Compressed_pair_string* _This, _One_then_variadic_args_t tag, allocator_char* _Val1)
   {
@@ -340,8 +321,7 @@ partial class Module1
     // the result always lies inside the raw block.
     uint* ptr = (uint*)((uint)num + 35U & 4294967264U);
     *(int*)(ptr - 1) = (int)num;
-    void* result = (void*)ptr;
-    return result;
+    return (void*)ptr;
   }
   /// <summary>
   /// The ushort at offset 12 is the read offset, 14 the write end and 10 the capacity. The
@@ -349,21 +329,18 @@ partial class Module1
   /// </summary>
   internal unsafe static ushort GetUsedLength(b_ByteBlock* _This)
   {
-    ushort result = (ushort)((uint)(*(ushort*)((byte*)_This + 14)) - (uint)(*(ushort*)((byte*)_This + 12)));
-    return result;
+    return (ushort)((uint)(*(ushort*)((byte*)_This + 14)) - (uint)(*(ushort*)((byte*)_This + 12)));
   }
   internal unsafe static ushort GetFreeLength(b_ByteBlock* _This)
   {
-    ushort result = (ushort)((uint)(*(ushort*)((byte*)_This + 10)) - (uint)(*(ushort*)((byte*)_This + 14)));
-    return result;
+    return (ushort)((uint)(*(ushort*)((byte*)_This + 10)) - (uint)(*(ushort*)((byte*)_This + 14)));
   }
   /// <summary>
   /// The buffer base is the pointer at offset 4. For read offset 3, the result is base + 3.
   /// </summary>
   internal unsafe static byte* GetReadPointer(b_ByteBlock* _This)
   {
-    byte* result = *(byte**)((byte*)_This + 4) + *(ushort*)((byte*)_This + 12);
-    return result;
+    return *(byte**)((byte*)_This + 4) + *(ushort*)((byte*)_This + 12);
   }
   internal unsafe static void SetWriteOffset(b_ByteBlock* _This, ushort offset)
   {
@@ -376,28 +353,23 @@ partial class Module1
   /// </summary>
   internal unsafe static int GetBlockLength(Block* _This)
   {
-    int result = *(int*)((byte*)_This + 4);
-    return result;
+    return *(int*)((byte*)_This + 4);
   }
   internal unsafe static byte* GetBlockData(Block* _This)
   {
-    byte* result = *(byte**)_This;
-    return result;
+    return *(byte**)_This;
   }
   internal unsafe static uint MeasureString(sbyte* _First)
   {
-    uint result = strlen(_First);
-    return result;
+    return strlen(_First);
   }
   internal unsafe static sbyte* MoveBytes(sbyte* _First1, sbyte* _First2, uint _Count)
   {
-    sbyte* result = (sbyte*)memmove((void*)_First1, (void*)_First2, _Count);
-    return result;
+    return (sbyte*)memmove((void*)_First1, (void*)_First2, _Count);
   }
   internal static uint PassLength(uint _Len)
   {
-    uint result = _Len;
-    return result;
+    return _Len;
   }
   /// <summary>
   /// The item holds a ushort word index at offset 0 and a 32-bit mask at offset 4. The result is a
@@ -429,8 +401,7 @@ partial class Module1
   internal unsafe static ushort ReadFirstProgWord(svdidata.SDeviceFirstProg* _This)
   {
     // Little-endian: byte 0 is the low byte. Bytes 0x34, 0x12 give 0x1234.
-    ushort result = (ushort)((uint)(*((byte*)_This + 1)) << 8 | *(byte*)_This);
-    return result;
+    return (ushort)((uint)(*((byte*)_This + 1)) << 8 | *(byte*)_This);
   }
   /// <summary>
   /// The class sits above the low 8 bits, leaving them zero. Class 3 gives 768.
@@ -443,8 +414,7 @@ partial class Module1
   }
   internal unsafe static basic_string* ConstructFromString(basic_string* _This, sbyte* _Ptr)
   {
-    basic_string* result = Module1.ConstructFromChars(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
-    return result;
+    return Module1.ConstructFromChars(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
   }
   internal unsafe static sbyte* GetBufferData(_String_val* _This)
   {
@@ -453,8 +423,7 @@ partial class Module1
     {
       ptr = Module1.PassThroughPointer(*(sbyte**)_This);
     }
-    sbyte* result = ptr;
-    return result;
+    return ptr;
   }
   internal unsafe static _String_alloc* ConstructEmptyStorage(_String_alloc* _This)
   {
@@ -464,8 +433,7 @@ partial class Module1
   }
   internal unsafe static basic_string* AssignFromString(basic_string* _This, sbyte* _Ptr)
   {
-    basic_string* result = Module1.AssignFromChars(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
-    return result;
+    return Module1.AssignFromChars(_This, _Ptr, Module1.PassLength(Module1.MeasureString(_Ptr)));
   }
   /// <summary>
   /// The whole 24-byte storage record is copied, so the pointer or inline bytes and both size words
@@ -482,13 +450,11 @@ partial class Module1
   }
   internal unsafe static allocator_char* PassThroughAllocatorArg(allocator_char* _Arg)
   {
-    allocator_char* result = _Arg;
-    return result;
+    return _Arg;
   }
   internal unsafe static basic_string* PassThroughStringArg(basic_string* _Arg)
   {
-    basic_string* result = _Arg;
-    return result;
+    return _Arg;
   }
   internal unsafe static _Compressed_pair_string* ConstructZeroArgStorage(_Compressed_pair_string* _This, _Zero_then_variadic_args_t tag)
   {
@@ -498,8 +464,7 @@ partial class Module1
   }
   internal unsafe static _String_val* PassThroughStorage(_String_val* _Val)
   {
-    _String_val* result = _Val;
-    return result;
+    return _Val;
   }
   internal unsafe static allocator_char* GetAllocatorSelf(allocator_char* _This)
   {
@@ -533,8 +498,7 @@ partial class Module1
   }
   internal unsafe static byte* GetBlockPointerAt(Block* _This, int i)
   {
-    byte* result = *(byte**)_This + i;
-    return result;
+    return *(byte**)_This + i;
   }
   internal unsafe static Block* ResetBlock(Block* _This)
   {
@@ -646,13 +610,11 @@ partial class Module1
       Module1.CoTaskMemFree(*(byte**)_This);
       *(byte**)_This = ptr;
     }
-    Block* result = _This;
-    return result;
+    return _This;
   }
   internal unsafe static byte ComputeBlockChecksum(Block* _This)
   {
-    byte result = Module1.XorChecksum(*(byte**)_This, *(int*)((byte*)_This + 4));
-    return result;
+    return Module1.XorChecksum(*(byte**)_This, *(int*)((byte*)_This + 4));
   }
   /// <summary>
   /// Drops the last byte by copying all but it into a new buffer; an empty block is left unchanged.
@@ -668,8 +630,7 @@ partial class Module1
       Module1.CoTaskMemFree(*(byte**)_This);
       *(byte**)_This = ptr;
     }
-    Block* result = _This;
-    return result;
+    return _This;
   }
   /// <summary>
   /// Equal lengths reuse the existing buffer. Different lengths allocate a new one before freeing
@@ -703,8 +664,7 @@ partial class Module1
         }
       }
     }
-    Block* result = _This;
-    return result;
+    return _This;
   }
   /// <summary>
   /// The result always owns a fresh buffer holding this block's bytes followed by _Src's. If both
@@ -735,8 +695,7 @@ partial class Module1
       *(byte**)_This = null;
       *(int*)((byte*)_This + 4) = 0;
     }
-    Block* result = _This;
-    return result;
+    return _This;
   }
   /// <summary>
   /// The buffer is reallocated on every call, so appending n bytes one at a time costs n
@@ -753,8 +712,7 @@ partial class Module1
     *(int*)((byte*)_This + 4) = *(int*)((byte*)_This + 4) + 1;
     Module1.CoTaskMemFree(*(byte**)_This);
     *(byte**)_This = ptr;
-    Block* result = _This;
-    return result;
+    return _This;
   }
   /// <summary>
   /// No bounds check is made; the caller must ensure pos plus the source length fits within this
