@@ -656,12 +656,12 @@ internal static void DisposeBoolFacet(std.boolean_conversion_facet* b)
 	DestroyFacetBase((std.locale_facet*)&b->_BoolConv);
 }
 
-internal static string DefaultGetDeviceData(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, int A_2, int A_3)
+internal static string DefaultGetDeviceData(DrvBaseLib.DefaultDataTransfer* b, int phi, int phiExtension, int deviceTypeAsInt, int dataset)
 {
 	return "";
 }
 
-internal static void DefaultSetDeviceData(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, int A_2, int A_3, int A_4, int A_5, string A_6)
+internal static void DefaultSetDeviceData(DrvBaseLib.DefaultDataTransfer* b, int phi, int phiExtension, int deviceTypeAsInt, int dataset, int version, int progMem, string dataString)
 {
 }
 
@@ -695,7 +695,7 @@ internal static string DefaultReadMemory(DrvBaseLib.DefaultDataTransfer* b, int 
 	return ReadDeviceMemory(Adr, Bytes, Z);
 }
 
-internal static string DefaultGetEas(DrvBaseLib.DefaultDataTransfer* b, int A_0, int A_1, string A_2, string A_3, SSVDIInterfaces* A_4)
+internal static string DefaultGetEas(DrvBaseLib.DefaultDataTransfer* b, int phi, int dataset, string hEAS_G2p, string Payload, SSVDIInterfaces* interfaces)
 {
 	return "";
 }

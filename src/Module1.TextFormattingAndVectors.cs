@@ -771,7 +771,7 @@ internal partial class Module1
     return pow;
 }
 
-    internal unsafe static void AdoptIteratorContainer(std._Iterator_base0* b, void* A_0)
+    internal unsafe static void AdoptIteratorContainer(std._Iterator_base0* b, void* container)
 {
 }
 
