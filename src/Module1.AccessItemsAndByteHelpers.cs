@@ -352,10 +352,10 @@ internal partial class Module1
 	{
 		byte b2;
 		b2 = (byte)(b & 0x7F);
-		b2 = (byte)(((uint)b2 & 0xFu) ^ (uint)(b2 >> 4));
-		b2 = (byte)(((uint)b2 & 3u) ^ (uint)(b2 >> 2));
-		b2 = (byte)(((uint)b2 & 1u) ^ (uint)(b2 >> 1));
-		return (byte)(((uint)b2 & 1u) | (uint)(b << 1 & 0xFE));
+		b2 = (byte)((b2 & 0xFu) ^ (uint)(b2 >> 4));
+		b2 = (byte)((b2 & 3u) ^ (uint)(b2 >> 2));
+		b2 = (byte)((b2 & 1u) ^ (uint)(b2 >> 1));
+		return (byte)((b2 & 1u) | (uint)(b << 1 & 0xFE));
 	}
 
 	/// <summary>

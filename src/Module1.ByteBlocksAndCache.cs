@@ -122,7 +122,7 @@ internal partial class Module1
     internal static unsafe int ReadDeviceAttribute(int FileID, string AttribName, DrvBaseLib.cDevData* devD)
     {
             int functionReturnValue = default(int);
-        functionReturnValue = ReadDeviceAttribute(FileID, (int)devD->OptionField, AttribName);
+        functionReturnValue = ReadDeviceAttribute(FileID, devD->OptionField, AttribName);
         return functionReturnValue;
     }
     internal static int GetAttribInt(int FileID, string AttribName)
@@ -362,7 +362,7 @@ internal partial class Module1
             bool functionReturnValue = default(bool);
         // An entry counts only on the date it was stored, so every entry goes stale when the date
         // changes. The cheap field checks come before the byte-wise key comparison.
-        if ((double)ce->Valid != (double)GetCurrentDate())
+        if (ce->Valid != (double)GetCurrentDate())
         {
             functionReturnValue = false;
         }
@@ -382,11 +382,11 @@ internal partial class Module1
         {
             functionReturnValue = false;
         }
-        else if (KeysMatch(b, b->Relation, ce->Relation, (int)b->len_Relation) == false)
+        else if (KeysMatch(b, b->Relation, ce->Relation, b->len_Relation) == false)
         {
             functionReturnValue = false;
         }
-        else if (b->len_HostProjection > 0 && KeysMatch(b, b->HostProjection, ce->Relation + b->len_Relation + 1, (int)b->len_HostProjection) == false)
+        else if (b->len_HostProjection > 0 && KeysMatch(b, b->HostProjection, ce->Relation + b->len_Relation + 1, b->len_HostProjection) == false)
         {
             functionReturnValue = false;
         }
@@ -422,14 +422,14 @@ internal partial class Module1
         }
         // Slots are evicted round-robin over 1..16384. The slot handed out is first unlinked from
         // its hash chain, so a bucket never points at an entry that is about to be overwritten.
-        ce = (DrvBaseLib.tCacheElem*)b->cacheMem + b->nextStaleElem;
+        ce = b->cacheMem + b->nextStaleElem;
         if (ce->nextInHashTableElem != 0)
         {
-            ceN = (DrvBaseLib.tCacheElem*)b->cacheMem + ce->nextInHashTableElem;
+            ceN = b->cacheMem + ce->nextInHashTableElem;
         }
         if (ce->prevInHashTableElem != 0)
         {
-            cepN = (DrvBaseLib.tCacheElem*)b->cacheMem + ce->prevInHashTableElem;
+            cepN = b->cacheMem + ce->prevInHashTableElem;
         }
         if (ceN != null && cepN != null)
         {
@@ -484,7 +484,7 @@ internal partial class Module1
         }
         // The budget counts message characters, not messages. True means 50000 characters were
         // reached in the current hour.
-        b->CallersCount_bigger = (int)(b->CallersCount_bigger + msg.Length);
+        b->CallersCount_bigger = b->CallersCount_bigger + msg.Length;
         if ((uint)b->CallersCount_bigger >= 50000u)
         {
             functionReturnValue = true;
@@ -504,7 +504,7 @@ internal partial class Module1
             b->AccesCount = 0;
         }
         // Daily budget: 200000 characters per 24-hour window.
-        b->AccesCount = (int)(b->AccesCount + msg.Length);
+        b->AccesCount = b->AccesCount + msg.Length;
         if ((uint)b->AccesCount >= 200000u)
         {
             functionReturnValue = true;

@@ -561,7 +561,7 @@ internal unsafe partial class Module1
         {
             return true;
         }
-        uint written = fwrite((void*)sb->_Pfirst, 1U, (uint)pending, _This->_Myfile);
+        uint written = fwrite(sb->_Pfirst, 1U, (uint)pending, _This->_Myfile);
         sb->_Pnext = sb->_Pfirst;
         return written == (uint)pending;
     }

@@ -25,7 +25,7 @@ internal partial class Module1
     }
     internal static unsafe System.Double AdvanceWraparound(System.Double rawDate, System.Double now, System.UInt32 wraparoundPeriodSec)
     {
-        double dblWraparoundDay = (double)wraparoundPeriodSec;
+        double dblWraparoundDay = wraparoundPeriodSec;
         dblWraparoundDay /= 86400;
         // Moves rawDate forward in whole periods until it lies at least half a period after now.
         // With a 7-day period, 1 day after now becomes 8 days after now. The period must be
@@ -57,7 +57,7 @@ internal partial class Module1
         SplitQuarterHours(dateTime, diffMin, diffQHours, restMin, diffRestSec);
         // Quarter hours are returned as 6 little-endian hex chars. The other values come back only
         // through the pointers.
-        return Module1.ToPaddedHex((Int32)(*diffQHours),6);
+        return Module1.ToPaddedHex(*diffQHours, 6);
     }
     internal static unsafe System.Int32 HoursFromBase(DateTime tm)
     {
@@ -85,9 +85,9 @@ internal partial class Module1
         int int_HHmm_0_95;
         // Chars 2-7 are a little-endian 24-bit count of quarter hours (900 s) after the base from
         // GetAXTimeBaseLegacy(). Char 1 is a single hex digit of extra minutes.
-        int_HHmm_0_95 = ((Int32)Module1.ReadHex24Bit(svTime, 2));
+        int_HHmm_0_95 = Module1.ReadHex24Bit(svTime, 2);
         baseTime = GetAXTimeBaseLegacy();
-        result = Module1.AddSecondsTo((System.Double)(((Int32)int_HHmm_0_95) * 900), baseTime);
+        result = Module1.AddSecondsTo(int_HHmm_0_95 * 900, baseTime);
         result = Module1.AddSecondsTo((System.Double)(Module1.ParseInteger("0x" + MidString(svTime, 1, 1))) * 60, result);
         return result;
     }
@@ -130,9 +130,9 @@ internal partial class Module1
         // nibble. Char 1 fills the low nibble of the quarter-hour count and char 2 holds minutes.
         // Through ToOADateFrom24Bit, 0x123456 gives 0x12345 quarter hours (900 s each) after the
         // base, plus 6 minutes.
-        int_HHmm_0_95_0_23 = ((Int32)Module1.ReadHexUShort(svTime, 3))*16 + Module1.ParseInteger("0x" + MidString(svTime, 1, 1));
+        int_HHmm_0_95_0_23 = Module1.ReadHexUShort(svTime, 3) * 16 + Module1.ParseInteger("0x" + MidString(svTime, 1, 1));
         baseTime = GetAXTimeBaseLegacy();
-        result = Module1.AddSecondsTo((System.Double)(((Int32)int_HHmm_0_95_0_23) * 900), baseTime);
+        result = Module1.AddSecondsTo(int_HHmm_0_95_0_23 * 900, baseTime);
         result = Module1.AddSecondsTo((System.Double)(Module1.ParseInteger("0x" + MidString(svTime, 2, 1))) * 60, result);
         return result;
     }
@@ -150,7 +150,7 @@ internal partial class Module1
         // The hour count is read little-endian, with the width chosen by the string length.
         int_mm = ((Int32)ParseHexValue(svTime));
         baseTime = GetAXTimeBaseLegacy();
-        result = Module1.AddSecondsTo((((Int32)int_mm) * 3600), baseTime);
+        result = Module1.AddSecondsTo((int_mm * 3600), baseTime);
         return result;
     }
 
@@ -163,7 +163,7 @@ internal partial class Module1
         // A value of 2^31 or more becomes negative here and moves the date before the base.
         int_mm = ((Int32)svTime);
         baseTime = GetAXTimeBaseLegacy();
-        result = Module1.AddSecondsTo((((Int32)int_mm) * 3600), baseTime);
+        result = Module1.AddSecondsTo((int_mm * 3600), baseTime);
         return result;
     }
     internal static unsafe System.String BuildValidityCode(System.DateTime Expiry, System.DateTime ValidFrom)
@@ -189,7 +189,7 @@ internal partial class Module1
                 str_NTMuste = FormatHoursFromBase(Expiry);
                 DateTime now = System.DateTime.Now;
                 tF = Expiry - now;
-                str_Curwhole10Mtsay = Module1.ToPaddedHex((Int32)((Int32)tF.TotalHours), 6);
+                str_Curwhole10Mtsay = Module1.ToPaddedHex((Int32)tF.TotalHours, 6);
             }
             else if (Expiry.Year < 2007)
             {
@@ -202,12 +202,12 @@ internal partial class Module1
             {
                 str_NTMuste = FormatHoursFromBase(Expiry);
                 tF = Expiry - ValidFrom;
-                str_Curwhole10Mtsay = Module1.ToPaddedHex((Int32)((Int32)tF.TotalHours), 6);
+                str_Curwhole10Mtsay = Module1.ToPaddedHex((Int32)tF.TotalHours, 6);
             }
             // The code is built from the first four chars of the hour field, then char 5 of the
             // duration digit times 8 in decimal, then char 5 of the hour field, then the first
             // four duration chars. The sixth duration char is never used.
-            code = MidString(str_NTMuste, 1, 4) + ToDecimalText((Int32)(ParseInteger(MidString(str_Curwhole10Mtsay, 5, 1)) * 8))
+            code = MidString(str_NTMuste, 1, 4) + ToDecimalText(ParseInteger(MidString(str_Curwhole10Mtsay, 5, 1)) * 8)
                 + MidString(str_NTMuste, 5, 1) + MidString(str_Curwhole10Mtsay, 1, 4);
         }
         return code;
@@ -600,7 +600,7 @@ internal partial class Module1
         string hex = null;
         for (int i = 0; i < lenBytes; i++)
         {
-            hex = hex + ToPaddedHex((int)bytes[i], 2);
+            hex = hex + ToPaddedHex(bytes[i], 2);
         }
         return hex;
     }
@@ -754,7 +754,7 @@ internal partial class Module1
         }
         if (colWidths != null)
         {
-            ReleaseBlock((void*)colWidths);
+            ReleaseBlock(colWidths);
         }
         return result;
     }

@@ -590,7 +590,7 @@ internal partial class Module1
         {
             if ((byte)ASCIIStr[i] == 0)
                 break;
-            result = result + ToPaddedHex((int)(byte)ASCIIStr[i], 2);
+            result = result + ToPaddedHex((byte)ASCIIStr[i], 2);
         }
         return result + "00";
     }
@@ -610,7 +610,7 @@ internal partial class Module1
         {
             if (str[i] == 0)
                 break;
-            result = result + ToPaddedHex((int)str[i], 2);
+            result = result + ToPaddedHex(str[i], 2);
         }
         return result + "00";
     }

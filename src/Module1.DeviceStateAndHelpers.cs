@@ -496,7 +496,7 @@ internal unsafe partial class Module1
         b->Kod0 = iParam1;
         b->Kod2 = iParam2;
         b->IF_Excluded = iParam3;
-        b->HashSignature = (uint)callerID + 1u;
+        b->HashSignature = callerID + 1u;
     }
 
     private static void ClearCacheKey(DrvBaseLib.cCache* b)

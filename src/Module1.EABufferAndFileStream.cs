@@ -647,13 +647,13 @@ internal static bool FileUngetByte(sbyte* _Byte, _iobuf* _File)
 internal static void DisposeNumericFacet(std.numeric_conversion_facet* b)
 {
 	DestroyNumericFacet((std.numeric_conversion_facet*)&b->_DecConv);
-	DestroyFacetBase((std.locale_facet*)&b->_DecConv);
+	DestroyFacetBase(&b->_DecConv);
 }
 
 internal static void DisposeBoolFacet(std.boolean_conversion_facet* b)
 {
 	DestroyBoolFacet((std.boolean_conversion_facet*)&b->_BoolConv);
-	DestroyFacetBase((std.locale_facet*)&b->_BoolConv);
+	DestroyFacetBase(&b->_BoolConv);
 }
 
 internal static string DefaultGetDeviceData(DrvBaseLib.DefaultDataTransfer* b, int phi, int phiExtension, int deviceTypeAsInt, int dataset)
@@ -774,7 +774,7 @@ internal static long FileBufferWriteChars(std.basic_filebuf* b, sbyte* _Ptr, lon
 		}
 		if (((0 < _Count) && (b->_Myfile != 0)))
 		{
-			_Count = _Count - fwrite((void*)_Ptr, 1u, (uint)_Count, b->_Myfile);
+			_Count = _Count - fwrite(_Ptr, 1u, (uint)_Count, b->_Myfile);
 		}
 		result = _Original - _Count;
 	}
@@ -810,7 +810,7 @@ internal static long FileBufferReadChars(std.basic_filebuf* b, sbyte* _Ptr, long
 			// Restores the saved get area before reading the file directly, so a byte pushed back
 			// through _Mysavebuf is not lost.
 			FileBufferRestoreGetArea(b);
-			_Count = _Count - fread((void*)_Ptr, 1u, (uint)_Count, b->_Myfile);
+			_Count = _Count - fread(_Ptr, 1u, (uint)_Count, b->_Myfile);
 		}
 		result = _Original - _Count;
 	}
@@ -937,7 +937,7 @@ internal static std._String_iterator* InitStringIterator(std._String_iterator* b
 internal static std._String_const_iterator* InitCharIterator(std._String_const_iterator* b, sbyte* _Parg, std._Container_base0* _Pstring)
 {
 	b->_Current = _Parg;
-	AdoptIteratorContainer((std._Iterator_base0*)b, (void*)_Pstring);
+	AdoptIteratorContainer((std._Iterator_base0*)b, _Pstring);
 	return b;
 }
 

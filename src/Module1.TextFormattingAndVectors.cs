@@ -29,7 +29,7 @@ internal partial class Module1
     // host gives a span of 14.
     if (offset + byteSpan > GetUsedLength(*hostField))
     {
-        byteSpan = (ushort)((uint)GetUsedLength(*hostField) - (uint)offset);
+        byteSpan = (ushort)(GetUsedLength(*hostField) - (uint)offset);
     }
     *(int*)((sbyte*)b + 4) = (int)GetReadPointer(*hostField) + offset;
     *(ushort*)((sbyte*)b + 10) = byteSpan;
@@ -127,8 +127,8 @@ internal partial class Module1
     uint TSec = (uint)(*(int*)raw);
     RPC = null;
     SRPC = null;
-    MsgName = LookupDbString("msgCodeName", "FSG_MsgCodes", "msgCode=" + *(sbyte*)(raw + 12), 0, "");
-    MsgSubName = LookupDbString("msgSubCodeName", "FSG_MsgSubCodes", "ID=" + *(byte*)(raw + 13) + "  AND  msgCodeID=" + *(sbyte*)(raw + 12), 0, "");
+    MsgName = LookupDbString("msgCodeName", "FSG_MsgCodes", "msgCode=" + *(raw + 12), 0, "");
+    MsgSubName = LookupDbString("msgSubCodeName", "FSG_MsgSubCodes", "ID=" + *(byte*)(raw + 13) + "  AND  msgCodeID=" + *(raw + 12), 0, "");
     // Values up to 0xFFFF go through ToDecimalText, larger ones through ToHexString with 8 digits.
     if ((uint)(*(int*)(raw + 16)) <= 0xffffu)
     {
@@ -154,7 +154,7 @@ internal partial class Module1
     // raw bytes instead of as a location.
     if ((*(int*)(raw + 4) & -16777216) == -67108864)
     {
-        itemString = "i_" + DecompressString((void*)(raw + 8), 4) + "_";
+        itemString = "i_" + DecompressString(raw + 8, 4) + "_";
     }
     ResultStr = null;
     // Each column is appended relative to the current line length, so the columns must be built in
@@ -415,10 +415,10 @@ internal partial class Module1
     string recent = null;
     string previous = null;
     string bevorePrevious = null;
-    valid = "0x" + ReverseHexBytes(hexStr.Substring(((int*)pos)[0] + hfi % 4 * 128, len * 2));
-    recent = "0x" + ReverseHexBytes(hexStr.Substring(((int*)pos)[0] + (hfi + 1) % 4 * 128, len * 2));
-    previous = "0x" + ReverseHexBytes(hexStr.Substring(((int*)pos)[0] + (hfi + 2) % 4 * 128, len * 2));
-    bevorePrevious = "0x" + ReverseHexBytes(hexStr.Substring(((int*)pos)[0] + (hfi + 3) % 4 * 128, len * 2));
+    valid = "0x" + ReverseHexBytes(hexStr.Substring(pos[0] + hfi % 4 * 128, len * 2));
+    recent = "0x" + ReverseHexBytes(hexStr.Substring(pos[0] + (hfi + 1) % 4 * 128, len * 2));
+    previous = "0x" + ReverseHexBytes(hexStr.Substring(pos[0] + (hfi + 2) % 4 * 128, len * 2));
+    bevorePrevious = "0x" + ReverseHexBytes(hexStr.Substring(pos[0] + (hfi + 3) % 4 * 128, len * 2));
     if ((invalidMask[0] & 1) != 0)
     {
         valid = "";
@@ -436,7 +436,7 @@ internal partial class Module1
         bevorePrevious = "";
     }
     result = name.PadRight(colum) + " =" + " " + valid.PadRight(16) + " " + recent.PadRight(16) + " " + previous.PadRight(16) + " " + bevorePrevious.PadRight(16) + " \r\n";
-    ((int*)pos)[0] = ((int*)pos)[0] + len * 2;
+    pos[0] = pos[0] + len * 2;
     // The "valid" row marks each slot whose marker is not 0xDEADBEAF, and the rows read after it
     // are then blanked for those slots.
     if (name == "valid")
@@ -512,9 +512,9 @@ internal partial class Module1
     string result = null;
     result = null;
 
-    for (i = 0; i < (byte)count; i += 1)
+    for (i = 0; i < count; i += 1)
     {
-        result = result + (((ushort*)FWVer)[i] >> 8) + "." + (byte)((ushort*)FWVer)[i] + "  ";
+        result = result + (FWVer[i] >> 8) + "." + (byte)FWVer[i] + "  ";
     }
 
     return result;
@@ -526,7 +526,7 @@ internal partial class Module1
     string result = null;
     result = null;
 
-    for (i = 0; i < (byte)count; i += 1)
+    for (i = 0; i < count; i += 1)
     {
         result = result + arr[i].ToString() + "  ";
     }
@@ -540,9 +540,9 @@ internal partial class Module1
     string result = null;
     result = null;
 
-    for (i = 0; i < (byte)count; i += 1)
+    for (i = 0; i < count; i += 1)
     {
-        result = result + (((ushort*)arr)[i]).ToString() + "  ";
+        result = result + (arr[i]).ToString() + "  ";
     }
 
     return result;
@@ -554,9 +554,9 @@ internal partial class Module1
     string result = default(string);
     result = null;
 
-    for (i = 0; i < (byte)count; i += 1)
+    for (i = 0; i < count; i += 1)
     {
-        var tmp = ((uint*)arr)[i];
+        var tmp = arr[i];
         result = result + "0x" + tmp.ToString("x") + "  ";
     }
 
@@ -572,9 +572,9 @@ internal partial class Module1
     int major = default(int);
     int medium = default(int);
     int minor = default(int);
-    major = (int)(version / 1000);
-    medium = (int)(version / 10 % 100);
-    minor = (int)(version % 10);
+    major = version / 1000;
+    medium = version / 10 % 100;
+    minor = version % 10;
     result = major + "." + medium.ToString().PadLeft(2, '0') + "." + minor;
     return result;
 }
@@ -809,7 +809,7 @@ internal partial class Module1
     ((sbyte*)info + 17)[0] = (sbyte)(ReadBitsAsInt(rawData, "EE_size_and_minutes", -27) & 0xf);
     // The time is built from one hex digit of EE_size_and_minutes plus six digits of time_15min.
     HexTime = MidString(rawData, GetAttribInt(-27, "EE_size_and_minutes") * 2 + 1, 1) + MidString(rawData, GetAttribInt(-27, "time_15min") * 2 + 1, 6);
-    ((double*)info)[3] = ParseQuarterTime((string)(HexTime)).ToOADate();
+    ((double*)info)[3] = ParseQuarterTime(HexTime).ToOADate();
     ((short*)info)[16] = (short)ReadBitsAsInt(rawData, "FW_version_internal", -27);
     ((short*)info)[17] = 0;
     ((short*)info)[18] = (short)ReadBitsAsInt(rawData, "S_ID", -27);
@@ -823,14 +823,14 @@ internal partial class Module1
     ((short*)info)[17] = (short)ReadBitsAsInt(rawData, "progState", -153);
 
     state = (t__BL_RD_PUBLIC_0_AX__state*)((sbyte*)info + 44);
-    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFFE | (ushort)(byte)(((ushort*)state)[0] >> 3 & 1));
-    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFF7 | ((ushort)(byte)(((ushort*)state)[0] >> 1 & 1) & 1) * 8U);
-    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFFD | ((ushort)(byte)(((ushort*)state)[0] >> 4 & 1) & 1) * 2U);
-    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFFB | ((ushort)(byte)(((ushort*)state)[0] >> 5 & 1) & 1) * 4U);
-    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFBF | ((ushort)(byte)(((ushort*)state)[0] >> 6 & 1) & 1) * 64U);
-    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFDF | ((ushort)(byte)(((ushort*)state)[0] & 1) & 1) * 32U);
-    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFEF | ((ushort)(byte)(((ushort*)state)[0] >> 2 & 1) & 1) * 16U);
-    byte localKeyErr = (byte)(IsBitSetByName((int)((ushort*)info)[22], processingState, 0, "localKeyError") ? 1 : 0);
+    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFFE | (byte)(((ushort*)state)[0] >> 3 & 1));
+    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFF7 | ((byte)(((ushort*)state)[0] >> 1 & 1) & 1) * 8U);
+    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFFD | ((byte)(((ushort*)state)[0] >> 4 & 1) & 1) * 2U);
+    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFFB | ((byte)(((ushort*)state)[0] >> 5 & 1) & 1) * 4U);
+    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFBF | ((byte)(((ushort*)state)[0] >> 6 & 1) & 1) * 64U);
+    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFDF | ((byte)(((ushort*)state)[0] & 1) & 1) * 32U);
+    ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xFFEF | ((byte)(((ushort*)state)[0] >> 2 & 1) & 1) * 16U);
+    byte localKeyErr = (byte)(IsBitSetByName(((ushort*)info)[22], processingState, 0, "localKeyError") ? 1 : 0);
     ((short*)info)[4] = (short)(((ushort*)info)[4] & 0xEFFF | (localKeyErr & 1U) * 0x1000U);
 
     string bitString = null;
@@ -901,7 +901,7 @@ internal partial class Module1
         x = x + 1;
         if (x == 8)
         {
-            ((int*)newM)[i2] = pSum;
+            newM[i2] = pSum;
             if (modField)
             {
                 *((byte*)diff_in_Byte + i2) = 1;
@@ -913,7 +913,7 @@ internal partial class Module1
         }
     }
 
-    ((int*)newM)[i2] = pSum;
+    newM[i2] = pSum;
     if (modField)
     {
         *((byte*)diff_in_Byte + i2) = 1;

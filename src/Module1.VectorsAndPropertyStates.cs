@@ -178,7 +178,7 @@ internal partial class Module1
     internal static unsafe _Vector_const_iterator_tExceptionList* InitExceptionIterator(_Vector_const_iterator_tExceptionList* iterator, tExceptionList* _Parg, _Container_base0* _Pvector)
     {
         *(int*)iterator = (int)_Parg;
-        AdoptIteratorContainer((_Iterator_base0*)iterator, (void*)_Pvector);
+        AdoptIteratorContainer((_Iterator_base0*)iterator, _Pvector);
         return iterator;
     }
     internal static unsafe tExceptionList** GetExceptionEnd(_Vector_alloc_tExceptionList* vector)
@@ -201,7 +201,7 @@ internal partial class Module1
     }
     internal static unsafe void DeallocateExceptions(allocator_tExceptionList* allocator, tExceptionList* _Ptr, uint _Count)
     {
-        DeallocateStorage((void*)_Ptr, _Count * 13u);
+        DeallocateStorage(_Ptr, _Count * 13u);
     }
     internal static unsafe _Vector_val_tDaySchedules* GetDaySchedulePairValue(_Compressed_pair_tDaySchedules* pair)
     {
@@ -222,7 +222,7 @@ internal partial class Module1
     internal static unsafe _Vector_const_iterator_tDaySchedules* InitDayScheduleConstIterator(_Vector_const_iterator_tDaySchedules* iterator, tDaySchedules* _Parg, _Container_base0* _Pvector)
     {
         *(int*)iterator = (int)_Parg;
-        AdoptIteratorContainer((_Iterator_base0*)iterator, (void*)_Pvector);
+        AdoptIteratorContainer((_Iterator_base0*)iterator, _Pvector);
         return iterator;
     }
     internal static unsafe tDaySchedules** GetDayScheduleEnd(_Vector_alloc_tDaySchedules* vector)
@@ -245,7 +245,7 @@ internal partial class Module1
     }
     internal static unsafe void DeallocateDaySchedules(allocator_tDaySchedules* allocator, tDaySchedules* _Ptr, uint _Count)
     {
-        DeallocateStorage((void*)_Ptr, _Count * 24u);
+        DeallocateStorage(_Ptr, _Count * 24u);
     }
     internal static unsafe _Vector_val_tExceptionList* GetExceptionPairValueConst(_Compressed_pair_tExceptionList* pair)
     {
@@ -635,9 +635,9 @@ internal partial class Module1
         leading = true;
         // A negative first element is forced to zero in the caller's array. The first field
         // therefore always counts as a leading zero, or as data.
-        if (*(int*)arr < 0)
+        if (*arr < 0)
         {
-            *(int*)arr = 0;
+            *arr = 0;
         }
         text = "";
         for (index = 0; index < 2000; index = index + 1)
@@ -822,7 +822,7 @@ internal partial class Module1
         *(sbyte*)((nint)PSDef + 5) = 1;
         // The copy length is the magnitude read as an unsigned byte, because negating -128 leaves
         // -128; so it is at most 128, the room before offset 136.
-        memcpy((void*)((nint)PSDef + 8), data, (uint)(byte)bytes);
+        memcpy((void*)((nint)PSDef + 8), data, (byte)bytes);
         if (!negative)
         {
             *(byte*)((nint)PSDef + 136) = (byte)bytes;

@@ -20,7 +20,7 @@ partial class Module1
   }
   internal unsafe static sbyte* CopyBytes(sbyte* _First1, sbyte* _First2, uint _Count)
   {
-    return (sbyte*)memcpy((void*)_First1, (void*)_First2, _Count);
+    return (sbyte*)memcpy(_First1, _First2, _Count);
   }
   internal unsafe static void CopyByte(sbyte* _Left, sbyte* _Right)
   {
@@ -187,7 +187,7 @@ partial class Module1
   }
   internal unsafe static void DeallocateBytes(allocator_char* _This, sbyte* _Ptr, uint _Count)
   {
-    Module1.DeallocateStorage((void*)_Ptr, _Count);
+    Module1.DeallocateStorage(_Ptr, _Count);
   }
   internal unsafe static _String_val* AsStorage(_Compressed_pair_string* _Src)
   {
@@ -251,7 +251,7 @@ partial class Module1
   /// </summary>
   internal unsafe static void StorePointerValue(allocator_char* allocator, sbyte** _Ptr, sbyte** _Other)
   {
-    *(int*)Module1.PlacementNew(4U, (void*)_Ptr) = *(int*)Module1.PassThroughPointerPointer(_Other);
+    *(int*)Module1.PlacementNew(4U, _Ptr) = *(int*)Module1.PassThroughPointerPointer(_Other);
   }
   /// <summary>
   /// Requests of 4096 bytes or more take the aligned path; a zero request returns null without
@@ -270,7 +270,7 @@ partial class Module1
     }
     else
     {
-      result = (void*)((void*)null);
+      result = (void*)null;
     }
     return result;
   }
@@ -321,7 +321,7 @@ partial class Module1
     // the result always lies inside the raw block.
     uint* ptr = (uint*)((uint)num + 35U & 4294967264U);
     *(int*)(ptr - 1) = (int)num;
-    return (void*)ptr;
+    return ptr;
   }
   /// <summary>
   /// The ushort at offset 12 is the read offset, 14 the write end and 10 the capacity. The
@@ -329,11 +329,11 @@ partial class Module1
   /// </summary>
   internal unsafe static ushort GetUsedLength(b_ByteBlock* _This)
   {
-    return (ushort)((uint)(*(ushort*)((byte*)_This + 14)) - (uint)(*(ushort*)((byte*)_This + 12)));
+    return (ushort)(*(ushort*)((byte*)_This + 14) - (uint)(*(ushort*)((byte*)_This + 12)));
   }
   internal unsafe static ushort GetFreeLength(b_ByteBlock* _This)
   {
-    return (ushort)((uint)(*(ushort*)((byte*)_This + 10)) - (uint)(*(ushort*)((byte*)_This + 14)));
+    return (ushort)(*(ushort*)((byte*)_This + 10) - (uint)(*(ushort*)((byte*)_This + 14)));
   }
   /// <summary>
   /// The buffer base is the pointer at offset 4. For read offset 3, the result is base + 3.
@@ -365,7 +365,7 @@ partial class Module1
   }
   internal unsafe static sbyte* MoveBytes(sbyte* _First1, sbyte* _First2, uint _Count)
   {
-    return (sbyte*)memmove((void*)_First1, (void*)_First2, _Count);
+    return (sbyte*)memmove(_First1, _First2, _Count);
   }
   internal static uint PassLength(uint _Len)
   {
@@ -445,7 +445,7 @@ partial class Module1
     _String_val* rightStorage = Module1.GetStorageRecord((_String_alloc*)_Right);
     ptr2 = (byte*)Module1.PassThroughStorage(Module1.GetStorageRecord((_String_alloc*)_This));
     ptr = (byte*)Module1.PassThroughStorage(rightStorage);
-    memcpy((void*)ptr2, (void*)ptr, 24U);
+    memcpy(ptr2, ptr, 24U);
     Module1.ResetStringToEmpty(_Right);
   }
   internal unsafe static allocator_char* PassThroughAllocatorArg(allocator_char* _Arg)
@@ -544,7 +544,7 @@ partial class Module1
     // A null source leaves the freshly allocated bytes zeroed.
     if (*(byte**)_This != null && _Src != null)
     {
-      Module1.memcpy(*(byte**)_This, (void*)_Src, (uint)(*(int*)((byte*)_This + 4)));
+      Module1.memcpy(*(byte**)_This, _Src, (uint)(*(int*)((byte*)_This + 4)));
     }
     return _This;
   }
@@ -567,7 +567,7 @@ partial class Module1
     }
     if (*(byte**)_This != null)
     {
-      Module1.memcpy(*(byte**)_This, (void*)(_Src + begin), (uint)(*(int*)((byte*)_This + 4)));
+      Module1.memcpy(*(byte**)_This, _Src + begin, (uint)(*(int*)((byte*)_This + 4)));
     }
     return _This;
   }
@@ -604,7 +604,7 @@ partial class Module1
     if (*(int*)((byte*)_This + 4) != 0)
     {
       ptr = (byte*)Module1.CoTaskMemAlloc((uint)(*(int*)((byte*)_This + 4) + 1));
-      Module1.memcpy((void*)ptr, *(byte**)_This, (uint)(*(int*)((byte*)_This + 4)));
+      Module1.memcpy(ptr, *(byte**)_This, (uint)(*(int*)((byte*)_This + 4)));
       *(ptr + *(int*)((byte*)_This + 4)) = Module1.XorChecksum(ptr, *(int*)((byte*)_This + 4));
       *(int*)((byte*)_This + 4) = *(int*)((byte*)_This + 4) + 1;
       Module1.CoTaskMemFree(*(byte**)_This);
@@ -625,7 +625,7 @@ partial class Module1
     if (*(int*)((byte*)_This + 4) != 0)
     {
       ptr = (byte*)Module1.CoTaskMemAlloc((uint)(*(int*)((byte*)_This + 4) - 1));
-      Module1.memcpy((void*)ptr, *(byte**)_This, (uint)(*(int*)((byte*)_This + 4) - 1));
+      Module1.memcpy(ptr, *(byte**)_This, (uint)(*(int*)((byte*)_This + 4) - 1));
       *(int*)((byte*)_This + 4) = *(int*)((byte*)_This + 4) - 1;
       Module1.CoTaskMemFree(*(byte**)_This);
       *(byte**)_This = ptr;
@@ -657,7 +657,7 @@ partial class Module1
           }
           if (ptr != null)
           {
-            Module1.memcpy((void*)ptr, *(byte**)_Src, (uint)(*(int*)((byte*)_This + 4)));
+            Module1.memcpy(ptr, *(byte**)_Src, (uint)(*(int*)((byte*)_This + 4)));
           }
           Module1.CoTaskMemFree(*(byte**)_This);
           *(byte**)_This = ptr;
@@ -677,13 +677,13 @@ partial class Module1
       byte* ptr = (byte*)Module1.CoTaskMemAlloc((uint)(*(int*)((byte*)_This + 4) + *(int*)((byte*)_Src + 4)));
       if (*(byte**)_This != null)
       {
-        Module1.memcpy((void*)ptr, *(byte**)_This, (uint)(*(int*)((byte*)_This + 4)));
+        Module1.memcpy(ptr, *(byte**)_This, (uint)(*(int*)((byte*)_This + 4)));
       }
       if (*(byte**)_Src != null)
       {
         // The offset uses the old length of this block, so the length must be updated only after
         // both copies.
-        Module1.memcpy((void*)(ptr + *(int*)((byte*)_This + 4)), *(byte**)_Src, (uint)(*(int*)((byte*)_Src + 4)));
+        Module1.memcpy(ptr + *(int*)((byte*)_This + 4), *(byte**)_Src, (uint)(*(int*)((byte*)_Src + 4)));
       }
       *(int*)((byte*)_This + 4) = *(int*)((byte*)_This + 4) + *(int*)((byte*)_Src + 4);
       Module1.CoTaskMemFree(*(byte**)_This);
@@ -706,7 +706,7 @@ partial class Module1
     byte* ptr = (byte*)Module1.CoTaskMemAlloc((uint)(*(int*)((byte*)_This + 4) + 1));
     if (*(byte**)_This != null)
     {
-      Module1.memcpy((void*)ptr, *(byte**)_This, (uint)(*(int*)((byte*)_This + 4)));
+      Module1.memcpy(ptr, *(byte**)_This, (uint)(*(int*)((byte*)_This + 4)));
     }
     *(ptr + *(int*)((byte*)_This + 4)) = value;
     *(int*)((byte*)_This + 4) = *(int*)((byte*)_This + 4) + 1;
@@ -723,7 +723,7 @@ partial class Module1
     if (*(int*)((byte*)_Src + 4) != 0)
     {
       byte* s = *(byte**)_This + pos;
-      Module1.memcpy((void*)s, *(byte**)_Src, (uint)(*(int*)((byte*)_Src + 4)));
+      Module1.memcpy(s, *(byte**)_Src, (uint)(*(int*)((byte*)_Src + 4)));
     }
   }
   /// <summary>
@@ -746,8 +746,8 @@ partial class Module1
     {
       byte* ptr = (byte*)Module1.CoTaskMemAlloc((uint)new_len);
       byte* s = ptr + *(int*)((byte*)_This + 4);
-      Module1.memset((void*)s, 0, (uint)(new_len - *(int*)((byte*)_This + 4)));
-      Module1.memcpy((void*)ptr, *(byte**)_This, (uint)(*(int*)((byte*)_This + 4)));
+      Module1.memset(s, 0, (uint)(new_len - *(int*)((byte*)_This + 4)));
+      Module1.memcpy(ptr, *(byte**)_This, (uint)(*(int*)((byte*)_This + 4)));
       *(int*)((byte*)_This + 4) = new_len;
       Module1.CoTaskMemFree(*(byte**)_This);
       *(byte**)_This = ptr;
@@ -792,7 +792,7 @@ partial class Module1
     // false.
     switch (deviceClass - 1)
     {
-      case (svdidata.TDeviceClass)0:
+      case 0:
       case (svdidata.TDeviceClass)4:
       case (svdidata.TDeviceClass)7:
       case (svdidata.TDeviceClass)9:
@@ -882,7 +882,7 @@ partial class Module1
     // Case n matches class n + 11. The true set is classes 11, 18, 21, 22, 23, 26, 27 and 28.
     switch (deviceClass - 11)
     {
-      case (svdidata.TDeviceClass)0:
+      case 0:
       case (svdidata.TDeviceClass)7:
       case (svdidata.TDeviceClass)10:
       case (svdidata.TDeviceClass)11:
