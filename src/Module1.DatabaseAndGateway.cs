@@ -311,7 +311,7 @@ internal unsafe partial class Module1
         {
             if (block.EA == b)
             {
-                observer.packetsSent = block.GatewayPhi;
+                observer.phi = block.GatewayPhi;
             }
         }
         string[] packets = GetEAData(b).Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries);
@@ -319,7 +319,7 @@ internal unsafe partial class Module1
         try
         {
             ObserverTransmitStarted(&observer, (uint)packets.Length);
-            while (sent < packets.Length && CallbackRegistry.VNServerCallbacks.WriteRead(observer.packetsSent, packets[sent], GatewayTimeout_ms) != null)
+            while (sent < packets.Length && CallbackRegistry.VNServerCallbacks.WriteRead(observer.phi, packets[sent], GatewayTimeout_ms) != null)
             {
                 sent = sent + 1;
                 ObserverTransmitProgressed(&observer, (uint)sent);

@@ -1219,12 +1219,12 @@ internal static int GetNewestLockBatteryState(int phi, IEnumerable<DrvBaseLib.t_
 
 internal static void ObserverTransmitStarted(DrvBaseLib.SVDIObserver* b, uint range)
 {
-	b->Range = ((int)range);
-	VNServerCallbacks.TransmitDatablockStarted(b->packetsSent, b->range, b->electionduration);
+	b->total = ((int)range);
+	VNServerCallbacks.TransmitDatablockStarted(b->phi, b->phiExtension, b->dataset);
 }
 
 internal static void ObserverTransmitProgressed(DrvBaseLib.SVDIObserver* b, uint size)
 {
-	VNServerCallbacks.TransmitDatablockProgressed((int)size, b->Range, b->packetsSent, b->range, b->electionduration);
+	VNServerCallbacks.TransmitDatablockProgressed((int)size, b->total, b->phi, b->phiExtension, b->dataset);
 }
 }
